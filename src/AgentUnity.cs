@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using LogicModule;
-using LogicModule.GameBuff;
+using static LogicModule.GameBuff;
 
 /// <summary>
 /// View side of one battle Agent. Set must run before SetModel, since SetModel reads Agent.size and
@@ -442,7 +442,7 @@ public class AgentUnity : MonoBehaviour {
 
 		// Drops are made only for team 1 units in NORMAL games, and only team 1 objects are
 		// destroyed after the clip; others keep lying in the death pose.
-		if(Agent.teamId == 1 && MainGameUnity.instance.game.gameType == LogicModule.GameType.NORMAL)
+		if(Agent.teamId == 1 && MainGameUnity.instance.game.gameType == MainGame.EGameStyle.eGameStyle_PvE)
 			MainGameUnity.instance.GenDropItem(this);
 
 		string clipName = this.AnimGroup.GetClipName(AnimationGroup.ClipType.Clip_Death1);

@@ -175,6 +175,7 @@ public class BossShopType {
         public const Int32 eBossShopType_Request = 0;
         public const Int32 eBossShopType_BuyItem = 1;
         public const Int32 eBossShopType_Refresh = 2;
+        public static readonly BossShopType BOSSSHOP_COMMON = new BossShopType(eBossShopType_BuyItem);
         private Int32 _value;
 
         public BossShopType() {

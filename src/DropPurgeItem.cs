@@ -191,7 +191,7 @@ public class DropPurgeItem : MonoBehaviour {
     }
 
     void AddHardNum(PopupEndResult Result) {
-        if (Result == PopupEndResult.kPopupResultOK) {
+        if (Result == PopupEndResult.OK) {
             PanelManagerCtrl.ShowWait();
             CS_Main.Instance.g_commModule.SendMessageByGameProtocol(ProtocolGame_SendRequest.ResetPveMapCount(m_MapID));
         }

@@ -279,6 +279,10 @@ public const int eMineHole_InProtected = 259;
 /// 261 upwards has no name and GetString reports it as "Unknown Error".
 /// </summary>
 public const int eMineHole_Limit_Number = 260;
+public const int Ok = eSuccess;
+public const int NotEnoughCoin = eGS_LessMoney_Coin;
+public const int NotEnoughGold = eGS_LessMoney_Gold;
+public const int ePlayerBossHPNotEnough = eGS_LessBossEnergy;
 
 
 	

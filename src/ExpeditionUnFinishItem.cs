@@ -77,7 +77,7 @@ public class ExpeditionUnFinishItem : ExpeditionItem
     void ResetDelegate(PopupEndResult result)
     { 
         // The reset request is sent only on Confirm; any other result does nothing.
-        if (result == PopupEndResult.Confirm)
+        if (result == PopupEndResult.OK)
         {
             PanelManagerCtrl.ShowWait();
             CS_Main.Instance.g_commModule.SendMessageByGameProtocol(ProtocolGame_SendRequest.ResetExpeditionReq(m_SExpeditionReset.star));

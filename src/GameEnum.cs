@@ -6,6 +6,37 @@ using System.Collections.Generic;
 /// </summary>
 public class GameEnum
 {
+    /// <summary>
+    /// Card elements, numbered as the element column and EMT_TYPE (1 water ... 4).
+    /// </summary>
+    public enum ELEMENT { Aqua = 1, Blaze = 2, Nature = 3, Light = 4 }
+
+    /// <summary>
+    /// Menu_Main stands for the main (PvE) team, deck 1, where it is passed as a team id.
+    /// </summary>
+    public static class ReturnMenuType { public const int Menu_Main = 1; }
+
+    /// <summary>
+    /// Item kinds as the server's SItemType numbers them.
+    /// </summary>
+    public enum ItemType
+    {
+        CARD = SItemType.SITEMTYPE_Card, EQUIPMENT = SItemType.SITEMTYPE_Equipment,
+        EQUIPMENT_FRAGMENT = SItemType.SITEMTYPE_EquipmentSplit, CARD_FRAGMENT = SItemType.SITEMTYPE_CardSplit
+    }
+
+    /// <summary>
+    /// Item attribute ids as the server's SItemAttribTypeEnum numbers them.
+    /// </summary>
+    public enum ATTRIBUTE_FLAG
+    {
+        Flag_Card_MaxHpRising = SItemAttribTypeEnum.SITEMATTR_HP, Flag_Card_AtkRising = SItemAttribTypeEnum.SITEMATTR_ATK,
+        Flag_Card_DefRising = SItemAttribTypeEnum.SITEMATTR_DEF, Flag_Card_Exp = SItemAttribTypeEnum.SITEMATTR_EXP,
+        Flag_Card_PVP_UsedTime = SItemAttribTypeEnum.SITEMATTR_PVPCOOLDOWNTIME, Flag_Card_MaxHpRatio = SItemAttribTypeEnum.SITEMATTR_HPRate,
+        Flag_Card_AtkRatio = SItemAttribTypeEnum.SITEMATTR_ATKRate, Flag_Card_DefRatio = SItemAttribTypeEnum.SITEMATTR_DEFRate,
+        Flag_CardUsedTime = SItemAttribTypeEnum.SITEMATTR_LostIslandTime
+    }
+
     public const float PanelSwitchDuration = 0.5f;
     public const float PanelMoveDuration = 0.3f;
     public const float EnhanceMax = 0.45f;

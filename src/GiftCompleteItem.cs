@@ -255,7 +255,7 @@ public class GiftCompleteItem : MonoBehaviour
     }
     void GotoFB(PopupEndResult result)
     {
-        if (result == PopupEndResult.PER_OK)
+        if (result == PopupEndResult.OK)
         {
             if (FB.IsInitialized)
             {

@@ -226,6 +226,7 @@ public class SItemInfo_Old
 /// </summary>
 public class vectorItemInfos : System.Collections.ArrayList
 {
+    public new SItemInfo this[int index] { get { return (SItemInfo)base[index]; } set { base[index] = value; } }
     public static void Write( Packet os, vectorItemInfos v )
     {
     	os.WriteInt(v.Count);

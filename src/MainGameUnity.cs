@@ -220,6 +220,7 @@ public class MainGameUnity : MonoBehaviour
 		
 		GameUI.instance.Init();
 		battleReady = true;
+		StartGame();
 	}
 	
 	public void StartGame()
@@ -305,7 +306,7 @@ public class MainGameUnity : MonoBehaviour
 		// The target is recorded before AgentMakeMove so the replay holds the action in the order
 		// the logic applies it.
 		game.replay.recordActionTarget(game.currentAgent.id, t[0].id, _hitPower);
-		game.AgentMakeMove(game.currentAgent, t, 0, _hitPower);
+		game.AgentMakeMove(game.currentAgent, t, 0, _hitPower, 0);
 		m_Controller.SetEnable(false);
 	}
 	
@@ -325,7 +326,7 @@ public class MainGameUnity : MonoBehaviour
 		
 		m_WinTeam = winTeam;
 		// 关卡播剧情
-		if(game.gameType == GameType.PVE) {
+		if(game.gameType == MainGame.EGameStyle.eGameStyle_PvE) {
 			if(PlayerInfoDataTool.IsNewMap(PlayerInfomation.Instance.MapID) && winTeam == 0
 				|| PlayerInfomation.Instance.MapID <= 10003) {
 				if(DataManager.Instance.StoryData.ContainsKey(

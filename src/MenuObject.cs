@@ -637,7 +637,7 @@ public class MenuObject : MonoBehaviour
     /// forwarded positionally.
     /// </summary>
     public event on_MatchEnd onMatchEnd;
-    public void On_MatchEnd(byte WinTeamID, sbyte Flag, int exp, int mapStar, vectorRewardItems RewardItemIDList)
+    public void On_MatchEnd(byte WinTeamID, sbyte Flag, int exp, int mapStar, vectorRewardItems RewardItemIDList = null)
     {
         if (onMatchEnd != null)
         {

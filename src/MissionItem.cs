@@ -471,7 +471,7 @@ public class MissionItem : MonoBehaviour
     /// </summary>
     private void GotoFB(PopupEndResult result)
     {
-        if (result == PopupEndResult.Confirm)
+        if (result == PopupEndResult.OK)
         {
             if (FB.IsInitialized)
             {

@@ -7,6 +7,7 @@ public class vectorInt : System.Collections.ArrayList
 	public vectorInt()
 	{
 	}
+	public new int this[int index] { get { return (int)base[index]; } set { base[index] = value; } }
 	static public new void Write(Packet os, vectorInt v)
 	{
 		os.WriteInt(v.Count);

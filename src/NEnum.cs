@@ -11,6 +11,8 @@ public class EExpeditionStarRewardType
 	/// Max works as an upper bound, one past the last real type.
 	/// </summary>
 	public const int eExpeditionStarRewardType_Max = 3;
+	public const int DAY = eExpeditionStarRewardType_Day;
+	public const int WEEK = eExpeditionStarRewardType_Week;
 	/// <summary>
 	/// default = '0'
 	/// </summary>

@@ -1149,6 +1149,8 @@ public class EMailType
     public const int eMail_Special = 2;
     public const int eMailType_Reject = 3;
     public const int eMailType_GuildAuction = 4;
+    public const int eType_RewardMail = eMailType_System;
+    public const int eType_PlayerMail = eMailType_User;
 
     public EMailType()
     {

@@ -402,7 +402,7 @@ public class PanelManagerCtrl : MonoBehaviour
     /// 原panel在回退栈保存
     /// </summary>
     /// <param name="panelName"></param>
-    public static void BringIn(string panelName, SwitchType type)
+    public static void BringIn(string panelName, SwitchType type = SwitchType.None)
     {
         // CurrentPanel calls GetObj, which reorders the LRU list; it also creates the panel again
         // if it was released.
@@ -625,7 +625,7 @@ public class PanelManagerCtrl : MonoBehaviour
     /// A timeout of -1 is what the plain ShowWait() overload passes. isWaiting lets HideWait ignore
     /// calls when no wait dialog is open.
     /// </summary>
-    public static void ShowWait(string text, int timeout)
+    public static void ShowWait(string text, int timeout = -1)
     {
         ShowDialog("Wait_Dlg");
         GetDialogComponent<GUI_Wait>("Wait_Dlg").Set(text, timeout, null);
@@ -680,7 +680,7 @@ public class PanelManagerCtrl : MonoBehaviour
         b.Show(fun);
     }
 
-    public static void ShowPopup(string text, PopUpEndEvent fun)
+    public static void ShowPopup(string text, PopUpEndEvent fun = null)
     {
         ShowPopup(text, StringLoc.Loc("OK"), fun);
     }

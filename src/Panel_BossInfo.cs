@@ -70,7 +70,7 @@ public class Panel_BossInfo : MonoBehaviour
     [SerializeField]
     private NGUILabel m_StartTime;
 
-    private LogicModule.SBossInfo m_BossInfo;
+    private SBossInfo m_BossInfo;
 
     EBossAttackType m_eBossAttackType;
     // Use this for initialization
@@ -231,7 +231,7 @@ public class Panel_BossInfo : MonoBehaviour
 
     private void GoToEnergyAdd_Dlg(PopupEndResult res)
     {
-        if (res == PopupEndResult.Result_MsgOK)
+        if (res == PopupEndResult.OK)
         {
             PanelManagerCtrl.ShowDialog("EnergyAdd_Dlg");
         }
@@ -286,7 +286,7 @@ public class Panel_BossInfo : MonoBehaviour
         PanelManagerCtrl.DestroyDialog("BossInfo_Dlg");
         PanelManagerCtrl.CurrentPanel.gameObject.SetActive(true);
 
-        if (res == PopupEndResult.Result_MsgOK)
+        if (res == PopupEndResult.OK)
         {
             PanelManagerCtrl.BringIn("Mall_Panel", SwitchType.Move);
         }
@@ -363,7 +363,7 @@ public class Panel_BossInfo : MonoBehaviour
 
     private void AddBossNum(PopupEndResult Result)
     {
-        if (Result == PopupEndResult.Result_MsgOK)
+        if (Result == PopupEndResult.OK)
         {
             PanelManagerCtrl.ShowWait();
             CS_Main.Instance.g_commModule.SendMessageByGameProtocol(

@@ -70,7 +70,7 @@ public class Panel_CardBag_All : Panel_CardBag
 
     private void ConFirmSellCardList(PopupEndResult Result)
     {
-        if (Result == PopupEndResult.Confirm)
+        if (Result == PopupEndResult.OK)
         {
             vectorInt posList = new vectorInt();
             for (int i = 0; i < m_SelectCardList.Count; i++)

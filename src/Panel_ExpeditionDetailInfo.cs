@@ -73,7 +73,7 @@ public class Panel_ExpeditionDetailInfo : MonoBehaviour
 
 	void ResetPanel(PopupEndResult res)
 	{
-		if (res == PopupEndResult.Result_OK)
+		if (res == PopupEndResult.OK)
 		{
 			PanelManagerCtrl.BringIn("Expedition_Panel", SwitchType.None);
 		}

@@ -52,7 +52,7 @@ public class Panel_GamePause : MonoBehaviour
 	}
 
 	void QuitConfirmDelegate(PopupEndResult res){
-		if(res == PopupEndResult.PR_YESNO_YES){
+		if(res == PopupEndResult.OK){
 			// Replays skip the LeaveGame request and end locally one frame later through
 			// On_MatchEnd.
 			if(MainGameUnity.instance.isReplay){

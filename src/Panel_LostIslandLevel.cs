@@ -58,6 +58,8 @@ public class Panel_LostIslandLevel : MonoBehaviour
         MenuObject.Instance.onResetLostIslandResultOK += onResetLostIslandResultOK;
         MenuObject.Instance.OnNoEnoughGold += OnNoEnoughGold;
         Init();
+        InitCamera();
+        StartCamera();
     }
     void OnDestroy()
     {

@@ -306,7 +306,7 @@ public class Panel_MatchEnd : MonoBehaviour {
             PanelManagerCtrl.DestroyDialog("MatchEnd_Dlg");
             PanelManagerCtrl.ShowDialog("UnlockInfo_Dlg");
 		} else if(MainGameUnity.instance != null){
-			if(MainGameUnity.instance.game.gameType == PG_GAMETYPE.PG_PVE){
+			if(MainGameUnity.instance.game.gameType == LogicModule.MainGame.EGameStyle.eGameStyle_PvE){
 				UIManager.LoadScene("Menu_PVELevel");
             }
 			else if(PlayerInfomation.Instance.MapID == -1){

@@ -378,7 +378,7 @@ public class Panel_PVPHome : MonoBehaviour {
 
     void AddArenaBattleNum(PopupEndResult Result)
     {
-        if (Result == PopupEndResult.YES)
+        if (Result == PopupEndResult.OK)
         {
             PanelManagerCtrl.ShowWait();
             CS_Main.Instance.g_commModule.SendMessageByGameProtocol(ProtocolGame_SendRequest.BuyPvpNum(0));
@@ -394,7 +394,7 @@ public class Panel_PVPHome : MonoBehaviour {
 
     void ResetCD(PopupEndResult Result)
     {
-        if (Result == PopupEndResult.YES)
+        if (Result == PopupEndResult.OK)
         {
             PanelManagerCtrl.ShowWait();
             CS_Main.Instance.g_commModule.SendMessageByGameProtocol(ProtocolGame_SendRequest.SkipPvPCooldownRequest());

@@ -449,7 +449,7 @@ public class Panel_PlayerInformation : MonoBehaviour
     {
         // Only a confirmed popup sends the request. Any other result does nothing. The wait
         // indicator is shown before the request is sent.
-        if (Result == PopupEndResult.eNormal)
+        if (Result == PopupEndResult.OK)
         {
             //显示等待圈
             PanelManagerCtrl.ShowWait();
@@ -510,7 +510,7 @@ public class Panel_PlayerInformation : MonoBehaviour
 
     private void AddBossNum(PopupEndResult Result)
     {
-        if (Result == PopupEndResult.eNormal)
+        if (Result == PopupEndResult.OK)
         {
             //显示等待圈
             PanelManagerCtrl.ShowWait();
@@ -541,7 +541,7 @@ public class Panel_PlayerInformation : MonoBehaviour
 
     private void AddArenaBattleNum(PopupEndResult Result)
     {
-        if (Result == PopupEndResult.eNormal)
+        if (Result == PopupEndResult.OK)
         {
             //显示等待圈
             PanelManagerCtrl.ShowWait();

@@ -226,7 +226,7 @@ public class Panel_Purge : MonoBehaviour
 
     private void AddHardNum(PopupEndResult Result)
     {
-        if (Result == PopupEndResult.eNormal)
+        if (Result == PopupEndResult.OK)
         {
             PanelManagerCtrl.ShowWait();
             CS_Main.Instance.g_commModule.SendMessageByGameProtocol(ProtocolGame_SendRequest.ResetPveMapCount(m_MapID));

@@ -84,6 +84,8 @@ public class Panel_PveLevel : MonoBehaviour
         MenuObject.Instance.OnNoEnoughGold += OnNoEnoughGold;
 
         Init();
+        InitCamera();
+        StartCamera();
     }
 
     void OnDestroy()
@@ -208,7 +210,7 @@ public class Panel_PveLevel : MonoBehaviour
     private void SmallBackDelegate(GameObject gObj)
     {
         HideAll();
-        // m_LevelCamera stays null until InitCamera is called from outside. This handler and
+        // m_LevelCamera is set by InitCamera at the end of Start. This handler and
         // AreaClickDelegate depend on it.
         TweenTransform tm = m_LevelCamera.IntoBigMap();
         tm.method = NGUITweener.Method.EaseOut;
@@ -283,7 +285,7 @@ public class Panel_PveLevel : MonoBehaviour
 
     private void AddHopeNum(PopupEndResult Result)
     {
-        if (Result == PopupEndResult.PER_OK)
+        if (Result == PopupEndResult.OK)
         {
             PanelManagerCtrl.ShowWait();
             CS_Main.Instance.g_commModule.SendMessageByGameProtocol(ProtocolGame_SendRequest.BuyHopeReq());

@@ -409,7 +409,7 @@ public class Panel_Top : MonoBehaviour {
 		PlayerInfoDataTool.SetActive (m_ShopNum.transform.parent.gameObject, freeCount != 0);        
 	}
 
-	public void Hide (float delay)
+	public void Hide (float delay = 0.0f)
 	{
 		if(delay == 0.0f)
 		{

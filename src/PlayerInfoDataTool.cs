@@ -2348,7 +2348,7 @@ public class PlayerInfoDataTool
 
     static  void VipRecharge(PopupEndResult Result)
     {
-        if (Result == PopupEndResult.Confirm)
+        if (Result == PopupEndResult.OK)
         {
             MenuObject.Instance.On_CloseDlg();
             PanelManagerCtrl.ShowDialog("Recharge_Dlg");
@@ -2480,7 +2480,7 @@ public class PlayerInfoDataTool
     }
     static void ShowTouchStonelingshi(PopupEndResult Result)
     {
-        if (Result == PopupEndResult.Confirm)
+        if (Result == PopupEndResult.OK)
         {
             PanelManagerCtrl.ShowDialog("TouchStone_Dlg");
         }
@@ -2494,7 +2494,7 @@ public class PlayerInfoDataTool
     {
         // This closes the current dialog whatever the choice. The "linshi" variant leaves it open.
         MenuObject.Instance.On_CloseDlg();
-        if (Result == PopupEndResult.Confirm)
+        if (Result == PopupEndResult.OK)
         {
             PanelManagerCtrl.ShowDialog("TouchStone_Dlg");
         }
@@ -2507,7 +2507,7 @@ public class PlayerInfoDataTool
     static void onLessGoldPopupOpenCharge(PopupEndResult Result)
     {
         MenuObject.Instance.On_CloseDlg();
-        if (Result == PopupEndResult.Confirm)
+        if (Result == PopupEndResult.OK)
         {
             PanelManagerCtrl.ShowDialog("Recharge_Dlg");
         }

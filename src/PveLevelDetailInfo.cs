@@ -98,7 +98,7 @@ public class PveLevelDetailInfo : MonoBehaviour
 	private void AddHardNum(PopupEndResult Result)
 	{
 		// Only a confirmed choice sends the request and shows the wait indicator.
-		if (Result == PopupEndResult.PER_OK)
+		if (Result == PopupEndResult.OK)
 		{
 			PanelManagerCtrl.ShowWait();
 

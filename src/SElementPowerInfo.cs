@@ -170,6 +170,9 @@ public class EOpreateType {
 	public const int eOpreateType_Update = 2;	//更新 
 	public const int eOpreateType_Delete = 3;	//删除 
 	public const int eOpreateType_Max = 4;	//最大值 
+	public const int ACCEPT = eOpreateType_Insert;
+	public const int COMMIT = eOpreateType_Update;
+	public const int CANCEL = eOpreateType_Delete;
 
 	public static void Write(Packet ins , EOpreateType v) { ins.WriteInt(v._value); } 
 	public static void Read(Packet os , out EOpreateType v) { v = new EOpreateType(); v._value = os.ReadInt(); } 
@@ -274,6 +277,9 @@ public class EBossAttackType {
 	public const int eBossAttackType_Two = 2;	//每日拥有两次打boss机会 
 	public const int eBossAttackType_Three = 3;	//每日拥有三次打boss机会 
 	public const int eBossAttackType_Max = 4;	//最大值 
+	public const int eAttackType_Normal = eBossAttackType_One;
+	public const int eAttackType_Double = eBossAttackType_Two;
+	public const int eAttackType_Three = eBossAttackType_Three;
 
 	public static void Write(Packet ins , EBossAttackType v) { ins.WriteInt(v._value); } 
 	public static void Read(Packet os , out EBossAttackType v) { v = new EBossAttackType(); v._value = os.ReadInt(); } 

@@ -191,6 +191,8 @@ public class EMapType
     public const Int32 eMapType_tutorial = 0;
     public const Int32 eMapType_simplePvE = 1;
     public const Int32 eMapType_hardPvE = 2;
+    public const Int32 Normal = eMapType_simplePvE;
+    public const Int32 Difficult = eMapType_hardPvE;
     public const Int32 eMapType_Event = 3;
     public const Int32 eMapType_LostIsland = 4;
     

@@ -197,13 +197,13 @@ namespace LogicModule
 
         protected virtual void PreUse(Agent[] target, ref List<HpDeltaInfo> hpdict)
         {
-            if (buffActiveType == BuffActiveType.BEFORE_TARGET && buffType != GameBuff.BF_TYPE.BF_TYPE_NONE)
+            if (buffActiveType == BuffActiveType.BEFORE_TARGET && buffType != GameBuff.BF_TYPE.BF_TYPE_EMPTY)
             {
                 foreach (var ag in target)
                 {
                     GameBuff.AddBuffToAgent(ag, buffType, this.owner, buffParam, 0, buffTurn);
                 }
-            }else if (buffActiveType == BuffActiveType.BEFORE_SELF && buffType != GameBuff.BF_TYPE.BF_TYPE_NONE)
+            }else if (buffActiveType == BuffActiveType.BEFORE_SELF && buffType != GameBuff.BF_TYPE.BF_TYPE_EMPTY)
             {
                 GameBuff.AddBuffToAgent(owner, buffType, this.owner, buffParam, 0, buffTurn);
             }
@@ -218,13 +218,13 @@ namespace LogicModule
 
         protected virtual void AfterUse(Agent[] target, ref List<HpDeltaInfo> hpdict)
         {
-            if (buffActiveType == BuffActiveType.AFTER_TARGET && buffType != GameBuff.BF_TYPE.BF_TYPE_NONE)
+            if (buffActiveType == BuffActiveType.AFTER_TARGET && buffType != GameBuff.BF_TYPE.BF_TYPE_EMPTY)
             {
                 foreach (var ag in target)
                 {
                     GameBuff.AddBuffToAgent(ag, buffType, this.owner, buffParam, 0, buffTurn);
                 }
-            }else if (buffActiveType == BuffActiveType.AFTER_SELF && buffType != GameBuff.BF_TYPE.BF_TYPE_NONE)
+            }else if (buffActiveType == BuffActiveType.AFTER_SELF && buffType != GameBuff.BF_TYPE.BF_TYPE_EMPTY)
             {
                 GameBuff.AddBuffToAgent(owner, buffType, this.owner, buffParam, 0, buffTurn);
             }

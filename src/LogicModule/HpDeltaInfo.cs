@@ -2,6 +2,12 @@ namespace LogicModule
 {
     public class HpDeltaInfo
     {
+        public enum HP_DELTA_FLAG
+        {
+            DF_FAULT = 1,
+            DF_UNAFFECTED = 1024
+        }
+
         /// <summary>
         /// HP改变值（正为治疗、负为扣减）
         /// </summary>

@@ -16,17 +16,17 @@ namespace LogicModule
             // Attack and CritiRate both rise by m_Param1. BuffEnd subtracts the same stored
             // params, so the bounds come back exactly as long as the params are not changed in
             // between.
-            owner.attributeBound[AttributeType.Attack] += m_Param1;
-            owner.attributeBound[AttributeType.CritiRate] += m_Param1;
-            owner.attributeBound[AttributeType.LuckyAttack] += m_Param2;
+            owner.attributeBound[AttributeType.ATT_ALL_DAMAGE] += m_Param1;
+            owner.attributeBound[AttributeType.ATT_CIRT] += m_Param1;
+            owner.attributeBound[AttributeType.ATT_CRIT_DAMAGE] += m_Param2;
         }
 
         protected override void BuffEnd()
         {
             base.BuffEnd();
-            owner.attributeBound[AttributeType.Attack] -= m_Param1;
-            owner.attributeBound[AttributeType.CritiRate] -= m_Param1;
-            owner.attributeBound[AttributeType.LuckyAttack] -= m_Param2;
+            owner.attributeBound[AttributeType.ATT_ALL_DAMAGE] -= m_Param1;
+            owner.attributeBound[AttributeType.ATT_CIRT] -= m_Param1;
+            owner.attributeBound[AttributeType.ATT_CRIT_DAMAGE] -= m_Param2;
         }
 
     }

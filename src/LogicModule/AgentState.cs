@@ -1,0 +1,9 @@
+namespace LogicModule
+{
+    public enum AgentState
+    {
+        Normal,
+        Dead,
+        AfterDead
+    }
+}

@@ -1,0 +1,9 @@
+public class MapswitchData
+{
+    public MapswitchData(string[] itemInfoList)
+    {
+        ID = int.Parse(itemInfoList[0]);
+    }
+
+    public int ID { get; private set; }
+}

@@ -1,0 +1,13 @@
+public class TouchstoneData
+{
+    public TouchstoneData(string[] itemInfoList)
+    {
+        ID = int.Parse(itemInfoList[0]);
+        NeedGold = int.Parse(itemInfoList[1]);
+        ChangeCoin = int.Parse(itemInfoList[2]);
+    }
+
+    public int ID { get; private set; }
+    public int NeedGold { get; private set; }
+    public int ChangeCoin { get; private set; }
+}
