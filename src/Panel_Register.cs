@@ -64,7 +64,7 @@ public class Panel_Register : MonoBehaviour
         }
         else
         {
-            wwwGetQuest = new WWW("https://login.example/game_register.php", form);
+            wwwGetQuest = new WWW(string.Format(@"{0}/game_register.php", ChargeManager.Instance.LoginURL), form);
             ChargeManager.Instance.PostMessage("register");
         }
 
