@@ -4,7 +4,7 @@ using UnityEngine;
 public class Panel_GamePause : MonoBehaviour
 {
 	private const string GAME_PAUSE_PANEL = "GamePause_Dlg";
-	private const string OPTION_PANEL = "Option_Dlg";
+	private const string OPTION_PANEL = "Options_Dlg";
 
 	[SerializeField]
 	private XUIButton m_ResumeBtn;

@@ -141,7 +141,7 @@ namespace UnityEngine
                     added.Add(t == typeof(Transform) ? go.transform : go.GetComponent(t) ?? go.AddComponent(t));
                 }
                 var counts = new Dictionary<string, int>();
-                foreach (var kv in values)
+                foreach (var kv in values.Where(v => v.Key.IndexOf('.') < 0))
                 {
                     Component owner = added.FirstOrDefault(c => FindField(c.GetType(), kv.Key) != null);
                     if (owner == null) { Debug.LogError("Prefab " + path + ": no field " + kv.Key); continue; }
@@ -150,9 +150,60 @@ namespace UnityEngine
                 }
                 foreach (Component c in added)
                     Fill(c, new HashSet<Type> { c.GetType() }, counts, values.Keys);
+                Shape(go, path, lines.Skip(1));
                 return go;
             }
             finally { EngineHost.buildingAsset = prev; }
+        }
+
+        // What the flat fill can't give, line by line in order: "x < y" puts the child x under the child y (blank ones
+        // where there are none), "x : T U" adds components to the child x, "x.f = v" sets field f of a component on the
+        // child x (x may be a path a.b; a list's children are a.0, a.1, ...).
+        static void Shape(GameObject go, string path, IEnumerable<string> lines)
+        {
+            Transform Node(string n)
+            {
+                Transform t = go.transform;
+                foreach (string seg in System.Text.RegularExpressions.Regex.Replace(n.Trim(), @"\.(\d+)", "$1").Split('.'))
+                    if ((t = EngineHost.Subtree(t.gameObject).Select(g => g.transform).FirstOrDefault(x => x.name == seg)) == null) return null;
+                return t;
+            }
+            foreach (string line in lines)
+            {
+                int eq = line.IndexOf('='), lt = line.IndexOf('<'), co = line.IndexOf(':');
+                if (eq > 0)
+                {
+                    string key = line.Substring(0, eq).Trim();
+                    int dot = key.LastIndexOf('.');
+                    if (dot < 0) continue;
+                    Transform t = Node(key.Substring(0, dot));
+                    string name = key.Substring(dot + 1);
+                    Component owner = t == null ? null : t.gameObject.comps.FirstOrDefault(c => !(c is Transform) && FindField(c.GetType(), name) != null);
+                    if (owner == null) { Debug.LogError("Prefab " + path + ": no field " + key); continue; }
+                    var counts = new Dictionary<string, int>();
+                    try { Apply(owner, FindField(owner.GetType(), name), line.Substring(eq + 1).Trim(), counts); }
+                    catch (Exception e) { Debug.LogError("Prefab " + path + ": bad value for " + key + ": " + e.Message); }
+                    if (counts.Count > 0) Fill(owner, new HashSet<Type> { owner.GetType() }, counts, counts.Keys);
+                }
+                else if (lt > 0)
+                {
+                    Transform t = Node(line.Substring(0, lt)), parent = Node(line.Substring(lt + 1));
+                    if (parent == null) { parent = new GameObject(line.Substring(lt + 1).Trim()).transform; parent.SetParent(go.transform, false); }
+                    if (t == null) t = new GameObject(line.Substring(0, lt).Trim()).transform;
+                    t.SetParent(parent, false);
+                }
+                else if (co > 0)
+                {
+                    Transform t = Node(line.Substring(0, co));
+                    foreach (string cls in line.Substring(co + 1).Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries))
+                    {
+                        Type type = EngineHost.FindType(cls);
+                        if (t == null || type == null) { Debug.LogError("Prefab " + path + ": bad line " + line); continue; }
+                        Component c = t.gameObject.GetComponent(type) ?? t.gameObject.AddComponent(type);
+                        Fill(c, new HashSet<Type> { type }, null, null);
+                    }
+                }
+            }
         }
 
         static FieldInfo FindField(Type type, string name)

@@ -52,7 +52,9 @@ namespace UnityEngine
 
         public static void Reset()
         {
-            foreach (GameObject g in scene.ToArray()) if (!g.destroyed && g.transform.parent == null) DestroyNow(g);
+            // OnDestroy handlers may create objects (a singleton asked for again): those go too.
+            while (scene.Any(g => !g.destroyed && g.transform.parent == null))
+                foreach (GameObject g in scene.ToArray()) if (!g.destroyed && g.transform.parent == null) DestroyNow(g);
             scene.Clear(); behaviours.Clear(); pendingStart.Clear(); routines.Clear(); destroyQueue.Clear();
             pendingLevel = null; pendingOps.Clear(); Exceptions.Clear(); QuitRequested = false;
             Time.Reset(); Input.Reset(); Random.Reset(); PlayerPrefs.Clear(); Resources.Clear(); Application.loadedLevelName = null;

@@ -1,0 +1,15 @@
+// Stand-in for launching the Unity player: `dotnet run --project stubs/Player`, then one command a line on standard input.
+using System;
+
+public static class Program
+{
+    public static void Main()
+    {
+        var player = new GamePlayer();
+        player.Start();
+        Console.Write(player.Screen());
+        string line;
+        while (!player.Quit && (line = Console.ReadLine()) != null)
+            Console.Write(player.Command(line));
+    }
+}
