@@ -1,0 +1,98 @@
+using System;
+using Xunit;
+
+// The raid boss (issue 16), typed into the Player as the existing account: PvE -> Raid.
+public class BossTests
+{
+    internal static GamePlayer LogIn()
+    {
+        var player = new GamePlayer();
+        player.Start();
+        Assert.Null(player.Click("m_StartUpBtn"));
+        Assert.True(player.WaitUntil(() => player.Find("m_StartBtn") != null && player.Find("m_StartBtn").activeInHierarchy));
+        Assert.Null(player.Type("m_UserNameInput", "veteran@example.com"));
+        Assert.Null(player.Type("m_PasswordInput", "veteran1"));
+        Assert.Null(player.Click("m_StartBtn"));
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("[ServerList_Dlg]")));
+        Assert.Null(player.Click("m_SelectBtn"));
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("[Home_Panel]") && !player.Screen().Contains("(input locked)")));
+        return player;
+    }
+
+    internal static GameServer.Account Veteran => GameServer.ServerHost.Store.Find("veteran@example.com");
+
+    static GamePlayer OpenRaid()
+    {
+        GamePlayer player = LogIn();
+        Assert.Null(player.Click("m_PveBtn"));
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("[PVEHome_Panel]")));
+        Assert.Null(player.Click("m_RaidBtn"));
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("m_RemainHp: [ffcc33]100,000[-]/100,000") && player.Screen().Contains("m_Rank: 0")));
+        return player;
+    }
+
+    [Fact]
+    public void TheRaidTabShowsTheBossAndAnAttackTakesAnAttemptAndStartsTheFight()
+    {
+        GamePlayer player = OpenRaid();
+        string screen = player.Screen();
+        Assert.Contains("m_BossLevel: Lv.10", screen);
+        Assert.Contains("m_RemainTime: Ends in", screen);
+        Assert.Contains("m_AttackNum: Battles left: 5/5", screen);
+
+        Assert.Null(player.Click("m_EngageBtn1"));
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("scene Menu_Battle") && player.Screen().Contains("m_WaveText: Wave 1/1"), 20));
+        Assert.Equal(4, Veteran.bossLeftNum);
+    }
+
+    [Fact]
+    public void TheFightsDamageLowersTheBossAndCountsOnTheBoard()
+    {
+        GamePlayer player = OpenRaid();
+        GameServer.Boss boss = GameServer.GameSession.CurrentBoss(GameServer.ServerHost.Store);
+        lock (GameServer.ServerHost.Store.Lock) boss.hp = 6000;
+        Assert.Null(player.Click("m_EngageBtn1"));
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("m_WaveText: Wave 1/1"), 20));
+        Assert.Null(player.Click("m_AutoBtn"));
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("[BossEnd_Dlg]"), 900));
+        long dealt = long.Parse(player.Find("m_PointText").GetComponent<NGUILabel>().text);
+        Assert.True(dealt > 0);
+        Assert.Equal(6000 - dealt, boss.hp);
+        Assert.Equal(dealt, Veteran.bossDamage[boss.dbID]);
+
+        Assert.Null(player.Click("m_OkButton"));
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("[PVEHome_Panel/m_LevelList3]") && player.Screen().Contains("m_AttackNum: Battles left: 4/5"), 20));
+    }
+
+    [Fact]
+    public void WithNoAttemptsLeftTheAttackOffersToBuyOne()
+    {
+        GamePlayer player = OpenRaid();
+        lock (GameServer.ServerHost.Store.Lock) Veteran.bossLeftNum = 0;
+        Assert.Null(player.Click("m_NormalBtn"));
+        Assert.Null(player.Click("m_RaidBtn"));
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("m_AttackNum: Battles left: 0/5")));
+
+        Assert.Null(player.Click("m_EngageBtn1"));
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("[Popup_Dlg]")));
+        Assert.DoesNotContain("scene Menu_Battle", player.Screen());
+        int gold = Veteran.gold;
+        Assert.Null(player.Click("m_OkButton"));
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("m_AttackNum: Battles left: 1/5")));
+        Assert.Equal(gold - 10, Veteran.gold);
+    }
+
+    [Fact]
+    public void TheBossShopSellsForEnergyStonesOnceUntilARefresh()
+    {
+        GamePlayer player = OpenRaid();
+        Assert.Null(player.Click("m_RaidShopBtn"));
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("m_MyMoney: You have 500[BM]")));
+        Assert.Null(player.Click("m_BuyBtn#1"));
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("m_MyMoney: You have 100[BM]")));
+        Assert.Contains(Veteran.cards, c => c.id == 1004101);
+        Assert.Null(player.Click("m_BuyBtn#2"));
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("[PopupS_Dlg]")));
+        Assert.Equal(100, Veteran.energyStone);
+    }
+}

@@ -1,0 +1,94 @@
+using System.Linq;
+using Xunit;
+
+// The Lost Island (issue 17), typed into the Player as the existing account (at the first island, VIP 0).
+public class IslandTests
+{
+    static GameServer.Account Veteran => GameServer.ServerHost.Store.Find("veteran@example.com");
+
+    static void Tap(GamePlayer player, string name) { Assert.True(player.WaitUntil(() => player.Click(name) == null)); }
+
+    /// <summary>PvP → Lost Island → the first island's enemies → Start → one card → the battle starts.</summary>
+    static int Enemy(GamePlayer player, int i)
+    {
+        Cardholder h = player.Find("m_CardHolderList" + i).GetComponent<Cardholder>();
+        return h.Card ? h.Card.Info.ID : 0;
+    }
+
+    static GamePlayer StartFirstIsland(int vipLevel)
+    {
+        var player = new GamePlayer();
+        player.Start();
+        Veteran.vipLevel = vipLevel;
+        Tap(player, "m_StartUpBtn");
+        Assert.True(player.WaitUntil(() => player.Find("m_StartBtn") != null && player.Find("m_StartBtn").activeInHierarchy));
+        Assert.Null(player.Type("m_UserNameInput", "veteran@example.com"));
+        Assert.Null(player.Type("m_PasswordInput", "veteran1"));
+        Tap(player, "m_StartBtn");
+        Tap(player, "m_SelectBtn");
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("[Home_Panel]")));
+        Tap(player, "m_PvpBtn");
+        Tap(player, "m_LostIsland");
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("m_BigMapLevelName: Lost Island")));
+        Assert.Null(player.Find("LostIslandSmallArea#2"));
+        Tap(player, "LostIslandSmallArea");
+        Assert.True(player.WaitUntil(() => Enemy(player, 2) == 2002100));
+        Assert.Equal(2001100, Enemy(player, 0));
+        Tap(player, "m_StartBtn");
+        Tap(player, "CardItem000");
+        Tap(player, "m_OkBtn");
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("[GameUI]")));
+        return player;
+    }
+
+    [Fact]
+    public void AWonIslandOpensTheNextItsRewardIsClaimedOnceAndTheVipResetRestarts()
+    {
+        GamePlayer player = StartFirstIsland(2);
+        Tap(player, "m_AutoBtn");
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("m_MapName: Imp Atoll"), 300));
+        Assert.Contains("[LostIsLand_Panel]", player.Screen());
+        Assert.Equal(70002, Veteran.lostIsland);
+        Assert.Equal(70001, Veteran.islandReward);
+
+        int coin = Veteran.coin;
+        Tap(player, "LostIslandSmallArea#2");
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("[RewardShow_Dlg]")));
+        Assert.Contains("m_NumText: ×240", player.Screen());
+        Assert.Equal(coin + 240, Veteran.coin);
+        Assert.Equal(320, Veteran.honor);
+        Tap(player, "m_CloseBtn");
+
+        // Claimed: the next tap enters the island, and a repeated claim is refused.
+        Tap(player, "LostIslandSmallArea#2");
+        Assert.True(player.WaitUntil(() => Enemy(player, 2) == 2003100));
+        Assert.DoesNotContain("[RewardShow_Dlg]", player.Screen());
+        CS_Main.Instance.g_commModule.SendMessageByGameProtocol(ProtocolGame_SendRequest.GetIslandRewardReq());
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("You have already received this reward.")));
+        Assert.Equal(coin + 240, Veteran.coin);
+
+        Tap(player, "m_OkButton");
+        Tap(player, "m_Reset");
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("Spend 10 gold to reset the Lost Island? (1 left today)")));
+        Tap(player, "m_OkButton");
+        Assert.True(player.WaitUntil(() => Veteran.lostIsland == 70001 && PlayerInfomation.Instance.LostIslandID == 70001));
+        Assert.Equal(4990, Veteran.gold);
+    }
+
+    [Fact]
+    public void ALostIslandStaysAndResetNeedsTheVipLevel()
+    {
+        GamePlayer player = StartFirstIsland(0);
+        Tap(player, "m_PauseBtn");
+        Tap(player, "m_QuitBtn");
+        Tap(player, "m_OkButton");
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("[MatchEnd_Dlg]")));
+        Tap(player, "m_OkButton");
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("[LostIsLand_Panel]"), 30));
+        Assert.Equal(70001, Veteran.lostIsland);
+        Assert.Equal(0, Veteran.islandReward);
+
+        Tap(player, "m_Reset");
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("No resets left. Spend 50 gold to reach VIP 2 for 1 resets a day?")));
+    }
+}
