@@ -28,12 +28,14 @@ public class CardEquipmentItem : MonoBehaviour
         // item.
         MenuObject.Instance.onRequestAutoEquipResult += OnResponseAutoEquipSuccess;
         MenuObject.Instance.onUninstallEquipOk += InitCardEquipmentInfo;
+        MenuObject.Instance.onPutOnEquipmentResult += OnResponseAutoEquipSuccess;
     }
 
 	private void OnDestroy()
 	{
         MenuObject.Instance.onRequestAutoEquipResult -= OnResponseAutoEquipSuccess;
         MenuObject.Instance.onUninstallEquipOk -= InitCardEquipmentInfo;
+        MenuObject.Instance.onPutOnEquipmentResult -= OnResponseAutoEquipSuccess;
 	}
 
 	private void Init()

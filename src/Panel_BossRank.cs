@@ -46,7 +46,7 @@ public class Panel_BossRank : MonoBehaviour
 		m_MyRankBtn.isEnabled = true;
 		m_TopBtn.isEnabled = false;
 		m_ELeaderboardType.Set(0);
-		CS_Main.Instance.g_commModule.SendMessageByGameProtocol(ProtocolGame_SendRequest.RequestWorldBossLeaderboard(m_ELeaderboardType,m_BossInfo.bossID,rankStart,rankEnd));
+		CS_Main.Instance.g_commModule.SendMessageByGameProtocol(ProtocolGame_SendRequest.RequestWorldBossLeaderboard(m_ELeaderboardType,m_BossInfo.dbID,rankStart,rankEnd));
 		PanelManagerCtrl.ShowWait();
 	}
 	void On_RequestOK(ELeaderboardType leaderboardType ,vectorPvPLeaderBoardInfos leadboard, int rank, int bossAttackHP)
@@ -86,7 +86,7 @@ public class Panel_BossRank : MonoBehaviour
 		m_MyRankBtn.isEnabled = false;
 		m_TopBtn.isEnabled = true;
 		m_ELeaderboardType.Set(1);
-		CS_Main.Instance.g_commModule.SendMessageByGameProtocol(ProtocolGame_SendRequest.RequestWorldBossLeaderboard(m_ELeaderboardType,m_BossInfo.bossID,rankStart,rankEnd));
+		CS_Main.Instance.g_commModule.SendMessageByGameProtocol(ProtocolGame_SendRequest.RequestWorldBossLeaderboard(m_ELeaderboardType,m_BossInfo.dbID,rankStart,rankEnd));
 		PanelManagerCtrl.ShowWait();
 	}
 	void BackDelegate(GameObject tObj)

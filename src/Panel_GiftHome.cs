@@ -15,6 +15,8 @@ public class Panel_GiftHome : MonoBehaviour
 
 	[SerializeField]
 	private XUIButton m_CloseBtn;
+	[SerializeField]
+	private XUIButton m_TimeGiftBtn;
 
 	[SerializeField]
 	private NGUICheckbox[] m_Tabs;
@@ -42,6 +44,7 @@ public class Panel_GiftHome : MonoBehaviour
 		m_Tabs[1].onStateChange += tabLevelUpDelegate;
 		m_Tabs[2].onStateChange += tabAchievementDelegate;
 		m_CloseBtn.AddClickDelegate(CloseDelegate);
+		m_TimeGiftBtn.AddClickDelegate(TimeGiftDelegate);
 		OnUpdateState();
 		// The back key closes the dialog and is unregistered in OnDestroy.
 		InputManager.Instance.Register(BackDelegate);

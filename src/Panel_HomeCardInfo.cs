@@ -45,6 +45,7 @@ public class Panel_HomeCardInfo : MonoBehaviour {
         MenuObject.Instance.onNotifyItemUpdate += OnNotifyItemUpdate;
         MenuObject.Instance.onRequestAutoEquipResult += InitCardPropertiesItemInfo;
         MenuObject.Instance.onUninstallEquipOk += InitCardPropertiesItemInfo;
+        MenuObject.Instance.onPutOnEquipmentResult += InitCardPropertiesItemInfo;
         MenuObject.Instance.onCardEvolveOK += OnCardEvolveOK;
         Init();
 	}
@@ -53,11 +54,12 @@ public class Panel_HomeCardInfo : MonoBehaviour {
         InputManager.Instance.UnRegister(IBackDelegate);
         MenuObject.Instance.onselectCaptainCardResult -= OnselectCaptainCardResult;
         MenuObject.Instance.onlinktoCardArray -= OnlinktoCardArray;
-        // Unsubscribes the same seven handlers added in Start.
+        // Unsubscribes the same eight handlers added in Start.
         MenuObject.Instance.onNotifyItemUpdate -= OnNotifyItemUpdate;
         MenuObject.Instance.onUnEquipCardArrayResult -= OnUnEquipCardArrayResult;
         MenuObject.Instance.onRequestAutoEquipResult -= InitCardPropertiesItemInfo;
         MenuObject.Instance.onUninstallEquipOk -= InitCardPropertiesItemInfo;
+        MenuObject.Instance.onPutOnEquipmentResult -= InitCardPropertiesItemInfo;
         MenuObject.Instance.onCardEvolveOK -= OnCardEvolveOK;
     }
 

@@ -48,7 +48,7 @@ public class Panel_LostIslandLevel : MonoBehaviour
 
     List<PveSmallArea> m_SmallArea = new List<PveSmallArea>();
 
-    public static bool FastIntoMap = false;
+    public static bool FastIntoMap { get { return Panel_PveLevel.FastIntoMap; } set { Panel_PveLevel.FastIntoMap = value; } }
 
     void Start()
     {

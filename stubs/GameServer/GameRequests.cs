@@ -78,12 +78,14 @@ namespace GameServer
         void GetDayeReward(int dayID)
         {
             List<KeyValuePair<int, int>> items = RowItems("DayReward.Serial", dayID, 1, 2).ToList();
-            int error = items.Count == 0 ? EServerErrorType.eDayRewardError_NotComplete : me.dayRewardsTaken.Contains(dayID) ? EServerErrorType.eDayRewardError_AlreadyGet
-                : me.loginDays < dayID ? EServerErrorType.eDayRewardError_NotComplete : EServerError.OPERATE_SUCCESS;
+            // One day of the calendar a login day, in order.
+            int error = items.Count == 0 ? EServerErrorType.eDayRewardError_NotComplete : me.dayRewardsTaken.Contains(dayID) || me.dayRewardDate == RewardDay() ? EServerErrorType.eDayRewardError_AlreadyGet
+                : me.loginDays < dayID || dayID != me.dayRewardsTaken.Count + 1 ? EServerErrorType.eDayRewardError_NotComplete : EServerError.OPERATE_SUCCESS;
             vectorInt ids = new vectorInt();
             if (error == EServerError.OPERATE_SUCCESS)
             {
                 me.dayRewardsTaken.Add(dayID);
+                me.dayRewardDate = RewardDay();
                 // A VIP level at or above the row's VipDouble (when set) doubles the count.
                 ids = GrantAll(Tables.Rows("DayReward.Serial").Where(r => Tables.Int(r, 0) == dayID).Select(r =>
                     new KeyValuePair<int, int>(Tables.Int(r, 1), Tables.Int(r, 2) * (Tables.Int(r, 3) > 0 && me.vipLevel >= Tables.Int(r, 3) ? 2 : 1))));
@@ -111,7 +113,7 @@ namespace GameServer
         void GetMailAll(long mailID)
         {
             Mail m = me.mails.FirstOrDefault(x => x.id == mailID);
-            if (m == null) { Send("On_GetMailAllResult", mailID, E(EServerErrorType.eMailError_MailNotExist)); return; }
+            if (m == null || m.items.Count == 0) { Send("On_GetMailAllResult", mailID, E(m == null ? EServerErrorType.eMailError_MailNotExist : EServerErrorType.eMailError_MailStateError)); return; }
             foreach (Item i in m.items) Grant(i.id, i.count);
             m.items.Clear();
             m.read = true;
@@ -156,8 +158,8 @@ namespace GameServer
             List<int> cards = srcSlots.Cast<int>().ToList(), places = dstSlots.Cast<int>().ToList();
             List<int> used = cards.Where(s => s > 0).ToList();
             bool valid = d != null && srcBagID == BagCard && cards.Count == places.Count && places.All(p => p >= 0 && p < TeamPlaces)
-                && used.All(IsTeamCard) && used.Distinct().Count() == used.Count && used.Count > 0;
-            if (!valid) { Send("On_linktoCardArrayResult", E(EServerErrorType.eItemError_CardSlot_NoExist)); return; }
+                && used.All(IsTeamCard) && used.Count > 0;
+            if (!valid || used.Distinct().Count() != used.Count) { Send("On_linktoCardArrayResult", E(valid ? EServerErrorType.eItemError_AlreadyAdded : EServerErrorType.eItemError_CardSlot_NoExist)); return; }
             for (int i = 0; i < places.Count; i++) d.slots[places[i]] = cards[i] > 0 ? cards[i] : 0;
             if (d.slots.All(s => s == 0)) d.slots[places[0]] = used[0];
             TeamChanged(dstBagID, d);
@@ -187,12 +189,15 @@ namespace GameServer
             Send("On_UnEquipCardArrayResult", Ok);
         }
 
+        /// <summary>The default team is team 1 (the one PvE and the home screen use): the chosen team swaps places with it.</summary>
         void selectDefCardArray(int teamID)
         {
             Deck d = teamID == GameEnum.DefTeamID ? null : Team(teamID);
             if (d == null || d.slots.All(s => s == 0)) { Send("On_selectDefCardArrayResult", E(EServerErrorType.eItemError_Cardset_NoExist)); return; }
-            me.decks[GameEnum.DefTeamID] = new Deck { slots = new List<int>(d.slots), captain = d.captain };
-            TeamChanged(GameEnum.DefTeamID, me.decks[GameEnum.DefTeamID]);
+            me.decks[teamID] = Team(1);
+            me.decks[1] = d;
+            TeamChanged(teamID, me.decks[teamID]);
+            TeamChanged(1, d);
             Send("On_selectDefCardArrayResult", Ok);
         }
     }

@@ -104,8 +104,8 @@ namespace GameServer
                 Worn(cardBagSlot).Remove(part.Get());
                 piece.slot = Account.NextSlot(me.equipment);
                 me.equipment.Add(piece);
-                SendPiece(piece, null);
-                SendPiece(piece, card);
+                Send("On_NotifyItemUpdate", BagEquipment, ItemInfo(piece));
+                SendCard(card);
             }
             Send("On_UninstallEquipResult", E(error));
         }

@@ -30,8 +30,6 @@ namespace GameServer
             return Tables.Rows("maplist.basic").Where(r => Tables.Int(r, 2) == GameEnum.LostIsLandMapID).Select(r => Tables.Int(r, 0)).DefaultIfEmpty(0).Min();
         }
 
-        int Island() { if (me.lostIsland == 0) me.lostIsland = FirstIsland(); return me.lostIsland; }
-
         /// <summary>The monsters of an island's waves as the cards they are (monster.Basic CardID and Level); none past the chain's end.</summary>
         static List<Item> Enemies(int island)
         {
@@ -57,7 +55,7 @@ namespace GameServer
         void CreateIslandGame()
         {
             vectorItemInfos v = new vectorItemInfos();
-            List<Item> enemies = Enemies(Island());
+            List<Item> enemies = Enemies(me.lostIsland);
             foreach (Item c in enemies) v.Add(ItemInfo(c));
             int error = me.level < GameEnum.OPEN_LostIsland_LEVEL ? EServerErrorType.eGS_LevelNotMatch : enemies.Count == 0 ? EServerErrorType.eGS_MapError : EServerError.OPERATE_SUCCESS;
             Send("On_CreateIslandGameResult", v, E(error));
@@ -72,7 +70,7 @@ namespace GameServer
         /// <summary>A won island owes its reward and opens the next one.</summary>
         void StartIslandGame()
         {
-            int island = Island();
+            int island = me.lostIsland;
             List<Item> enemies = Enemies(island);
             int error = enemies.Count == 0 ? EServerErrorType.eGS_MapError : me.islandReward != 0 ? EServerErrorType.eGS_MapError
                 : islandAttack.Count == 0 ? EServerErrorType.eItemError_CardSlot_NoExist : EServerError.OPERATE_SUCCESS;

@@ -18,7 +18,7 @@ namespace GameServer
     public partial class Account
     {
         public int pvpRank, pvpMoney, pvpShopState;
-        public long pvpNextTime, pvpRewardTime;
+        public long pvpRewardTime;
         public string pvpDay = "";
         public List<PvpReport> pvpReports = new List<PvpReport>();
     }
@@ -76,7 +76,6 @@ namespace GameServer
         {
             PvpDay(me);
             Send("On_UpdatePvpLeftNum", me.pvpLeftNum);
-            Send("On_UpdatePvpLeftTime", (int)me.pvpNextTime);
             Send("On_UpdatePvpMoney", (uint)me.pvpMoney);
             SendReports();
             Send("On_RequestPvPRankResult", Rank(me), RankReward(), RankRate(me.pvpRank));
@@ -126,7 +125,7 @@ namespace GameServer
                 o.nickname = a.nickname;
                 o.level = a.level;
                 o.rank = Rank(a);
-                o.winRate = 0;
+                o.winRate = a.pvpReports.Count == 0 ? 0 : 100 * a.pvpReports.Count(r => r.attack == r.win) / a.pvpReports.Count;
                 o.defBag.leaderSlot = a.decks[GameEnum.DefTeamID].captain;
                 foreach (Item c in DefenceCards(a)) o.defBag.iteminfos.Add(ItemInfo(c));
                 v.Add(o);
@@ -234,9 +233,8 @@ namespace GameServer
         /// <summary>No cooldown runs between battles here; skipping one still costs its gold.</summary>
         void SkipPvPCooldownRequest()
         {
-            if (me.gold < GameEnum.PVPResetCoolDownGold) { Send("On_SkipPvPCooldownResult", E(EServerError.BAG_MONEY_GOLD_NOT_ENOUGH), (int)me.pvpNextTime); return; }
+            if (me.gold < GameEnum.PVPResetCoolDownGold) { Send("On_SkipPvPCooldownResult", E(EServerError.BAG_MONEY_GOLD_NOT_ENOUGH), 0); return; }
             me.gold -= GameEnum.PVPResetCoolDownGold;
-            me.pvpNextTime = 0;
             SendMoney();
             Send("On_SkipPvPCooldownResult", Ok, 0);
         }

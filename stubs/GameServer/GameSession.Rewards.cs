@@ -53,7 +53,7 @@ namespace GameServer
             mapCompletedAchievement done = new mapCompletedAchievement();
             foreach (string[] a in Tables.Rows("achievement.basic"))
             {
-                progress[Tables.Int(a, 6)] = new CriteriaProgress { ID = Tables.Int(a, 6), counter = Criteria(a) };
+                progress[Entry(a)] = new CriteriaProgress { ID = Entry(a), counter = Criteria(a) };
                 if (me.achievementsDone.Contains(Tables.Int(a, 0))) done[Tables.Int(a, 0)] = new SCompletedAchievementInfo { rewardflag = me.achievementsTaken.Contains(Tables.Int(a, 0)) };
             }
             Send("On_SendmapCriteriaProgress", progress);
@@ -95,6 +95,9 @@ namespace GameServer
             Send("On_CommitMissionAck", missionID, E(error));
         }
 
+        /// <summary>The progress key: CriteriaEntry, raised to 1 as the client reads it.</summary>
+        static int Entry(string[] a) { return Math.Max(1, Tables.Int(a, 6)); }
+
         /// <summary>achievement.basic CriteriaType 1: map CriteriaEntry cleared; 2: cards owned.</summary>
         int Criteria(string[] a)
         {
@@ -112,7 +115,7 @@ namespace GameServer
             foreach (string[] a in Tables.Rows("achievement.basic").Where(a => !me.achievementsDone.Contains(Tables.Int(a, 0))))
             {
                 int counter = Criteria(a);
-                Send("On_UpdateCriteriaProgress", new CriteriaProgress { ID = Tables.Int(a, 6), counter = counter });
+                Send("On_UpdateCriteriaProgress", new CriteriaProgress { ID = Entry(a), counter = counter });
                 if (counter < Math.Max(1, Tables.Int(a, 9))) continue;
                 me.achievementsDone.Add(Tables.Int(a, 0));
                 Send("On_SendCompleteAchievement", Ok, Tables.Int(a, 0), false, Tables.Int(a, 13));

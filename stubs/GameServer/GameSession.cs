@@ -28,11 +28,11 @@ namespace GameServer
             while ((p = ProtocolCodec.ReadFrame(stream, out channel)) != null)
             {
                 string name = new Packet(p.ToArray()).ReadString();
-                if (channel != ProtocolCodec.GameChannel) { Console.Error.WriteLine("server: battle request not handled: " + name); continue; }
+                Type requests = channel == ProtocolCodec.GameChannel ? typeof(ProtocolGame_SendRequest) : typeof(ProtocolBattle_SendRequest);
                 bool ok = false;
                 lock (store.Lock)
                 {
-                    try { ok = (loggedIn || Open.Contains(name)) && ProtocolCodec.Dispatch(p, this, typeof(ProtocolGame_SendRequest)) != null; }
+                    try { ok = (loggedIn || Open.Contains(name)) && ProtocolCodec.Dispatch(p, this, requests) != null; }
                     catch (MissingMethodException) { }
                     catch (Exception e) when (!(e is IOException)) { Console.Error.WriteLine("server: " + name + ": " + e); ok = true; }
                 }
@@ -140,20 +140,14 @@ namespace GameServer
             SendMoney();
             SendEnergy();
             SendSkillPoint();
-            SVipInfo vip = B<SVipInfo>();
-            vip.vipLevel = me.vipLevel;
-            Send("On_UpdateVIPInfo", vip);
-            Send("On_UpdateFreeDrawCount", 0);
-            Send("On_UpdateFirstCharge", new mapIntInt());
-            Send("On_UpdateMonthCardLeftDay", 0);
+            ShopLogin();
             vectorInt push = new vectorInt();
             for (int i = 0; i < 9; i++) push.Add(i < me.pushSettings.Count ? me.pushSettings[i] : 0);
             Send("On_UpdatePushNotificationNum", push);
             Send("On_UpdateMapLevelInfo", new mapIntInt());
             Send("On_UpdateMapSwithData", new IDSMapSwithDataMap());
-            Send("On_SendLeftTimeMap", new keyValueInfoMap());
             Send("On_UpdateLostIslandLevel", me.lostIsland, 0);
-            Send("On_SendExpeditionData", new MapExpeditionReset(), B<SExpeditionTaskDB>());
+            SendExpeditionData();
             Send("On_UpdateAccountDetailsInfo", Details());
         }
 
@@ -174,6 +168,10 @@ namespace GameServer
             d.skillPoint = me.skillPoint;
             d.lastUpdateSkillPoint = (ulong)me.skillPointTime;
             d.pvpRank = -1;
+            BossDay();
+            PvpDay(me);
+            d.bossLeftNum = me.bossLeftNum;
+            d.pvpLeftNum = me.pvpLeftNum;
             return d;
         }
 
@@ -251,8 +249,7 @@ namespace GameServer
         // ---- the nine requests sent after the account details ----
         void RequestMapStarInfo()
         {
-            Send("On_UpdateMapStarRewardData", new StarRewardDataMap());
-            Send("On_SendMapStarRewardInfo", new StarRewardMap());
+            SendStarChests();
             mapIntInt stars = new mapIntInt();
             foreach (KeyValuePair<int, int> s in me.stars) stars[s.Key] = s.Value;
             Send("On_SendMapStarInfo", stars);
@@ -278,19 +275,13 @@ namespace GameServer
         void GetRelationData()
         {
             SRelationInfo r = B<SRelationInfo>();
-            r.friendMaxNum = 10 + me.level / 2;
-            foreach (Account f in me.friends.Select(store.Find).Where(x => x != null))
-            {
-                SFriendInfo fi = B<SFriendInfo>();
-                fi.account = f.account;
-                fi.nickname = f.nickname;
-                fi.level = f.level;
-                fi.serverName = store.Seed.serverName;
-                Item leader = Leader(f);
-                if (leader != null) fi.cardInfo.cardinfo = ItemInfo(leader);
-                r.friendMap[f.account] = fi;
-            }
+            r.friendMaxNum = MaxFriends(me);
+            r.getEnergyNum = GotToday(me);
+            foreach (Account f in me.friends.Select(store.Find).Where(x => x != null)) r.friendMap[f.account] = FriendInfo(f, me);
+            foreach (Account a in me.applicants.Select(store.Find).Where(x => x != null)) r.beApplyMap[a.account] = ApplyInfo(a);
             r.curFriendNum = r.friendMap.Count;
+            r.curBeApplyNum = r.beApplyMap.Count;
+            GoOnline();
             Send("On_GetRelationDataResult", r);
         }
 
@@ -318,9 +309,6 @@ namespace GameServer
             Send("On_GetPveMapCountInfoResult", c);
         }
 
-        /// <summary>No daily missions are tracked for the accounts here: the list is empty.</summary>
-        void MissionListReq() { Send("On_MissionListAck", new vectorSAcceptMissionRelate()); }
-
         /// <summary>levelupReward.reward: flag 0 not reached, 1 reached and not taken, 2 taken.</summary>
         void requestLevelupRewardList()
         {
@@ -336,7 +324,7 @@ namespace GameServer
             Send("On_SendLevelupRewardList", v);
         }
 
-        /// <summary>DayReward.Serial: day n is waiting (1) once the account has logged in on n days, 2 when taken.</summary>
+        /// <summary>DayReward.Serial: the next day is waiting (1) once the account has logged in on that many days and took none today, 2 when taken.</summary>
         void requestDailyRewardList()
         {
             SDayReward d = B<SDayReward>();
@@ -345,7 +333,7 @@ namespace GameServer
                 mapIntInt items = new mapIntInt();
                 foreach (string[] r in g) items[Tables.Int(r, 1)] = Tables.Int(r, 2);
                 d.itemInfoSimpleMap[g.Key] = items;
-                d.DayRewardSimple.dayRewardStatusVec.Add(me.dayRewardsTaken.Contains(g.Key) ? 2 : me.loginDays >= g.Key ? 1 : 0);
+                d.DayRewardSimple.dayRewardStatusVec.Add(me.dayRewardsTaken.Contains(g.Key) ? 2 : me.loginDays >= g.Key && g.Key == me.dayRewardsTaken.Count + 1 && me.dayRewardDate != RewardDay() ? 1 : 0);
             }
             Send("On_SendDailyRewardList", d);
         }

@@ -72,6 +72,7 @@ public class GamePlayer
                 Load("Scenes/GameUI", ui);
                 roots.Add(Load("Scenes/VFXManager", null));
                 roots.Add(Load("Scenes/MainGameUnity", null));
+                roots.Add(Root("BattleArt", typeof(BattleArt)));
                 break;
         }
         // Unity wakes a scene's objects when it is loaded: here in the order of the list.

@@ -5,6 +5,8 @@ public static class Program
 {
     public static void Main()
     {
+        // Saved settings (PlayerPrefs) stay beside the program from one launch to the next, as on a device.
+        UnityEngine.EngineHost.PersistentPath = System.IO.Path.Combine(AppContext.BaseDirectory, "PlayerData");
         var player = new GamePlayer();
         player.Start();
         Console.Write(player.Screen());

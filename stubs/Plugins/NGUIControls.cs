@@ -221,6 +221,8 @@ public class NGUIInput : MonoBehaviour
         {
             string s = value ?? "";
             mText = maxChars > 0 && s.Length > maxChars ? s.Substring(0, maxChars) : s;
+            NGUILabel label = GetComponentInChildren<NGUILabel>(); // the input's label shows its text
+            if (label != null) label.text = mText;
         }
     }
 

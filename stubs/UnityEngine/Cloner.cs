@@ -257,6 +257,9 @@ namespace UnityEngine
                     if (ft.IsArray) f.SetValue(comp, items);
                     else { var list = (IList)Activator.CreateInstance(ft); foreach (object x in items) list.Add(x); f.SetValue(comp, list); }
                 }
+                // Unity gives a serialized list or array of plain values an empty one, never null.
+                else if ((et.IsPrimitive || et.IsEnum || et == typeof(string)) && f.GetValue(comp) == null)
+                    f.SetValue(comp, ft.IsArray ? Array.CreateInstance(et, 0) : Activator.CreateInstance(ft));
             }
         }
 

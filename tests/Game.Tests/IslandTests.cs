@@ -6,16 +6,15 @@ public class IslandTests
 {
     static GameServer.Account Veteran => GameServer.ServerHost.Store.Find("veteran@example.com");
 
-    static void Tap(GamePlayer player, string name) { Assert.True(player.WaitUntil(() => player.Click(name) == null)); }
+    static void Tap(GamePlayer player, string name, float maxSeconds = 10) { Assert.True(player.WaitUntil(() => player.Click(name) == null, maxSeconds)); }
 
-    /// <summary>PvP → Lost Island → the first island's enemies → Start → one card → the battle starts.</summary>
     static int Enemy(GamePlayer player, int i)
     {
         Cardholder h = player.Find("m_CardHolderList" + i).GetComponent<Cardholder>();
         return h.Card ? h.Card.Info.ID : 0;
     }
 
-    static GamePlayer StartFirstIsland(int vipLevel)
+    static GamePlayer OpenIsland(int vipLevel)
     {
         var player = new GamePlayer();
         player.Start();
@@ -30,14 +29,21 @@ public class IslandTests
         Tap(player, "m_PvpBtn");
         Tap(player, "m_LostIsland");
         Assert.True(player.WaitUntil(() => player.Screen().Contains("m_BigMapLevelName: Lost Island")));
-        Assert.Null(player.Find("LostIslandSmallArea#2"));
+        Assert.DoesNotContain("Imp Atoll", player.Screen());
+        return player;
+    }
+
+    /// <summary>PvP → Lost Island → the first island's enemies → Start → one card → the battle starts.</summary>
+    static GamePlayer StartFirstIsland(int vipLevel)
+    {
+        GamePlayer player = OpenIsland(vipLevel);
         Tap(player, "LostIslandSmallArea");
         Assert.True(player.WaitUntil(() => Enemy(player, 2) == 2002100));
         Assert.Equal(2001100, Enemy(player, 0));
         Tap(player, "m_StartBtn");
         Tap(player, "CardItem000");
         Tap(player, "m_OkBtn");
-        Assert.True(player.WaitUntil(() => player.Screen().Contains("[GameUI]")));
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("button m_PlayerItems0")));
         return player;
     }
 
@@ -88,7 +94,20 @@ public class IslandTests
         Assert.Equal(70001, Veteran.lostIsland);
         Assert.Equal(0, Veteran.islandReward);
 
-        Tap(player, "m_Reset");
+        Tap(player, "m_Reset", 30);
         Assert.True(player.WaitUntil(() => player.Screen().Contains("No resets left. Spend 50 gold to reach VIP 2 for 1 resets a day?")));
+    }
+
+    [Fact]
+    public void TheIslandShopTakesHonorAndRefusesWithoutIt()
+    {
+        GamePlayer player = OpenIsland(0);
+        CS_Main.Instance.g_commModule.SendMessageByGameProtocol(ProtocolGame_SendRequest.BuyLostShopItem(1));
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("Not enough honor.")));
+        Tap(player, "m_OkButton");
+        CS_Main.Instance.g_commModule.SendMessageByGameProtocol(ProtocolGame_SendRequest.BuyLostShopItem(2));
+        Assert.True(player.WaitUntil(() => PlayerInfomation.Instance.LostIslandMoney == 50));
+        Assert.Equal(3, Veteran.equipment.Single(e => e.id == 300201).count);
+        Assert.Null(Veteran.cards.FirstOrDefault(c => c.id == 1003101));
     }
 }

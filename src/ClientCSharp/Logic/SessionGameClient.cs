@@ -320,6 +320,12 @@ namespace ClientCSharp.Logic
         public void On_GetBossListResult(SBossInfo curBoss, SBossInfo nextBoss)
         {
             LogManager.Log_Debug(string.Format("On_GetBossListResult {0} {1} {2} {3}", curBoss.bossID, curBoss.leftHP, nextBoss.bossID, nextBoss.leftHP));
+            mapBossInfo bossMap = new mapBossInfo();
+            bossMap[curBoss.dbID] = curBoss;
+            bossMap[nextBoss.dbID] = nextBoss;
+            mapInt64Int64 bossHPMap = new mapInt64Int64();
+            bossHPMap[curBoss.dbID] = curBoss.leftHP;
+            MenuObject.Instance.On_GetBossListResult(bossMap, bossHPMap);
             // When the current boss has no HP left, the next boss is shown instead.
             if (curBoss.leftHP <= 0)
                 curBoss = nextBoss;
@@ -743,6 +749,7 @@ namespace ClientCSharp.Logic
             PlayerInfomation.Instance.isGotten = detailsinfo.isGotten;
             // Follow-up requests go out only after the account fields are stored, so the replies
             // find the player state filled in.
+            AchievementManager.Init();
             CS_Main.Instance.g_commModule.SendMessageByGameProtocol(ProtocolGame_SendRequest.RequestMapStarInfo());
             CS_Main.Instance.g_commModule.SendMessageByGameProtocol(ProtocolGame_SendRequest.RequestDayOnlineRewardInfo());
             CS_Main.Instance.g_commModule.SendMessageByGameProtocol(ProtocolGame_SendRequest.GetRelationData());

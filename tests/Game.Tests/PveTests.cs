@@ -1,0 +1,96 @@
+using System.Linq;
+using Xunit;
+
+// The PvE map (issue 13), typed into the Player as the existing account: stages, energy, sweeps, star chests.
+public class PveTests
+{
+    internal static GameServer.Account Veteran => GameServer.ServerHost.Store.Find("veteran@example.com");
+
+    /// <summary>Clicks name once the screen takes input (dialogs lock it while they open).</summary>
+    internal static void Tap(GamePlayer player, string name) => Assert.True(player.WaitUntil(() => player.Click(name) == null, 5), name);
+
+    /// <summary>Logs in as the veteran and opens chapter 1 of the normal maps (Menu_PveLevel).</summary>
+    internal static GamePlayer OpenChapter()
+    {
+        var player = new GamePlayer();
+        player.Start();
+        Tap(player, "m_StartUpBtn");
+        Assert.True(player.WaitUntil(() => player.Find("m_UserNameInput") != null));
+        Assert.Null(player.Type("m_UserNameInput", "veteran@example.com"));
+        Assert.Null(player.Type("m_PasswordInput", "veteran1"));
+        Tap(player, "m_StartBtn");
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("[ServerList_Dlg]")));
+        Tap(player, "m_SelectBtn");
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("[Home_Panel]")));
+        Tap(player, "m_PveBtn");
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("[PVEHome_Panel]")));
+        Tap(player, "989899");
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("PveSmallArea#1"), 5));
+        player.Wait(1);
+        return player;
+    }
+
+    /// <summary>Opens a stage's details on the chapter map.</summary>
+    internal static void Stage(GamePlayer player, int k)
+    {
+        Tap(player, "PveSmallArea#" + k);
+        player.Wait(1);
+    }
+
+    [Fact]
+    public void AStageShowsItsCostAndStartingItTakesTheEnergyAndLoadsTheBattle()
+    {
+        GamePlayer player = OpenChapter();
+        Stage(player, 1);
+        string screen = player.Screen();
+        Assert.Contains("m_HopLab: 5", screen);
+        Assert.Contains("Coins: 100", screen);
+        Tap(player, "m_StartBtn");
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("[GameUI]"), 10));
+        Assert.Equal(65, Veteran.energy);
+    }
+
+    [Fact]
+    public void StartingWithoutEnergyOffersToBuyEnergy()
+    {
+        GamePlayer player = OpenChapter();
+        lock (GameServer.ServerHost.Store.Lock) Veteran.energy = 2;
+        Stage(player, 1);
+        Tap(player, "m_StartBtn");
+        player.Wait(2);
+        Assert.Contains("[Popup", player.Screen());
+        Assert.DoesNotContain("scene Menu_Battle", player.Screen());
+        Assert.Equal(2, Veteran.energy);
+    }
+
+    [Fact]
+    public void ASweepOfAThreeStarStageGivesItsRewardsAndIsRefusedBelowThreeStars()
+    {
+        GamePlayer player = OpenChapter();
+        Stage(player, 1);
+        Tap(player, "m_PurgeBtn");
+        Tap(player, "m_PurgeSD01");
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("[SweepReward_Dlg]")));
+        Assert.Equal(65, Veteran.energy);
+        Assert.Equal(19, Veteran.bank.First(i => i.id == 9999).count);
+
+        // The map offers Sweep only for three stars; the server checks its own record again.
+        lock (GameServer.ServerHost.Store.Lock) Veteran.stars[10101] = 2;
+        Tap(player, "m_Again");
+        player.Wait(1);
+        Assert.Equal(19, Veteran.bank.First(i => i.id == 9999).count);
+        Assert.Equal(65, Veteran.energy);
+    }
+
+    [Fact]
+    public void TheStarChestIsClaimedOnce()
+    {
+        GamePlayer player = OpenChapter();
+        Tap(player, "m_GiftBoxBtn");
+        Assert.Contains("4 Star Reward", player.Screen());
+        Tap(player, "m_OK");
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("m_RewardStarNum: 8")));
+        Assert.Equal(55, Veteran.bank.First(i => i.id == 8001).count);
+        Assert.Equal(new[] { 1 }, Veteran.starChests[10100]);
+    }
+}
