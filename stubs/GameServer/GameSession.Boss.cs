@@ -111,13 +111,12 @@ namespace GameServer
         }
 
         /// <summary>Lowers the boss's health by the damage (not below 0) and adds what it took to the player's ranking.</summary>
-        static long BossHit(Account a, Boss b, long damage)
+        static void BossHit(Account a, Boss b, long damage)
         {
             damage = Math.Min(Math.Max(damage, 0), b.hp);
             b.hp -= damage;
             long had;
             a.bossDamage[b.dbID] = (a.bossDamage.TryGetValue(b.dbID, out had) ? had : 0) + damage;
-            return damage;
         }
 
         /// <summary>The fight as the client recorded it, played again: the boss health it took.</summary>

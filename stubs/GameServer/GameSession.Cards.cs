@@ -50,22 +50,22 @@ namespace GameServer
             i.count -= n;
             if (i.count > 0) { Send("On_NotifyItemUpdate", bagId, ItemInfo(i)); return; }
             BagList(bagId).Remove(i);
-            me.fruits.Remove(i.slot);
+            if (bagId == BagCard) me.fruits.Remove(i.slot);
             Send("On_NotifyItemDestroy", bagId, (uint)i.slot);
         }
 
         bool InTeam(int slot) { return me.decks.Values.Any(d => d.slots.Contains(slot)); }
 
         // ---- level up by feeding cards ----
-        /// <summary>Each fed card gives its HP as experience and costs as many coins; cardlevel.basic gives the
-        /// experience of each level, and a card does not pass the player's level.</summary>
+        /// <summary>Each fed experience card (card.General Type 1) gives its HP as experience and costs as many coins;
+        /// cardlevel.basic gives the experience of each level, and a card does not pass the player's level.</summary>
         void LevelUpCard(byte bagID, uint slot, VectorItemSlotCount materials)
         {
             Item card = bagID == BagCard ? Card((int)slot) : null;
             List<KeyValuePair<Item, int>> fed = materials.Cast<SItemSlotCount>().Select(m => new KeyValuePair<Item, int>(me.cards.FirstOrDefault(c => c.slot == m.slot), m.count)).ToList();
             int exp = fed.Sum(f => f.Key == null ? 0 : Stat(f.Key, 7) * f.Value);
             int error = card == null ? EServerErrorType.eItemError_CardSlot_NoExist
-                : fed.Count == 0 || fed.Any(f => f.Key == null || f.Key == card || f.Value <= 0 || f.Value > f.Key.count || ItemType(f.Key.id) != 1 || InTeam(f.Key.slot)) ? EServerErrorType.eItemError_Card_Levelup_param
+                : fed.Count == 0 || fed.Any(f => f.Key == null || f.Key == card || f.Value <= 0 || f.Value > f.Key.count || Tables.Int(CardGeneral(f.Key.id) ?? new string[0], 6) != 1 || InTeam(f.Key.slot)) ? EServerErrorType.eItemError_Card_Levelup_param
                 : card.level >= me.level ? EServerErrorType.eItemError_Card_Maxlevel
                 : me.coin < exp ? EServerError.BAG_MONEY_WOLD_NOT_ENOUGH : EServerError.OPERATE_SUCCESS;
             if (error != EServerError.OPERATE_SUCCESS) { Send("On_LevelUpCardResult", E(error), 0); return; }

@@ -80,7 +80,7 @@ namespace GameServer
             else Push(a, "On_sendServerMineHoleListResult", v, MineManage(a));
         }
 
-        MineHoleInviteInfo InviteInfo(MineInvite i)
+        MineHoleInviteInfo InviteInfo(MineInvite i, Account to)
         {
             Account from = store.Find(i.from);
             Mine m = from == null ? null : from.mines.FirstOrDefault(x => x.id == i.mine);
@@ -90,7 +90,7 @@ namespace GameServer
             s.mineType = new EMineHoleType(m == null ? 0 : m.type);
             s.mineProduceType = new EMineHoleProduceType(m == null ? 0 : m.produce);
             s.inviteAccount = i.from;
-            s.beInviterAccount = me.account;
+            s.beInviterAccount = to.account;
             return s;
         }
 
@@ -99,7 +99,7 @@ namespace GameServer
         {
             SendMines(me);
             vectorMineHoleInviteInfo v = new vectorMineHoleInviteInfo();
-            foreach (MineInvite i in me.mineInvites) v.Add(InviteInfo(i));
+            foreach (MineInvite i in me.mineInvites) v.Add(InviteInfo(i, me));
             Send("On_sendMyMineHoleInviteInfoList", v);
         }
 
@@ -181,10 +181,7 @@ namespace GameServer
                 MineInvite inv = new MineInvite { id = ++mineIds, mine = mineID, from = me.account };
                 f.mineInvites.Add(inv);
                 vectorMineHoleInviteInfo v = new vectorMineHoleInviteInfo();
-                Account was = me;
-                me = f;
-                v.Add(InviteInfo(inv));
-                me = was;
+                v.Add(InviteInfo(inv, f));
                 Push(f, "On_RecvNewMineInvite", v);
             }
         }

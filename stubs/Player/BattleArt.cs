@@ -1,6 +1,7 @@
 // Stand-in for the battle art the Player has no files of (a part of the Menu_Battle scene): the models'
 // animation groups (GamePrefab's list, and on each loaded model a child named after its group carrying
-// the clips) and the animation events the attack clips raise halfway (AgentAnimation's receivers).
+// the clips) and the animation events the attack clips raise halfway (AgentAnimation's receivers); it wakes
+// the battle (MainGameUnity) in its first frame, once the interface has started.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -14,6 +15,7 @@ public class BattleArt : MonoBehaviour
         anim = typeof(AgentUnity).GetField("m_Anim", Private);
     static readonly string[] attacks = { "Clip_Attack1", "Clip_Attack2", "Clip_Attack_Summon" };
     readonly HashSet<AnimationState> fired = new HashSet<AnimationState>();
+    public GameObject game;
 
     /// <summary>One group a model bundle: its name after the prefix (CH_TideKnight: TideKnight).</summary>
     void Awake()
@@ -24,6 +26,7 @@ public class BattleArt : MonoBehaviour
 
     void Update()
     {
+        if (game != null && !game.activeSelf) game.SetActive(true);
         if (MainGameUnity.instance == null) return;
         foreach (AgentUnity a in MainGameUnity.instance.agentDict.Values.ToList())
         {

@@ -71,8 +71,10 @@ public class GamePlayer
             case "Menu_Battle":
                 Load("Scenes/GameUI", ui);
                 roots.Add(Load("Scenes/VFXManager", null));
-                roots.Add(Load("Scenes/MainGameUnity", null));
-                roots.Add(Root("BattleArt", typeof(BattleArt)));
+                // The battle wakes once the interface has started (a replay builds its cards in MainGameUnity.Awake).
+                GameObject art = Root("BattleArt", typeof(BattleArt));
+                art.GetComponent<BattleArt>().game = Load("Scenes/MainGameUnity", null);
+                roots.Add(art);
                 break;
         }
         // Unity wakes a scene's objects when it is loaded: here in the order of the list.
@@ -160,6 +162,7 @@ public class GamePlayer
         switch (w.Length == 0 ? "show" : w[0])
         {
             case "click": note = w.Length < 2 ? "usage: click NAME" : Click(string.Join(" ", w.Skip(1))); break;
+            case "drag": note = w.Length < 3 ? "usage: drag FROM TO" : Drag(w[1], w[2]); break;
             case "type": note = w.Length < 2 ? "usage: type NAME TEXT" : Type(w[1], w.Length > 2 ? w[2] : ""); break;
             case "wait":
                 if (w.Length < 2 || !float.TryParse(w[1], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out float s)) note = "usage: wait SECONDS";
@@ -168,7 +171,7 @@ public class GamePlayer
             case "back": Input.PressKey(KeyCode.Escape); Frames(SettleFrames, true); break;
             case "show": break;
             case "quit": EngineHost.QuitRequested = true; return "bye";
-            default: note = "unknown command: " + w[0] + " (click, type, wait, back, show, quit)"; break;
+            default: note = "unknown command: " + w[0] + " (click, type, drag, wait, back, show, quit)"; break;
         }
         return (note != null ? note + "\n" : "") + Screen();
     }
@@ -186,6 +189,27 @@ public class GamePlayer
         if (target == null) return index > 0 ? "no button " + name : name + " is disabled";
         if (!Enabled(target)) return name + " is disabled";
         target.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+        Frames(SettleFrames, true);
+        return null;
+    }
+
+    /// <summary>A flick in the battle from the ball (FROM) to an enemy (TO: its health bar or model), released over
+    /// the enemy's place; null when thrown, else why not. The engine stand-in casts no rays, so the press on the
+    /// ball and the place the drag ends on are handed to FlickControl as its Update would find them.</summary>
+    public string Drag(string from, string to)
+    {
+        var flick = UnityEngine.Object.FindObjectOfType(typeof(FlickControl)) as FlickControl;
+        GameObject f = Find(from), t = Find(to);
+        if (flick == null || !flick.CanFlick || f == null) return "nothing to flick from " + from;
+        const System.Reflection.BindingFlags Private = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
+        IngameHealthBar bar = t == null ? null : t.GetComponent<IngameHealthBar>();
+        AgentUnity agent = t == null ? null : bar != null ? (AgentUnity)typeof(IngameHealthBar).GetField("m_Agent", Private).GetValue(bar) : t.GetComponentInParent<AgentUnity>();
+        SpawnPointUnity slot = agent == null || agent.Agent.teamId == 0 ? null : agent.GetComponentInParent<SpawnPointUnity>();
+        if (slot == null) return "no enemy " + to;
+        typeof(FlickControl).GetField("m_Nearest", Private).SetValue(flick, slot);
+        typeof(FlickControl).GetField("m_startFlick", Private).SetValue(flick, true);
+        Input.SetMouseButton(0, true);
+        Input.SetMouseButton(0, false);
         Frames(SettleFrames, true);
         return null;
     }

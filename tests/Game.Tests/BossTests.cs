@@ -32,13 +32,20 @@ public class BossTests
     }
 
     [Fact]
-    public void TheRaidTabShowsTheBossAndAnAttackTakesAnAttemptAndStartsTheFight()
+    public void TheRaidTabShowsTheBossAndItsBoardAndAnAttackTakesAnAttempt()
     {
         GamePlayer player = OpenRaid();
         string screen = player.Screen();
         Assert.Contains("m_BossLevel: Lv.10", screen);
         Assert.Contains("m_RemainTime: Ends in", screen);
         Assert.Contains("m_AttackNum: Battles left: 5/5", screen);
+
+        GameServer.Boss boss = GameServer.GameSession.CurrentBoss(GameServer.ServerHost.Store);
+        lock (GameServer.ServerHost.Store.Lock) GameServer.ServerHost.Store.Find("rival@example.com").bossDamage[boss.dbID] = 1234;
+        Assert.Null(player.Click("m_TopBtn"));
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("[BossRank_Dlg]") && player.Screen().Contains("Rival")));
+        Assert.Contains("1234", player.Screen());
+        Assert.Null(player.Click("BossRank_Dlg/m_BackBtn"));
 
         Assert.Null(player.Click("m_EngageBtn1"));
         Assert.True(player.WaitUntil(() => player.Screen().Contains("scene Menu_Battle") && player.Screen().Contains("m_WaveText: Wave 1/1"), 20));

@@ -9,11 +9,12 @@ public class PveTests
     /// <summary>Clicks name once the screen takes input (dialogs lock it while they open).</summary>
     internal static void Tap(GamePlayer player, string name) => Assert.True(player.WaitUntil(() => player.Click(name) == null, 5), name);
 
-    /// <summary>Logs in as the veteran and opens chapter 1 of the normal maps (Menu_PveLevel).</summary>
-    internal static GamePlayer OpenChapter()
+    /// <summary>Logs in as the veteran (after changing the stored account) and opens chapter 1 of the normal maps (Menu_PveLevel).</summary>
+    internal static GamePlayer OpenChapter(System.Action<GameServer.Account> change = null)
     {
         var player = new GamePlayer();
         player.Start();
+        change?.Invoke(Veteran);
         Tap(player, "m_StartUpBtn");
         Assert.True(player.WaitUntil(() => player.Find("m_UserNameInput") != null));
         Assert.Null(player.Type("m_UserNameInput", "veteran@example.com"));

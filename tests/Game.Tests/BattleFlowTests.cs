@@ -1,0 +1,58 @@
+using Xunit;
+
+// The battle (issue 14): a stage started from the map, fought in the Player, to its result.
+public class BattleFlowTests
+{
+    static GameServer.Account Veteran => PveTests.Veteran;
+
+    /// <summary>Starts stage 3 of chapter 1 (two stars stored) and waits for the fight to begin.</summary>
+    static GamePlayer StartStage(System.Action<GameServer.Account> change = null)
+    {
+        GamePlayer player = PveTests.OpenChapter(change);
+        PveTests.Stage(player, 3);
+        PveTests.Tap(player, "m_StartBtn");
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("[GameUI]") && player.Find("m_TurnNum") != null, 20));
+        return player;
+    }
+
+    [Fact]
+    public void AnAutoBattleRunsToTheResultAndTheServerStoresTheStars()
+    {
+        GamePlayer player = StartStage(a => a.exp = 1990);
+        PveTests.Tap(player, "m_AutoBtn");
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("[MatchEnd_Dlg]"), 200));
+        Assert.True(player.WaitUntil(() => player.Find("m_OkButton") != null, 30));
+        string screen = player.Screen();
+        Assert.Contains("+60 XP", screen);
+        Assert.Contains("99999 x 140", screen);
+        Assert.Equal(3, Veteran.stars[10103]);
+        Assert.Equal(21, Veteran.level);
+
+        PveTests.Tap(player, "m_OkButton");
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("[LevelUp_Dlg]"), 5));
+    }
+
+    [Fact]
+    public void AFlickAtAnEnemyShowsItsDamageAndATapShowsItsInfo()
+    {
+        GamePlayer player = StartStage();
+        Assert.True(player.WaitUntil(() => player.Drag("m_BallHolder", "healthBar0") == null, 10));
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("m_Text: "), 5));
+        PveTests.Tap(player, "healthBar3");
+        Assert.Contains("[AgentInfo_Dlg]", player.Screen());
+    }
+
+    [Fact]
+    public void QuittingFromThePauseMenuEndsAsALoss()
+    {
+        GamePlayer player = StartStage();
+        PveTests.Tap(player, "m_PauseBtn");
+        PveTests.Tap(player, "m_QuitBtn");
+        PveTests.Tap(player, "m_OkButton");
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("[MatchEnd_Dlg]"), 10));
+        Assert.Contains("+0 XP", player.Screen());
+        Assert.True(player.Find("m_LoseGroup").activeInHierarchy);
+        Assert.Equal(2, Veteran.stars[10103]);
+        Assert.Equal(64, Veteran.energy);
+    }
+}

@@ -1,0 +1,135 @@
+using System.Linq;
+using Xunit;
+
+// Cards (issue 10), typed into the Player as the existing account. Its team 2 starts with the second
+// Tide Knight (level 1, bag slot 6); the bag holds three Training Dolls (100 exp each), 25 Tide Knight
+// fragments and 50 evolution crystals.
+public class CardTests
+{
+    internal static GamePlayer Cards()
+    {
+        var player = new GamePlayer();
+        player.Start();
+        Assert.Null(player.Click("m_StartUpBtn"));
+        Assert.True(player.WaitUntil(() => player.Find("m_GuestLoginBtn") != null && player.Find("m_GuestLoginBtn").activeInHierarchy));
+        Assert.Null(player.Type("m_UserNameInput", "veteran@example.com"));
+        Assert.Null(player.Type("m_PasswordInput", "veteran1"));
+        Assert.Null(player.Click("m_StartBtn"));
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("[ServerList_Dlg]")));
+        Assert.Null(player.Click("m_SelectBtn"));
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("[Home_Panel]") && Idle(player)));
+        Assert.Null(player.Click("m_CardBtn"));
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("[CardAllTeam_Panel]") && Idle(player)));
+        return player;
+    }
+
+    static GamePlayer Knight()
+    {
+        GamePlayer player = Cards();
+        Assert.Null(player.Click("m_CardList0#2"));
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("[CardInfoHome_Panel]")));
+        return player;
+    }
+
+    internal static bool Idle(GamePlayer p) { return !p.Screen().Contains("[Wait_Dlg]") && !p.Screen().Contains("(input locked)"); }
+
+    static int Dolls() { return PlayerInfomation.Instance.CardData.Values.Count(c => c.ID == 4001100); }
+
+    [Fact]
+    public void FeedingTwoDollsLevelsTheKnightThenItEvolvesAndLevelsItsSkill()
+    {
+        GamePlayer player = Knight();
+        Assert.Null(player.Click("m_UpgradeBtn"));
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("[CardUpgrade_Panel]")));
+        Assert.Null(player.Click("m_CardHolderList0"));
+        Assert.True(player.WaitUntil(() => player.Find("CardItem001") != null));
+        Assert.Null(player.Click("CardItem000"));
+        Assert.Null(player.Click("CardItem001"));
+        Assert.Null(player.Click("m_LeftBtn#2"));
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("m_AddExp: +200 EXP")));
+        Assert.Null(player.Click("m_UpgradeBtn"));
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("[CardUpgradeLevelUpResult_Dlg]"), 20));
+        Assert.Contains("Tide Knight[-]   Lv.2", player.Screen());
+        Assert.Contains("m_CurrentExp: 150/200", player.Screen());
+        Assert.Contains("m_Coin: 499800", player.Screen());
+        Assert.Equal(1, Dolls());
+
+        Assert.Null(player.Click("m_CloseBtn"));
+        Assert.Null(player.Click("m_BackBtn"));
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("[CardInfoHome_Panel]")));
+        Assert.Null(player.Click("m_AdvancedBtn"));
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("[CardAdvanced_Dlg]")));
+        Assert.Contains("m_MaterialNum: Owned 25/5", player.Screen());
+        Assert.Contains("m_MaterialNum: Owned 50/3", player.Screen());
+        Assert.Null(player.Click("m_AdvanceBtn"));
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("[CardAdvancedResult_Dlg]"), 20));
+        Assert.Contains("m_CardName: [00a0ff]Tide Knight+[-]", player.Screen());
+        Assert.Equal(1001200, PlayerInfomation.Instance.CardData[6].ID);
+        Assert.Equal(20, PlayerInfomation.Instance.CardData.Values.First(c => c.ID == 1001101).FragmentCount);
+        Assert.Contains("m_Coin: 494800", player.Screen());
+
+        Assert.Null(player.Click("m_CloseBtn"));
+        Assert.Null(player.Click("m_BackBtn"));
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("[CardInfoHome_Panel]") && Idle(player)));
+        Assert.Null(player.Click("m_SkillsBtn"));
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("Tidal Slash Lv.1")));
+        Assert.Null(player.Click("m_UpgradeBtn"));
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("m_ActiveSkillNameText: Tidal Slash Lv.2"), 10));
+        Assert.Equal(45, PlayerInfomation.Instance.Soul);
+    }
+
+    [Fact]
+    public void UpgradingWithNoCardPickedShowsTheMessage()
+    {
+        GamePlayer player = Knight();
+        Assert.Null(player.Click("m_UpgradeBtn"));
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("[CardUpgrade_Panel]")));
+        Assert.Null(player.Click("m_UpgradeBtn"));
+        Assert.Contains("Select at least one card.", player.Screen());
+        Assert.Equal(3, Dolls());
+    }
+
+    [Fact]
+    public void EvolvingWithoutTheFragmentsIsRefused()
+    {
+        GamePlayer player = Knight();
+        CS_Main.Instance.g_commModule.SendMessageByGameProtocol(ProtocolGame_SendRequest.EvolveCard(6, unchecked((uint)-1), new vectorInt()));
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("The material does not exist.")));
+        Assert.Equal(1001100, PlayerInfomation.Instance.CardData[6].ID);
+        Assert.Contains("m_Coin: 500000", player.Screen());
+    }
+
+    [Fact]
+    public void TwentyFragmentsSummonATideKnight()
+    {
+        GamePlayer player = Cards();
+        Assert.Null(player.Click("m_AllCardBtn"));
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("[CardBagColleciton_Panel]")));
+        Assert.Null(player.Click("m_FragmentBtn"));
+        Assert.Contains("m_label: ×[00ff00]25[-]", player.Screen());
+        Assert.Null(player.Click("1001101"));
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("[MergeFragmentCard_Dlg]")));
+        Assert.Null(player.Click("m_SummonBtn"));
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("m_label: ×[00ff00]5[-]")));
+        Assert.Equal(3, PlayerInfomation.Instance.CardData.Values.Count(c => c.ID == 1001100));
+    }
+
+    [Fact]
+    public void SellingTwoCardsRemovesThemAndAddsTheirCoins()
+    {
+        GamePlayer player = Cards();
+        Assert.Null(player.Click("m_AllCardBtn"));
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("m_LeftLabel: Sell") && player.Find("CardItem005") != null));
+        int[] sold = new[] { 1, 2 }.Select(i => player.Find("CardItem00" + i).GetComponent<DeckItem_Select>().Card.Info.bagSlot).ToArray();
+        int price = sold.Sum(s => PlayerInfomation.Instance.CardData[s].SellPrice);
+        Assert.Null(player.Click("m_LeftBtn#2"));
+        Assert.Null(player.Click("CardItem001"));
+        Assert.Null(player.Click("CardItem002"));
+        Assert.Null(player.Click("m_LeftBtn#2"));
+        Assert.Contains("Sell the selected cards?", player.Screen());
+        Assert.Null(player.Click("m_OkButton"));
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("m_AllCardbagNumber: 4/100")));
+        Assert.Contains("m_Coin: " + (500000 + price), player.Screen());
+        Assert.DoesNotContain(sold, s => PlayerInfomation.Instance.CardData.ContainsKey(s));
+    }
+}
