@@ -57,6 +57,7 @@ TutorialController.Instance.RegisterEvent();
 
 void OnDestroy()
 {
+TutorialController.Instance.UnregisterEvent();
 m_instance = null;
 }
 

@@ -61,6 +61,9 @@ public class TutorialHighLight : MonoBehaviour
     void OnClick()
     {
         m_bIsClick = true;
+        // The button a tip points at reports its click to that tip's step.
+        if (m_nStepID >= 0)
+            Tutorial.Instance.ClickTip(m_nStepID, m_buttonName);
     }
 
     //============================================================

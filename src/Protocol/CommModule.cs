@@ -31,6 +31,8 @@ public class CommModule
 	public float PingInterval = 10f;
 	public float PingTimeout = 30f;
 
+	/// <summary>When the last request went out and the last message came in (Stopwatch ticks).</summary>
+	public long LastSendTicks, LastReceiveTicks;
 	public bool IsConnected { get { lock (sendLock) return stream != null; } }
 
 	/// <summary>Opens the connection (ChargeManager.SelectServer calls it with ServerIP and ServerPort).
@@ -76,7 +78,10 @@ public class CommModule
 			byte channel;
 			Packet p;
 			while ((p = ProtocolCodec.ReadFrame(s, out channel)) != null)
+			{
 				inbox.Enqueue(new Event { gen = gen, kind = Kind.Message, channel = channel, packet = p });
+				LastReceiveTicks = System.Diagnostics.Stopwatch.GetTimestamp();
+			}
 		}
 		catch (Exception e) when (e is IOException || e is ObjectDisposedException || e is InvalidDataException) { }
 		inbox.Enqueue(new Event { gen = gen, kind = Kind.Lost });
@@ -96,7 +101,7 @@ public class CommModule
 				if (connecting) pending.Add(new KeyValuePair<byte, Packet>(channel, p));
 				return;
 			}
-			try { ProtocolCodec.WriteFrame(stream, channel, p); }
+			try { ProtocolCodec.WriteFrame(stream, channel, p); LastSendTicks = System.Diagnostics.Stopwatch.GetTimestamp(); }
 			catch (Exception e) when (e is IOException || e is ObjectDisposedException)
 			{
 				int gen = generation;

@@ -75,6 +75,7 @@ public static class ProtocolGame_SendRequest
 	public static Packet RefreshPvpShop() { return M("RefreshPvpShop"); }
 	public static Packet RefuseFriend(string account) { return M("RefuseFriend", account); }
 	public static Packet RenameNickname(string nickname) { return M("RenameNickname", nickname); }
+	public static Packet SetPlayerTutorial(uint tutorial) { return M("SetPlayerTutorial", tutorial); }
 	public static Packet RequestAutoEquip(int cardBagSlot) { return M("RequestAutoEquip", cardBagSlot); }
 	public static Packet RequestBattlefieldReplyInfo(long reportID) { return M("RequestBattlefieldReplyInfo", reportID); }
 	public static Packet requestDailyRewardList() { return M("requestDailyRewardList"); }

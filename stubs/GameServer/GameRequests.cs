@@ -43,6 +43,7 @@ namespace GameServer
                     bag.Add(i);
                     Send("On_NotifyItemUpdate", bagId, ItemInfo(i));
                 }
+                if (type == 1) CheckAchievements();
                 return true;
             }
             Item stack = bag.FirstOrDefault(x => x.id == id);
@@ -154,6 +155,7 @@ namespace GameServer
 
         void linktoCardArray(uint srcBagID, vectorInt srcSlots, byte dstBagID, vectorInt dstSlots, long mineID)
         {
+            if (MineTeam(srcSlots, dstBagID, mineID)) return;
             Deck d = Team(dstBagID);
             List<int> cards = srcSlots.Cast<int>().ToList(), places = dstSlots.Cast<int>().ToList();
             List<int> used = cards.Where(s => s > 0).ToList();

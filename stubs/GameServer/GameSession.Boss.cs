@@ -119,11 +119,12 @@ namespace GameServer
             a.bossDamage[b.dbID] = (a.bossDamage.TryGetValue(b.dbID, out had) ? had : 0) + damage;
         }
 
-        /// <summary>The fight as the client recorded it, played again: the boss health it took.</summary>
+        /// <summary>The fight as the client recorded it, played again: the boss health it took (0 for a replay
+        /// that does not play). The battle logic's current game is put back afterwards.</summary>
         static long BossDamage(vectorAgentInfos cards, int battle, long hp, int enhance, string replay)
         {
             if (string.IsNullOrEmpty(replay)) return 0;
-            MainGame g = new MainGame();
+            MainGame was = MainGame.instance, g = new MainGame();
             try
             {
                 if (!g.replay.LoadReplayByBase64(replay)) return 0;
@@ -133,7 +134,8 @@ namespace GameServer
                 Team enemy = g.teams[(int)TeamType.TT_ENEMY];
                 return hp - (g.gameEnd ? g.bossEndHealth : enemy.agents[enemy.leaderId].health);
             }
-            catch (Exception e) when (e is FormatException || e is System.IO.EndOfStreamException || e is KeyNotFoundException) { return 0; }
+            catch (Exception e) { Console.Error.WriteLine("server: boss replay: " + e.Message); return 0; }
+            finally { MainGame.instance = was; }
         }
 
         /// <summary>The damage board of a boss (type 0: ranks rankStart..rankEnd; 1: twenty around the player).</summary>

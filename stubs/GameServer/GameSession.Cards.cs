@@ -33,13 +33,15 @@ namespace GameServer
         int[] Fruits(int slot) { int[] f; return me.fruits.TryGetValue(slot, out f) ? f : new int[3]; }
 
         /// <summary>A card as the client stores it: with its experience, skills, equipment and fruit gains.</summary>
-        void SendCard(Item card)
+        void SendCard(Item card) { Send("On_NotifyItemUpdate", BagCard, CardInfo(card)); }
+
+        SItemInfo CardInfo(Item card)
         {
             SItemInfo s = CardWithEquipment(card);
             int[] f = Fruits(card.slot);
             for (int i = 0; i < 3; i++)
                 if (f[i] > 0) s.property.Add(new SItemAttributeInfo { attrID = (byte)(SItemAttribTypeEnum.SITEMATTR_HP + i), attrVal = (uint)f[i] });
-            Send("On_NotifyItemUpdate", BagCard, s);
+            return s;
         }
 
         List<Item> BagList(byte bagId) { return bagId == BagCard ? me.cards : bagId == BagEquipment ? me.equipment : me.bank; }
@@ -50,7 +52,7 @@ namespace GameServer
             i.count -= n;
             if (i.count > 0) { Send("On_NotifyItemUpdate", bagId, ItemInfo(i)); return; }
             BagList(bagId).Remove(i);
-            if (bagId == BagCard) me.fruits.Remove(i.slot);
+            if (bagId == BagCard) { me.fruits.Remove(i.slot); me.equipped.Remove(i.slot); }
             Send("On_NotifyItemDestroy", bagId, (uint)i.slot);
         }
 
@@ -155,6 +157,7 @@ namespace GameServer
                 card.skills[card.skills.IndexOf(cur)] = cur = next;
             }
             if (done == 0) return error;
+            for (int n = 0; n < done; n++) TrackMission(GameEnum.MissionTrackType_SkillLevelUP, skillID);
             SendCard(card);
             Send("On_updateSoul", me.soul);
             return EServerError.OPERATE_SUCCESS;

@@ -123,6 +123,8 @@ namespace GameServer
             GrantAll(items);
             r.rewards = RewardItems(items);
             AddExp(r.exp);
+            TrackMission(Tables.Int(row, MapType) == 2 ? GameEnum.MissionTrackType_PVE_Hard : GameEnum.MissionTrackType_PVE_Normal, map);
+            CheckAchievements();
             return r;
         }
 

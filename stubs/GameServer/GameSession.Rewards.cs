@@ -89,7 +89,9 @@ namespace GameServer
                 if (m.coin > 0) Grant(Coin, m.coin);
                 if (m.gold > 0) Grant(Gold, m.gold);
                 if (m.hope > 0) { me.energy += m.hope; SendEnergy(); }
+                int level = me.level;
                 if (m.exp > 0) AddExp(m.exp);
+                if (me.level > level) requestLevelupRewardList();
                 Send("On_UpdateDailyMissionInfo", MissionInfo(r));
             }
             Send("On_CommitMissionAck", missionID, E(error));

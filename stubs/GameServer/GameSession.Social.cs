@@ -88,6 +88,8 @@ namespace GameServer
             fi.recvTime = g.recvTime;
             fi.recvValue = g.recvValue;
             fi.totalSendEnergy = g.recvTotal;
+            long used;
+            if (viewer.expeditionFriendUsed.TryGetValue(f.account, out used)) fi.expeditionUsedTime = used;
             Item leader = Leader(f);
             if (leader != null) fi.cardInfo.cardinfo = ItemInfo(leader);
             return fi;

@@ -146,8 +146,9 @@ namespace GameServer
             Send("On_UpdatePushNotificationNum", push);
             Send("On_UpdateMapLevelInfo", new mapIntInt());
             Send("On_UpdateMapSwithData", new IDSMapSwithDataMap());
-            Send("On_UpdateLostIslandLevel", me.lostIsland, 0);
+            Send("On_UpdateLostIslandLevel", me.lostIsland, me.islandReward);
             SendExpeditionData();
+            MineLogin();
             Send("On_UpdateAccountDetailsInfo", Details());
         }
 
@@ -167,7 +168,10 @@ namespace GameServer
             d.lastupdateEnergy = (ulong)me.energyTime;
             d.skillPoint = me.skillPoint;
             d.lastUpdateSkillPoint = (ulong)me.skillPointTime;
-            d.pvpRank = -1;
+            d.pvpRank = me.pvpRank > 0 ? me.pvpRank : -1;
+            d.pvpMoney = me.pvpMoney;
+            d.honor = me.honor;
+            d.soul = me.soul;
             BossDay();
             PvpDay(me);
             d.bossLeftNum = me.bossLeftNum;
@@ -215,7 +219,7 @@ namespace GameServer
             SBagInfo b = B<SBagInfo>();
             b.bagID = id;
             b.capacity = (uint)capacity;
-            foreach (Item i in items) b.iteminfos.Add(ItemInfo(i));
+            foreach (Item i in items) b.iteminfos.Add(id == BagCard ? CardInfo(i) : ItemInfo(i));
             return b;
         }
 

@@ -148,7 +148,13 @@ public class GamePlayer
     {
         for (int i = 0; i < n && !EngineHost.QuitRequested; i++)
         {
-            if (sleep && CS_Main.Instance != null) Thread.Sleep(2);
+            if (sleep && CS_Main.Instance != null)
+            {
+                // A request just sent holds the frames (up to 300 ms of real time) until a reply comes in.
+                CommModule comm = CS_Main.Instance.g_commModule;
+                do Thread.Sleep(2);
+                while (comm.LastSendTicks > comm.LastReceiveTicks && System.Diagnostics.Stopwatch.GetElapsedTime(comm.LastSendTicks).TotalMilliseconds < 300);
+            }
             EngineHost.RunFrame(FrameStep);
         }
     }

@@ -100,6 +100,24 @@ public class CardTests
     }
 
     [Fact]
+    public void FruitsRaiseTheLeadersStatsUpTo45PercentAndAreUsedUp()
+    {
+        GamePlayer player = Cards();
+        Assert.Null(player.Click("m_CardList0#1"));
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("[CardInfoHome_Panel]")));
+        Assert.Null(player.Click("m_DevilBloodBtn"));
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("[DevilBlood_Panel]")));
+        Assert.Null(player.Click("m_AutoChooseBtn"));
+        Assert.Null(player.Click("m_UseBtn"));
+        CardInfo knight = null;
+        Assert.True(player.WaitUntil(() => (knight = PlayerInfomation.Instance.CardData[1]).HpEnhance > 0 && Idle(player), 20));
+        Assert.Equal((int)(knight.HpNoEquipment * 0.45f), knight.HpEnhance);
+        Assert.Equal((int)(knight.AtkNoEquipment * 0.45f), knight.AtkEnhance);
+        Assert.Equal((int)(knight.DefNoEquipment * 0.45f), knight.DefEnhance);
+        Assert.True(PlayerInfomation.Instance.BankBagData.GetNum(20007) < 10);
+    }
+
+    [Fact]
     public void TwentyFragmentsSummonATideKnight()
     {
         GamePlayer player = Cards();

@@ -43,7 +43,7 @@ public class IslandTests
         Tap(player, "m_StartBtn");
         Tap(player, "CardItem000");
         Tap(player, "m_OkBtn");
-        Assert.True(player.WaitUntil(() => player.Screen().Contains("button m_PlayerItems0")));
+        Assert.True(player.WaitUntil(() => MainGameUnity.instance != null && MainGameUnity.instance.game.teams.ContainsKey(0) && MainGameUnity.instance.game.teams[0].agents.Count > 0, 20));
         return player;
     }
 

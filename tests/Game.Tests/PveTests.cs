@@ -9,8 +9,8 @@ public class PveTests
     /// <summary>Clicks name once the screen takes input (dialogs lock it while they open).</summary>
     internal static void Tap(GamePlayer player, string name) => Assert.True(player.WaitUntil(() => player.Click(name) == null, 5), name);
 
-    /// <summary>Logs in as the veteran (after changing the stored account) and opens chapter 1 of the normal maps (Menu_PveLevel).</summary>
-    internal static GamePlayer OpenChapter(System.Action<GameServer.Account> change = null)
+    /// <summary>Logs in as the veteran (after changing the stored account); then OpenChapter opens chapter 1 of the normal maps (Menu_PveLevel).</summary>
+    internal static GamePlayer Login(System.Action<GameServer.Account> change = null)
     {
         var player = new GamePlayer();
         player.Start();
@@ -23,8 +23,15 @@ public class PveTests
         Assert.True(player.WaitUntil(() => player.Screen().Contains("[ServerList_Dlg]")));
         Tap(player, "m_SelectBtn");
         Assert.True(player.WaitUntil(() => player.Screen().Contains("[Home_Panel]")));
+        return player;
+    }
+
+    internal static GamePlayer OpenChapter(System.Action<GameServer.Account> change = null)
+    {
+        GamePlayer player = Login(change);
         Tap(player, "m_PveBtn");
         Assert.True(player.WaitUntil(() => player.Screen().Contains("[PVEHome_Panel]")));
+        Tap(player, "m_NormalBtn");
         Tap(player, "989899");
         Assert.True(player.WaitUntil(() => player.Screen().Contains("PveSmallArea#1"), 5));
         player.Wait(1);

@@ -50,6 +50,18 @@ public class TeamTests
     }
 
     [Fact]
+    public void ACardTwiceInOneTeamIsRefused()
+    {
+        GamePlayer player = CardTests.Cards();
+        vectorInt cards = new vectorInt(), places = new vectorInt();
+        foreach (int i in new[] { 0, 1 }) { cards.Add(5); places.Add(i); }
+        TempData.GlobalDatas.AddData("linktoCardArray_DstbagID", 2);
+        CS_Main.Instance.g_commModule.SendMessageByGameProtocol(ProtocolGame_SendRequest.linktoCardArray((uint)GameEnum.BAG_CARD, cards, 2, places, 0));
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("It has already been added.")));
+        Assert.Equal(new[] { 6, 2, 3, 0 }, Slots(2));
+    }
+
+    [Fact]
     public void RemovingTheLastCardOfTeam1IsRefused()
     {
         GamePlayer player = CardTests.Cards();

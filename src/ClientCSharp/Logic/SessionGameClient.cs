@@ -142,6 +142,7 @@ namespace ClientCSharp.Logic
         public void On_SetPlayerTutorialResult(uint tutorial)
         {
             Console.WriteLine("On_SetPlayerTutorialResult");
+            PlayerInfomation.Instance.TutorialState = (Int32)tutorial;
         }
 
         public void On_UpdateElementPowerInfo(SElementPowerInfo elementPower)
