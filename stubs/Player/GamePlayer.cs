@@ -29,6 +29,12 @@ public class GamePlayer
         if (gamePort == 0) StartServer(out gamePort, out httpPort);
         EngineHost.Reset();
         PlayerInfomation.Instance.Reset(); // a launch starts with no player data, as after a logout
+        // A launch starts with no bundle loads under way: those of the last run's scenes stopped with their ResourceManager.
+        const System.Reflection.BindingFlags Static = System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic;
+        ((System.Collections.IDictionary)typeof(ResourceManager).GetField("dlBundles", Static).GetValue(null)).Clear();
+        ((System.Collections.IList)typeof(ResourceManager).GetField("loadingBundle", Static).GetValue(null)).Clear();
+        typeof(ResourceManager).GetField("isDraining", Static).SetValue(null, false);
+        typeof(ResourceManager).GetField("isLoadingBundleCount", Static).SetValue(null, 0);
         EngineHost.SceneBuilder = BuildScene;
         ChargeManager.Host = "127.0.0.1";
         ChargeManager.LoginPort = httpPort;

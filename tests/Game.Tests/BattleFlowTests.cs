@@ -55,4 +55,25 @@ public class BattleFlowTests
         Assert.Equal(2, Veteran.stars[10103]);
         Assert.Equal(64, Veteran.energy);
     }
+
+    [Fact]
+    public void AReportsReplayPlaysToItsEndAndReturnsToTheHistory()
+    {
+        GamePlayer player = PveTests.Login();
+        PveTests.Tap(player, "m_PvpBtn");
+        PveTests.Tap(player, "m_Arena");
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("Battles left: 10/10")));
+        PveTests.Tap(player, "m_ChallengeBtn");
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("[PVPChooseOpponent_Panel]")));
+        PveTests.Tap(player, "m_ChallengeBtn#1");
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("[TeamCardSet_Dlg]")));
+        PveTests.Tap(player, "m_OkBtn");
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("[PVPHome_Panel]"), 300));
+        PveTests.Tap(player, "m_HistoryBtn");
+        PveTests.Tap(player, "m_Replay");
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("The replay has ended."), 400));
+        player.Wait(1);
+        PveTests.Tap(player, "m_OkButton");
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("[BattleHistory_Panel]"), 30), player.Screen());
+    }
 }

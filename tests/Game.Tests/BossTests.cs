@@ -4,20 +4,7 @@ using Xunit;
 // The raid boss (issue 16), typed into the Player as the existing account: PvE -> Raid.
 public class BossTests
 {
-    internal static GamePlayer LogIn()
-    {
-        var player = new GamePlayer();
-        player.Start();
-        Assert.Null(player.Click("m_StartUpBtn"));
-        Assert.True(player.WaitUntil(() => player.Find("m_StartBtn") != null && player.Find("m_StartBtn").activeInHierarchy));
-        Assert.Null(player.Type("m_UserNameInput", "veteran@example.com"));
-        Assert.Null(player.Type("m_PasswordInput", "veteran1"));
-        Assert.Null(player.Click("m_StartBtn"));
-        Assert.True(player.WaitUntil(() => player.Screen().Contains("[ServerList_Dlg]")));
-        Assert.Null(player.Click("m_SelectBtn"));
-        Assert.True(player.WaitUntil(() => player.Screen().Contains("[Home_Panel]") && !player.Screen().Contains("(input locked)")));
-        return player;
-    }
+    internal static GamePlayer LogIn() => PveTests.Login();
 
     internal static GameServer.Account Veteran => GameServer.ServerHost.Store.Find("veteran@example.com");
 

@@ -8,16 +8,7 @@ public class CardTests
 {
     internal static GamePlayer Cards()
     {
-        var player = new GamePlayer();
-        player.Start();
-        Assert.Null(player.Click("m_StartUpBtn"));
-        Assert.True(player.WaitUntil(() => player.Find("m_GuestLoginBtn") != null && player.Find("m_GuestLoginBtn").activeInHierarchy));
-        Assert.Null(player.Type("m_UserNameInput", "veteran@example.com"));
-        Assert.Null(player.Type("m_PasswordInput", "veteran1"));
-        Assert.Null(player.Click("m_StartBtn"));
-        Assert.True(player.WaitUntil(() => player.Screen().Contains("[ServerList_Dlg]")));
-        Assert.Null(player.Click("m_SelectBtn"));
-        Assert.True(player.WaitUntil(() => player.Screen().Contains("[Home_Panel]") && Idle(player)));
+        GamePlayer player = PveTests.Login();
         Assert.Null(player.Click("m_CardBtn"));
         Assert.True(player.WaitUntil(() => player.Screen().Contains("[CardAllTeam_Panel]") && Idle(player)));
         return player;

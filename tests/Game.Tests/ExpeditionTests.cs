@@ -11,16 +11,7 @@ public class ExpeditionTests
 
     static GamePlayer Open()
     {
-        var player = new GamePlayer();
-        player.Start();
-        Tap(player, "m_StartUpBtn");
-        Assert.True(player.WaitUntil(() => player.Find("m_GuestLoginBtn") != null && player.Find("m_GuestLoginBtn").activeInHierarchy));
-        Assert.Null(player.Type("m_UserNameInput", "veteran@example.com"));
-        Assert.Null(player.Type("m_PasswordInput", "veteran1"));
-        Tap(player, "m_StartBtn");
-        Assert.True(player.WaitUntil(() => player.Screen().Contains("[ServerList_Dlg]")));
-        Tap(player, "m_SelectBtn");
-        Assert.True(player.WaitUntil(() => player.Screen().Contains("[Home_Panel]")));
+        GamePlayer player = PveTests.Login();
         Tap(player, "m_PvpBtn");
         Assert.True(player.WaitUntil(() => player.Find("m_ExpeditionBtn") != null));
         Tap(player, "m_ExpeditionBtn");

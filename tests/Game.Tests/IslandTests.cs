@@ -16,16 +16,7 @@ public class IslandTests
 
     static GamePlayer OpenIsland(int vipLevel)
     {
-        var player = new GamePlayer();
-        player.Start();
-        Veteran.vipLevel = vipLevel;
-        Tap(player, "m_StartUpBtn");
-        Assert.True(player.WaitUntil(() => player.Find("m_StartBtn") != null && player.Find("m_StartBtn").activeInHierarchy));
-        Assert.Null(player.Type("m_UserNameInput", "veteran@example.com"));
-        Assert.Null(player.Type("m_PasswordInput", "veteran1"));
-        Tap(player, "m_StartBtn");
-        Tap(player, "m_SelectBtn");
-        Assert.True(player.WaitUntil(() => player.Screen().Contains("[Home_Panel]")));
+        GamePlayer player = PveTests.Login(a => a.vipLevel = vipLevel);
         Tap(player, "m_PvpBtn");
         Tap(player, "m_LostIsland");
         Assert.True(player.WaitUntil(() => player.Screen().Contains("m_BigMapLevelName: Lost Island")));

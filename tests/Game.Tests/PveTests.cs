@@ -9,20 +9,21 @@ public class PveTests
     /// <summary>Clicks name once the screen takes input (dialogs lock it while they open).</summary>
     internal static void Tap(GamePlayer player, string name) => Assert.True(player.WaitUntil(() => player.Click(name) == null, 5), name);
 
-    /// <summary>Logs in as the veteran (after changing the stored account); then OpenChapter opens chapter 1 of the normal maps (Menu_PveLevel).</summary>
-    internal static GamePlayer Login(System.Action<GameServer.Account> change = null)
+    /// <summary>Logs in as the veteran, or the account given (after changing the stored account), on a new server or the
+    /// running one; then OpenChapter opens chapter 1 of the normal maps (Menu_PveLevel).</summary>
+    internal static GamePlayer Login(System.Action<GameServer.Account> change = null, string account = "veteran@example.com", string password = "veteran1", bool sameServer = false)
     {
         var player = new GamePlayer();
-        player.Start();
-        change?.Invoke(Veteran);
+        if (sameServer) player.Start(GameServer.ServerHost.Ports.GamePort, GameServer.ServerHost.Ports.HttpPort); else player.Start();
+        if (change != null) lock (GameServer.ServerHost.Store.Lock) change(GameServer.ServerHost.Store.Find(account));
         Tap(player, "m_StartUpBtn");
-        Assert.True(player.WaitUntil(() => player.Find("m_UserNameInput") != null));
-        Assert.Null(player.Type("m_UserNameInput", "veteran@example.com"));
-        Assert.Null(player.Type("m_PasswordInput", "veteran1"));
+        Assert.True(player.WaitUntil(() => player.Find("m_UserNameInput") != null && player.Find("m_UserNameInput").activeInHierarchy));
+        Assert.Null(player.Type("m_UserNameInput", account));
+        Assert.Null(player.Type("m_PasswordInput", password));
         Tap(player, "m_StartBtn");
         Assert.True(player.WaitUntil(() => player.Screen().Contains("[ServerList_Dlg]")));
         Tap(player, "m_SelectBtn");
-        Assert.True(player.WaitUntil(() => player.Screen().Contains("[Home_Panel]")));
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("[Home_Panel]") && !player.Screen().Contains("(input locked)")));
         return player;
     }
 

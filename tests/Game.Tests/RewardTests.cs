@@ -10,20 +10,7 @@ public class RewardTests
         Assert.True(player.WaitUntil(() => player.Click(name) == null), name + "\n" + player.Screen());
     }
 
-    static GamePlayer Open()
-    {
-        var player = new GamePlayer();
-        player.Start();
-        Tap(player, "m_StartUpBtn");
-        Assert.True(player.WaitUntil(() => player.Find("m_GuestLoginBtn") != null && player.Find("m_GuestLoginBtn").activeInHierarchy));
-        Assert.Null(player.Type("m_UserNameInput", "veteran@example.com"));
-        Assert.Null(player.Type("m_PasswordInput", "veteran1"));
-        Tap(player, "m_StartBtn");
-        Assert.True(player.WaitUntil(() => player.Screen().Contains("[ServerList_Dlg]")));
-        Tap(player, "m_SelectBtn");
-        Assert.True(player.WaitUntil(() => player.Screen().Contains("[Home_Panel]")));
-        return player;
-    }
+    static GamePlayer Open() => PveTests.Login();
 
     /// <summary>Sends a request as the screens do and returns the popup's text, closing it.</summary>
     static string Refusal(GamePlayer player, Packet request, int expected)

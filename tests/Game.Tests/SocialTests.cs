@@ -43,20 +43,7 @@ public class SocialTests
         public int Error(string callback, int index) => ((EServerErrorType)Until(callback)[index]).Get();
     }
 
-    static GamePlayer LogIn(string account, string password)
-    {
-        var player = new GamePlayer();
-        player.Start();
-        Assert.Null(player.Click("m_StartUpBtn"));
-        Assert.True(player.WaitUntil(() => player.Find("m_StartBtn") != null && player.Find("m_StartBtn").activeInHierarchy));
-        Assert.Null(player.Type("m_UserNameInput", account));
-        Assert.Null(player.Type("m_PasswordInput", password));
-        Assert.Null(player.Click("m_StartBtn"));
-        Assert.True(player.WaitUntil(() => player.Screen().Contains("[ServerList_Dlg]")));
-        Assert.Null(player.Click("m_SelectBtn"));
-        Assert.True(player.WaitUntil(() => player.Screen().Contains("[Home_Panel]") && !player.Screen().Contains("(input locked)")));
-        return player;
-    }
+    static GamePlayer LogIn(string account, string password) => PveTests.Login(null, account, password);
 
     static void Popup(GamePlayer player, string text)
     {

@@ -1,0 +1,109 @@
+using System.Linq;
+using Xunit;
+
+// The PvP arena (issue 15), typed into the Player as the existing account (rank 2; Rival holds rank 1).
+public class PvpTests
+{
+    static GameServer.Account Account(string name) => GameServer.ServerHost.Store.Find(name);
+    static GameServer.Account Veteran => Account("veteran@example.com");
+    static GameServer.Account Rival => Account("rival@example.com");
+
+    static GamePlayer OpenArena()
+    {
+        GamePlayer player = PveTests.Login();
+        Tap(player, "m_PvpBtn");
+        Tap(player, "m_Arena");
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("Battles left: 10/10") && PlayerInfomation.Instance.PVPRank == 2));
+        return player;
+    }
+
+    static void Tap(GamePlayer player, string name) { Assert.True(player.WaitUntil(() => player.Click(name) == null)); }
+
+    /// <summary>Challenge → the opponents → Challenge Rival → the attack team → the battle starts.</summary>
+    static void ChallengeRival(GamePlayer player)
+    {
+        Tap(player, "m_ChallengeBtn");
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("[PVPChooseOpponent_Panel]")));
+        Assert.Contains("m_TeamName: Rival", player.Screen());
+        Assert.Contains("m_TeamName: Pal", player.Screen());
+        Tap(player, "m_ChallengeBtn#1");
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("[TeamCardSet_Dlg]")));
+        Tap(player, "m_OkBtn");
+        Assert.True(player.WaitUntil(() => MainGameUnity.instance != null && MainGameUnity.instance.game.teams.ContainsKey(0) && MainGameUnity.instance.game.teams[0].agents.Count > 0, 20));
+    }
+
+    [Fact]
+    public void AWonChallengeSwapsTheRanksAndReportsItToBothPlayers()
+    {
+        GamePlayer player = OpenArena();
+        Tap(player, "m_ChallengeBtn");
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("[PVPChooseOpponent_Panel]")));
+        Tap(player, "m_DetailsBtn#1");
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("[PVPOpponentDetails_Dlg]")));
+        Assert.Contains("Team power: 7585", player.Screen());
+        Tap(player, "m_CloseBtn");
+        Tap(player, "m_BackBtn");
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("[PVPHome_Panel]")));
+
+        ChallengeRival(player);
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("[PVPHome_Panel]"), 300));
+        Assert.True(Veteran.pvpReports.Single().win);
+        Assert.True(player.WaitUntil(() => PlayerInfomation.Instance.PVPRank == 1));
+        Assert.Contains("Battles left: 9/10", player.Screen());
+        Assert.Equal(2, Rival.pvpRank);
+        Assert.Equal(Veteran.pvpReports[0].id, Rival.pvpReports.Single(r => !r.attack).id);
+
+        Tap(player, "m_RankingBtn");
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("m_RankName: Rival")));
+        string ranks = player.Screen();
+        Assert.True(ranks.IndexOf("No. 1") < ranks.IndexOf("m_RankName: Veteran") && ranks.IndexOf("m_RankName: Veteran") < ranks.IndexOf("No. 2"));
+        Tap(player, "m_BackBtn");
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("[PVPHome_Panel]")));
+
+        Tap(player, "m_HistoryBtn");
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("m_Result: Victory")));
+        Assert.True(player.WaitUntil(() => Veteran.pvpReports[0].read && Rival.pvpReports[0].read == false));
+    }
+
+    [Fact]
+    public void TheArenaShopTakesMedalsAndRefusesWithoutThem()
+    {
+        GamePlayer player = OpenArena();
+        Tap(player, "m_ArenaShopBtn");
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("You have 500[AC]")));
+        Tap(player, "m_BuyBtn#2");
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("You have 200[AC]")));
+        Assert.Equal(13, Veteran.cards.Single(c => c.id == 1002101).count);
+        Assert.Contains("button m_BuyBtn#2 (off)", player.Screen());
+
+        Tap(player, "m_OkButton");
+        Tap(player, "m_BuyBtn#1");
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("You have 100[AC]")));
+        Tap(player, "m_OkButton");
+        Tap(player, "m_BuyBtn#3");
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("Not enough arena points.")));
+        Assert.Equal(100, Veteran.pvpMoney);
+    }
+
+    [Fact]
+    public void ALostChallengeKeepsTheRanksAndNoAttemptLeftOffersToBuyOne()
+    {
+        GamePlayer player = OpenArena();
+        ChallengeRival(player);
+        Tap(player, "m_PauseBtn");
+        Tap(player, "m_QuitBtn");
+        Tap(player, "m_OkButton");
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("[MatchEnd_Dlg]")));
+        Assert.False(Veteran.pvpReports.Single().win);
+        Assert.Equal(2, Veteran.pvpRank);
+        Assert.Equal(1, Rival.pvpRank);
+        Assert.Equal(9, Veteran.pvpLeftNum);
+
+        lock (GameServer.ServerHost.Store.Lock) Veteran.pvpLeftNum = 0;
+        Tap(player, "m_OkButton");
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("[PVPHome_Panel]"), 30));
+        Tap(player, "m_ChallengeBtn");
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("Spend 10 gold for more arena battles? (1 left today)")));
+        Assert.DoesNotContain("[PVPChooseOpponent_Panel]", player.Screen());
+    }
+}
