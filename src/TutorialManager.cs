@@ -7,7 +7,8 @@ using UnityEngine;
 /// Tutorial overlay (TutorialInfo holds the step table); without that overlay nothing starts.
 /// TutorialState is 0 for a new account (raised to 1 at login: the main line from its first step),
 /// then the StepID of the main-line step reached, sent to the server after each step, and Done
-/// once the main line is past its last step.
+/// once the main line is past its last step. The main line waits at a WaitForLevelUp step until
+/// an unlock starts the tutorial of its feature: the steps of tutorial id are numbered id*100+n.
 /// </summary>
 public class TutorialManager
 {
@@ -33,13 +34,15 @@ public class TutorialManager
 
     /// <summary>
     /// 0 while no tutorial runs, else the state or id it was started with. It returns to 0 once
-    /// TutorialInfo has passed the last main-line step.
+    /// TutorialInfo has passed the last main-line step or waits for a level-up.
     /// </summary>
     public int StateFlag
     {
         get
         {
-            if (m_State != 0 && !TutorialInfo.Instance.IsGuilding)
+            List<TutorialInfo.TutorialStepData> step = TutorialInfo.Instance.GetSubStepInfo();
+            bool waits = step.Count > 0 && step[0].eType == TutorialInfo.eTutorialType.WaitForEvent && step[0].SubType == (int)Emum_Event.WaitForLevelUp;
+            if (m_State != 0 && (!TutorialInfo.Instance.IsGuilding || waits))
             {
                 m_State = 0;
             }
@@ -63,13 +66,14 @@ public class TutorialManager
     }
 
     /// <summary>
-    /// Starts tutorial id from main-line step index step.
+    /// Starts tutorial id from its step id*100+step.
     /// </summary>
     public void StartTutorial(int id, int step)
     {
-        if (Tutorial.Instance != null)
+        int index = StepIDs().IndexOf(id * 100 + step);
+        if (index >= 0 && Tutorial.Instance != null)
         {
-            Run(id, step);
+            Run(id, index);
         }
     }
 

@@ -110,14 +110,15 @@ namespace GameServer
             Send("On_CreateMissionGameOK", mapID);
         }
 
-        /// <summary>A won stage: three stars, the next stage opens, exp and the map's rewards.</summary>
+        /// <summary>A won stage: three stars, the next stage opens, exp and the map's rewards. The tutorial missions
+        /// (no chapter, no type) count on the normal line.</summary>
         BattleResult MapWon(string[] row)
         {
             int map = Tables.Int(row, 0);
             BattleResult r = new BattleResult { exp = MapExp(row), stars = 3 };
             me.stars[map] = System.Math.Max(r.stars, me.stars.TryGetValue(map, out int s) ? s : 0);
             Send("On_UpdateMapStar", map, me.stars[map]);
-            if (Tables.Int(row, MapType) == 1 && map > me.mission) { me.mission = map; Send("On_UpdateUserMission", map, new EMapType(EMapType.Normal)); }
+            if (Tables.Int(row, MapType) <= 1 && map > me.mission) { me.mission = map; Send("On_UpdateUserMission", map, new EMapType(EMapType.Normal)); }
             else if (Tables.Int(row, MapType) == 2 && map > me.hardMission) { me.hardMission = map; Send("On_UpdateUserMission", map, new EMapType(EMapType.Difficult)); }
             List<KeyValuePair<int, int>> items = MapRewards(row);
             GrantAll(items);

@@ -92,6 +92,9 @@ public class GamePlayer
     {
         void OnUISceneLoad()
         {
+            // The scene's top bar (its bottom buttons hidden), which the shops opened over the maps ask for.
+            PanelManagerCtrl.ShowDialog("TopUI_Dlg");
+            PanelManagerCtrl.GetDialogComponent<Panel_Top>("TopUI_Dlg").HideBottom = false;
             bool island = TempData.GlobalDatas.GetData<int>("PveBigArena") == GameEnum.LostIsLandMapID;
             PanelManagerCtrl.BringIn(island ? "LostIsLand_Panel" : "PveLevel_Panel");
         }
@@ -175,6 +178,7 @@ public class GamePlayer
         {
             case "click": note = w.Length < 2 ? "usage: click NAME" : Click(string.Join(" ", w.Skip(1))); break;
             case "drag": note = w.Length < 3 ? "usage: drag FROM TO" : Drag(w[1], w[2]); break;
+            case "stroke": note = w.Length < 2 ? "usage: stroke X1,Y1 X2,Y2 ..." : Stroke(string.Join(" ", w.Skip(1))); break;
             case "type": note = w.Length < 2 ? "usage: type NAME TEXT" : Type(w[1], w.Length > 2 ? w[2] : ""); break;
             case "wait":
                 if (w.Length < 2 || !float.TryParse(w[1], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out float s)) note = "usage: wait SECONDS";
@@ -183,7 +187,7 @@ public class GamePlayer
             case "back": Input.PressKey(KeyCode.Escape); Frames(SettleFrames, true); break;
             case "show": break;
             case "quit": EngineHost.QuitRequested = true; return "bye";
-            default: note = "unknown command: " + w[0] + " (click, type, drag, wait, back, show, quit)"; break;
+            default: note = "unknown command: " + w[0] + " (click, type, drag, stroke, wait, back, show, quit)"; break;
         }
         return (note != null ? note + "\n" : "") + Screen();
     }
@@ -221,6 +225,29 @@ public class GamePlayer
         typeof(FlickControl).GetField("m_Nearest", Private).SetValue(flick, slot);
         typeof(FlickControl).GetField("m_startFlick", Private).SetValue(flick, true);
         Input.SetMouseButton(0, true);
+        Input.SetMouseButton(0, false);
+        Frames(SettleFrames, true);
+        return null;
+    }
+
+    /// <summary>A stroke of screen points ("X1,Y1 X2,Y2 ..."): pressed at the first, moved through the rest a frame
+    /// each, released; null when drawn, else why not.</summary>
+    public string Stroke(string points)
+    {
+        var at = new List<Vector3>();
+        foreach (string p in points.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries))
+        {
+            string[] xy = p.Split(',');
+            if (xy.Length != 2 || !float.TryParse(xy[0], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out float x)
+                || !float.TryParse(xy[1], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out float y)) return "bad point " + p;
+            at.Add(new Vector3(x, y, 0f));
+        }
+        Input.SetMouseButton(0, true);
+        foreach (Vector3 p in at)
+        {
+            Input.mousePosition = p;
+            Frames(1, true);
+        }
         Input.SetMouseButton(0, false);
         Frames(SettleFrames, true);
         return null;

@@ -230,7 +230,8 @@ namespace UnityEngine
                 f.SetValue(owner, ft == typeof(GameObject) ? asset : (object)asset.GetComponent(ft));
                 return;
             }
-            if (ft == typeof(string)) f.SetValue(owner, value);
+            if (typeof(ScriptableObject).IsAssignableFrom(ft)) f.SetValue(owner, Resources.Load(value, ft));
+            else if (ft == typeof(string)) f.SetValue(owner, value);
             else if (ft.IsEnum) f.SetValue(owner, Enum.Parse(ft, value));
             else f.SetValue(owner, Convert.ChangeType(value, ft, CultureInfo.InvariantCulture));
         }

@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine.Resources and the asset classes. Text files load as TextAsset, prefab descriptors
-// ("path.prefab") as prefab GameObjects; art is missing, so an art path gives a blank placeholder of the asked type.
+// ("path.prefab") as prefab GameObjects, a ScriptableObject asset ("path.asset") from its serialized fields in JSON
+// (as JsonUtility writes them); art is missing, so an art path gives a blank placeholder of the asked type.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -24,6 +25,8 @@ namespace UnityEngine
                 var go = cache.TryGetValue(pkey, out Object p) && p ? (GameObject)p : Cloner.LoadPrefab(path, file + ".prefab", cache, pkey);
                 o = type == typeof(GameObject) || type == typeof(Object) ? go : go.GetComponent(type);
             }
+            else if (typeof(ScriptableObject).IsAssignableFrom(type) && File.Exists(file + ".asset"))
+                o = (Object)System.Text.Json.JsonSerializer.Deserialize(File.ReadAllText(file + ".asset"), type, new System.Text.Json.JsonSerializerOptions { IncludeFields = true });
             else if ((type == typeof(Object) || type == typeof(TextAsset)) && (File.Exists(file + ".txt") || File.Exists(file + ".bytes")))
                 o = new TextAsset(File.ReadAllBytes(File.Exists(file + ".txt") ? file + ".txt" : file + ".bytes")) { name = Path.GetFileName(path) };
             else o = Placeholder(type, Path.GetFileName(path));

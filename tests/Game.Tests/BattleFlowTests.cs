@@ -1,3 +1,4 @@
+using System.Linq;
 using Xunit;
 
 // The battle (issue 14): a stage started from the map, fought in the Player, to its result.
@@ -40,6 +41,38 @@ public class BattleFlowTests
         Assert.True(player.WaitUntil(() => player.Screen().Contains("m_Text: "), 5));
         PveTests.Tap(player, "healthBar3");
         Assert.Contains("[AgentInfo_Dlg]", player.Screen());
+    }
+
+    [Fact]
+    public void AStrokeOfTheElementsSymbolAfterAMarkedHitPlaysTheSpecialAttack()
+    {
+        GamePlayer player = StartStage();
+        LogicModule.MainGame game = MainGameUnity.instance.game;
+        LogicModule.Agent marked = game.teams[1].agents.Values.First(), other = game.teams[1].agents.Values.Last();
+        LogicModule.GameBuff.AddBuffToAgent(marked, LogicModule.GameBuff.BF_TYPE.BF_TYPE_SPECIAL_ATTACK, null, 0, 0, 2);
+        long health = other.health;
+        Assert.True(player.WaitUntil(() => player.Drag("m_BallHolder", "healthBar0") == null, 10));
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("[Gesture_Dlg]"), 10), player.Screen());
+        // The symbols of the elements 1-4 (Symbols/GestureSet): a line, a V, a Z, a square.
+        string[] symbols = { null, "640,550 640,250", "500,500 600,300 700,500", "500,500 700,500 500,300 700,300", "500,300 700,300 700,500 500,500 500,300" };
+        Assert.Null(player.Stroke(symbols[game.waitingSpecialAttack]));
+        Assert.True(player.WaitUntil(() => other.health < health, 10), player.Screen());
+    }
+
+    [Fact]
+    public void AClickOnAFullCardUsesItsSkillOnThePickedEnemy()
+    {
+        GamePlayer player = StartStage();
+        var flick = (FlickControl)UnityEngine.Object.FindObjectOfType(typeof(FlickControl));
+        Assert.True(player.WaitUntil(() => flick.CanFlick, 10));
+        LogicModule.Agent agent = MainGameUnity.instance.game.currentAgent, enemy = MainGameUnity.instance.game.teams[1].agents.Values.First();
+        agent.APChange(agent.maxAP);
+        long health = enemy.health;
+        PveTests.Tap(player, GameUI.instance.GetCardItem(agent.id).name);
+        PveTests.Tap(player, "m_TargetBtns0");
+        PveTests.Tap(player, "m_OkBtn");
+        Assert.Equal(0, agent.ap);
+        Assert.True(player.WaitUntil(() => enemy.health < health, 10), player.Screen());
     }
 
     [Fact]

@@ -93,10 +93,12 @@ public class IslandTests
     public void TheIslandShopTakesHonorAndRefusesWithoutIt()
     {
         GamePlayer player = OpenIsland(0);
-        CS_Main.Instance.g_commModule.SendMessageByGameProtocol(ProtocolGame_SendRequest.BuyLostShopItem(1));
+        Tap(player, "m_ShopBtn");
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("You have 300[LM]")));
+        Tap(player, "m_BuyBtn#1");
         Assert.True(player.WaitUntil(() => player.Screen().Contains("Not enough honor.")));
         Tap(player, "m_OkButton");
-        CS_Main.Instance.g_commModule.SendMessageByGameProtocol(ProtocolGame_SendRequest.BuyLostShopItem(2));
+        Tap(player, "m_BuyBtn#2");
         Assert.True(player.WaitUntil(() => PlayerInfomation.Instance.LostIslandMoney == 50));
         Assert.Equal(3, Veteran.equipment.Single(e => e.id == 300201).count);
         Assert.Null(Veteran.cards.FirstOrDefault(c => c.id == 1003101));

@@ -63,7 +63,7 @@ public class TutorialTests
         Tap(player, "m_PveBtn");
         Assert.True(player.WaitUntil(() => Talks(player, "This is the world map.")));
         CloseTalk(player);
-        Assert.True(player.WaitUntil(() => PlayerInfomation.Instance.TutorialState == TutorialManager.Done));
+        Assert.True(player.WaitUntil(() => Account("Rookie").tutorial == 104)); // waits for the level-up of an unlock
         Assert.DoesNotContain("[FingerTip_Dlg]", player.Screen());
         Assert.Equal(0, TutorialManager.Instance.StateFlag);
 
@@ -76,6 +76,21 @@ public class TutorialTests
         for (int i = 0; i < 5 && player.WaitUntil(() => player.Screen().Contains("[Plot_Dlg]"), 2); i++) Tap(player, "Plot_Dlg");
         Assert.True(player.WaitUntil(() => player.Screen().Contains("scene Menu_Battle"), 10), player.Screen());
         Assert.Equal(10001, PlayerInfomation.Instance.MapID);
+
+        // Won, its story plays before the result; the next stage of the chapter is sent as mission 10002.
+        PveTests.Tap(player, "m_AutoBtn");
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("The training ground is free of slimes."), 200), player.Screen());
+        for (int i = 0; i < 5 && player.Screen().Contains("[Plot_Dlg]"); i++) Tap(player, "Plot_Dlg");
+        Assert.True(player.WaitUntil(() => player.Find("m_OkButton") != null, 30));
+        Tap(player, "m_OkButton");
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("PveSmallArea#2"), 10), player.Screen());
+        Assert.Equal(10001, Account("Rookie").mission);
+        player.Wait(1);
+        Tap(player, "PveSmallArea#2");
+        player.Wait(1);
+        Tap(player, "m_StartBtn");
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("scene Menu_Battle"), 10), player.Screen());
+        Assert.Equal(10002, PlayerInfomation.Instance.MapID);
     }
 
     [Fact]
@@ -94,6 +109,29 @@ public class TutorialTests
         CloseTalk(player);
         Assert.True(player.WaitUntil(() => player.Screen().Contains("[CardAllTeam_Panel]")));
         Assert.Contains("[FingerTip_Dlg]", player.Screen());
+    }
+
+    [Fact]
+    public void ALevelUpsUnlockPlaysItsStoryAndStartsTheTutorialOfItsFeature()
+    {
+        GamePlayer player = PveTests.OpenChapter(a => { a.level = 2; a.exp = 195; });
+        PveTests.Stage(player, 1);
+        Tap(player, "m_StartBtn");
+        Assert.True(player.WaitUntil(() => player.Find("m_AutoBtn") != null, 20));
+        Tap(player, "m_AutoBtn");
+        Assert.True(player.WaitUntil(() => player.Find("m_OkButton") != null, 200));
+        Tap(player, "m_OkButton");
+        Tap(player, "m_OKButton");
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("The Arena is now open!")), player.Screen());
+        Tap(player, "m_Button");
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("You are strong enough for the Arena now")), player.Screen());
+        for (int i = 0; i < 5 && player.Screen().Contains("[Plot_Dlg]"); i++) Tap(player, "Plot_Dlg");
+        Assert.True(player.WaitUntil(() => Talks(player, "The Arena is open.")), player.Screen());
+        Assert.NotEqual(0, TutorialManager.Instance.StateFlag);
+        CloseTalk(player);
+        Tap(player, "m_PvpBtn");
+        Assert.True(player.WaitUntil(() => PveTests.Veteran.tutorial == TutorialManager.Done));
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("[PVPStart_Panel]")), player.Screen());
     }
 
     [Fact]
