@@ -105,7 +105,12 @@ namespace GameServer
                 long startHp = b.hp;
                 Account player = me;
                 BeginBattle(EngGameType.WorldBossGame, "On_StartBoss", new object[] { cards, B<SAgentInfo>(), b.dbID, b.monster, startHp, attackType, B<SAllBattleData>() },
-                    (won, replay) => { BossHit(player, b, BossDamage(cards, b.monster, startHp, type, replay)); return null; });
+                    (won, replay) =>
+                    {
+                        BossHit(player, b, BossDamage(cards, b.monster, startHp, type, replay));
+                        if (won) TrackMission(GameEnum.MissionTrackType_RaidBoss, b.monster);
+                        return null;
+                    });
             }
             Send("On_KillBossResult", bossDBID, E(error), attackType);
         }

@@ -187,6 +187,7 @@ namespace GameServer
             });
             KeepReplay(Report(r), replay);
             SendReports();
+            if (won) TrackMission(GameEnum.MissionTrackType_PVP, 0);
         }
 
         SBattlefieldReport Report(PvpReport r)

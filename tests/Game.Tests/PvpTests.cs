@@ -48,6 +48,7 @@ public class PvpTests
         ChallengeRival(player);
         Assert.True(player.WaitUntil(() => player.Screen().Contains("[PVPHome_Panel]"), 300));
         Assert.True(Veteran.pvpReports.Single().win);
+        Assert.Equal(1, Veteran.missionProgress[3]);
         Assert.True(player.WaitUntil(() => PlayerInfomation.Instance.PVPRank == 1));
         Assert.Contains("Battles left: 9/10", player.Screen());
         Assert.Equal(2, Rival.pvpRank);

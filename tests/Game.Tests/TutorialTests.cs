@@ -5,7 +5,11 @@ using Xunit;
 // speaker and the finger tip; the step reached is kept by the server and continued at the next login.
 public class TutorialTests
 {
-    static void Tap(GamePlayer player, string name) => Assert.True(player.WaitUntil(() => player.Click(name) == null, 5), name);
+    static void Tap(GamePlayer player, string name)
+    {
+        string why = null;
+        Assert.True(player.WaitUntil(() => (why = player.Click(name)) == null, 5), name + ": " + why + "\n" + player.Screen());
+    }
 
     static bool Talks(GamePlayer player, string text) => player.Screen().Contains("[Speaker_Dlg]") && player.Screen().Contains(text);
 
