@@ -35,6 +35,13 @@ public class GamePlayer
         ((System.Collections.IList)typeof(ResourceManager).GetField("loadingBundle", Static).GetValue(null)).Clear();
         typeof(ResourceManager).GetField("isDraining", Static).SetValue(null, false);
         typeof(ResourceManager).GetField("isLoadingBundleCount", Static).SetValue(null, 0);
+        // Nor with the values one screen hands the next, nor with a tutorial under way (the server keeps its step).
+        ((System.Collections.IDictionary)typeof(TempData).GetField("m_Datas", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(TempData.GlobalDatas)).Clear();
+        typeof(TutorialManager).GetField("m_Instance", Static).SetValue(null, null);
+        typeof(TutorialInfo).GetField("m_instance", Static).SetValue(null, null);
+        Panel_HomePve.DefaultMapType = Panel_Expedition.TaskID = Panel_Expedition.TaskUUUID = 0;
+        Scene_Main.StartPanelName = Panel_Mine.AttackMineAccount = string.Empty;
+        Panel_CardBag_All.CanSell = Panel_EquipmentBagType.CanSell = false;
         EngineHost.SceneBuilder = BuildScene;
         ChargeManager.Host = "127.0.0.1";
         ChargeManager.LoginPort = httpPort;
