@@ -107,13 +107,14 @@ public class XUIButton : MonoBehaviour
     void OnHover(bool isOver) { }
 }
 
-/// <summary>A check box; a click toggles it. In a radio group (radioButtonRoot) checking one unchecks the others, and a checked one stays checked.</summary>
+/// <summary>A check box; a click toggles it. In a radio group (radioButtonRoot holding other check boxes) checking one unchecks the
+/// others, and a checked one stays checked.</summary>
 public class NGUICheckbox : MonoBehaviour
 {
     public delegate void OnStateChange(bool state);
 
     public bool startsChecked;
-    [System.NonSerialized] public Transform radioButtonRoot;
+    public Transform radioButtonRoot;
     public OnStateChange onStateChange;
     bool mChecked;
     bool mStarted;
@@ -121,8 +122,10 @@ public class NGUICheckbox : MonoBehaviour
     public bool isChecked
     {
         get { return mChecked; }
-        set { if (radioButtonRoot == null || value || !mStarted) Set(value); }
+        set { if (!Radio || value || !mStarted) Set(value); }
     }
+
+    bool Radio => radioButtonRoot != null && radioButtonRoot.GetComponentsInChildren<NGUICheckbox>(true).Length > 1;
 
     void Start()
     {
@@ -145,7 +148,7 @@ public class NGUICheckbox : MonoBehaviour
             return;
         }
         if (mChecked == state) return;
-        if (radioButtonRoot != null && state)
+        if (Radio && state)
         {
             foreach (NGUICheckbox cb in radioButtonRoot.GetComponentsInChildren<NGUICheckbox>(true))
                 if (cb != this && cb.radioButtonRoot == radioButtonRoot) cb.Set(false);

@@ -158,7 +158,7 @@ namespace UnityEngine
 
         // What the flat fill can't give, line by line in order: "x < y" puts the child x under the child y (blank ones
         // where there are none), "x : T U" adds components to the child x, "x.f = v" sets field f of a component on the
-        // child x (x may be a path a.b; a list's children are a.0, a.1, ...).
+        // child x (x may be a path a.b; a list's children are a.0, a.1, ...; a Transform field's v may name a child).
         static void Shape(GameObject go, string path, IEnumerable<string> lines)
         {
             Transform Node(string n)
@@ -181,7 +181,9 @@ namespace UnityEngine
                     Component owner = t == null ? null : t.gameObject.comps.FirstOrDefault(c => !(c is Transform) && FindField(c.GetType(), name) != null);
                     if (owner == null) { Debug.LogError("Prefab " + path + ": no field " + key); continue; }
                     var counts = new Dictionary<string, int>();
-                    try { Apply(owner, FindField(owner.GetType(), name), line.Substring(eq + 1).Trim(), counts); }
+                    FieldInfo field = FindField(owner.GetType(), name);
+                    Transform child = field.FieldType == typeof(Transform) ? Node(line.Substring(eq + 1)) : null;
+                    try { if (child != null) field.SetValue(owner, child); else Apply(owner, field, line.Substring(eq + 1).Trim(), counts); }
                     catch (Exception e) { Debug.LogError("Prefab " + path + ": bad value for " + key + ": " + e.Message); }
                     if (counts.Count > 0) Fill(owner, new HashSet<Type> { owner.GetType() }, counts, counts.Keys);
                 }

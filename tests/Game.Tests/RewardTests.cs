@@ -39,6 +39,7 @@ public class RewardTests
         Refusal(player, ProtocolGame_SendRequest.GetDayeReward(2), EServerErrorType.eDayRewardError_AlreadyGet);
 
         Tap(player, "m_Tabs1");
+        Assert.Contains("m_Tabs0 [ ]", player.Screen());
         Assert.Contains("m_Level: Lv.10", player.Screen());
         Tap(player, "m_GetBtn#1");
         Assert.True(player.WaitUntil(() => player.Screen().Contains("m_Gold: 5050")));
