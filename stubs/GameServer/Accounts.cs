@@ -49,7 +49,7 @@ namespace GameServer
         public List<int> pushSettings = new List<int>();
         public List<string> friends = new List<string>();
         public List<Mail> mails = new List<Mail>();
-        [System.Text.Json.Serialization.JsonIgnore] public DateTime loginTime;
+        public DateTime loginTime;
 
         /// <summary>Gives every item without a slot the next free slot of its bag.</summary>
         public void NumberSlots()

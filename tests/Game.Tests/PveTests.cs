@@ -47,6 +47,24 @@ public class PveTests
     }
 
     [Fact]
+    public void TheEventTabListsTheOpenEventUntilTheDaysEndAndItsStageStarts()
+    {
+        GamePlayer player = Login();
+        Tap(player, "m_PveBtn");
+        Tap(player, "m_EventBtn");
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("m_PveMapName: Harvest Festival")));
+        Assert.Contains("until the end", player.Screen());
+        Tap(player, "01End:" + new System.DateTimeOffset(System.DateTime.UtcNow.Date.AddDays(1)).ToUnixTimeSeconds());
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("m_MapName: Festival Grounds"), 5));
+        player.Wait(1);
+        Stage(player, 1);
+        Tap(player, "m_StartBtn");
+        Tap(player, "m_SelectBtn#1");
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("scene Menu_Battle"), 10));
+        Assert.Equal(30101, PlayerInfomation.Instance.MapID);
+    }
+
+    [Fact]
     public void AStageShowsItsCostAndStartingItTakesTheEnergyAndLoadsTheBattle()
     {
         GamePlayer player = OpenChapter();
