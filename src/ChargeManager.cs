@@ -162,6 +162,6 @@ public class ChargeManager : MonoBehaviour
             return;
         }
         PanelManagerCtrl.HideWait();
-        PanelManagerCtrl.ShowPopup(StringLoc.Loc("eChargeReward_NotChargeGold"));
+        PanelManagerCtrl.ShowPopup(StringLoc.Loc("tStoreNotPaid"));
     }
 }

@@ -172,6 +172,7 @@ namespace GameServer
             d.pvpMoney = me.pvpMoney;
             d.honor = me.honor;
             d.soul = me.soul;
+            d.energyStone = me.energyStone;
             BossDay();
             PvpDay(me);
             d.bossLeftNum = me.bossLeftNum;

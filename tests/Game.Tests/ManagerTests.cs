@@ -116,7 +116,7 @@ public class ManagerTests
 			ChargeManager.Instance.Charge(60);
 			EngineHost.RunFrame(0.02f);
 			Transform popup = PanelManagerCtrl.Instance.transform.Find("PopupS_Dlg");
-			Assert.Equal(StringLoc.Loc("eChargeReward_NotChargeGold"), popup.Find("m_Content").GetComponent<NGUILabel>().text);
+			Assert.Equal(StringLoc.Loc("tStoreNotPaid"), popup.Find("m_Content").GetComponent<NGUILabel>().text);
 			Assert.Null(PanelManagerCtrl.Instance.transform.Find("Wait_Dlg"));
 		}
 		finally { EngineHost.Reset(); }

@@ -66,7 +66,7 @@ public class ShopTests
         Assert.Null(player.Click("m_RechargeBtn"));
         Assert.True(player.WaitUntil(() => player.Screen().Contains("m_BuyGoldLabel: 60 gold")));
         Assert.Null(player.Click("m_BuyButton#2"));
-        Assert.True(player.WaitUntil(() => player.Screen().Contains("Buy gold first")));
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("The store did not complete the purchase.")));
         Assert.Equal(5000, Veteran.gold);
         Assert.Equal(0, Veteran.vipGold);
         Assert.Contains("m_Gold: 5000", player.Screen());
