@@ -4,13 +4,11 @@ using Xunit;
 // The raid boss (issue 16), typed into the Player as the existing account: PvE -> Raid.
 public class BossTests
 {
-    internal static GamePlayer LogIn() => PveTests.Login();
-
-    internal static GameServer.Account Veteran => GameServer.ServerHost.Store.Find("veteran@example.com");
+    static GameServer.Account Veteran => PveTests.Veteran;
 
     static GamePlayer OpenRaid()
     {
-        GamePlayer player = LogIn();
+        GamePlayer player = PveTests.Login();
         Assert.Null(player.Click("m_PveBtn"));
         Assert.True(player.WaitUntil(() => player.Screen().Contains("[PVEHome_Panel]")));
         Assert.Null(player.Click("m_RaidBtn"));

@@ -4,10 +4,7 @@ using Xunit;
 // Expedition (issue 18), typed into the Player as the existing account: PvP -> Expedition.
 public class ExpeditionTests
 {
-    static void Tap(GamePlayer player, string name)
-    {
-        Assert.True(player.WaitUntil(() => player.Click(name) == null), name);
-    }
+    static void Tap(GamePlayer player, string name) => PveTests.Tap(player, name, 10);
 
     static GamePlayer Open()
     {

@@ -4,9 +4,9 @@ using Xunit;
 // The Lost Island (issue 17), typed into the Player as the existing account (at the first island, VIP 0).
 public class IslandTests
 {
-    static GameServer.Account Veteran => GameServer.ServerHost.Store.Find("veteran@example.com");
+    static GameServer.Account Veteran => PveTests.Veteran;
 
-    static void Tap(GamePlayer player, string name, float maxSeconds = 10) { Assert.True(player.WaitUntil(() => player.Click(name) == null, maxSeconds)); }
+    static void Tap(GamePlayer player, string name, float maxSeconds = 10) => PveTests.Tap(player, name, maxSeconds);
 
     static int Enemy(GamePlayer player, int i)
     {

@@ -15,7 +15,7 @@ public class OptionsTests
     [Fact]
     public void ThePlayerSheetShowsTheStoredStateAndItsEnergyPurchaseUpdatesIt()
     {
-        GamePlayer player = ShopTests.LogIn();
+        GamePlayer player = PveTests.Login();
         Assert.Null(player.Click("m_InfoBtn"));
         Assert.True(player.WaitUntil(() => player.Screen().Contains("[PlayerInformation_Dlg]")));
         string sheet = player.Screen();
@@ -34,18 +34,18 @@ public class OptionsTests
             Assert.True(player.WaitUntil(() => player.Screen().Contains(after)));
             Assert.Null(player.Click("m_OkButton"));
         }
-        Assert.Equal(5000 - 20 - 40, ShopTests.Veteran.gold);
+        Assert.Equal(5000 - 20 - 40, PveTests.Veteran.gold);
         Assert.Contains("m_Gold: 4940", player.Screen());
 
         Assert.Null(player.Click("m_EnergyAddBtn"));
         Assert.True(player.WaitUntil(() => player.Screen().Contains("Spend 10 gold to reach VIP 1")));
-        Assert.Equal(4940, ShopTests.Veteran.gold);
+        Assert.Equal(4940, PveTests.Veteran.gold);
     }
 
     [Fact]
     public void MusicOffSurvivesARestart()
     {
-        GamePlayer player = ShopTests.LogIn();
+        GamePlayer player = PveTests.Login();
         OpenMore(player, "m_OptionsBtn");
         Assert.True(player.WaitUntil(() => player.Screen().Contains("checkbox m_MusicCheckBox [x]")));
         Assert.Null(player.Click("m_MusicCheckBox"));
@@ -55,7 +55,7 @@ public class OptionsTests
 
         try
         {
-            player = ShopTests.LogIn();
+            player = PveTests.Login();
             Assert.Equal(0f, SoundManager.Instance.MainMusicVolume);
             Assert.Equal(1f, SoundManager.Instance.MainSoundVolume);
             OpenMore(player, "m_OptionsBtn");
@@ -72,13 +72,13 @@ public class OptionsTests
     [Fact]
     public void APushSwitchIsStoredAndSentBackAtTheNextLogin()
     {
-        GamePlayer player = ShopTests.LogIn();
+        GamePlayer player = PveTests.Login();
         OpenMore(player, "m_PushBtn");
         Assert.True(player.WaitUntil(() => player.Screen().Contains("checkbox m_PVPCheck [x]")));
         Assert.Null(player.Click("m_PVPCheck"));
         Assert.Null(player.Click("m_SaveBtn"));
         Assert.True(player.WaitUntil(() => player.Screen().Contains("m_Content: Success")));
-        Assert.Equal(new[] { 0, 0, 0, 0, 1, 1, 0, 1, 1 }, ShopTests.Veteran.pushSettings);
+        Assert.Equal(new[] { 0, 0, 0, 0, 1, 1, 0, 1, 1 }, PveTests.Veteran.pushSettings);
 
         GameServer.Ports ports = GameServer.ServerHost.Ports;
         player = new GamePlayer();
@@ -99,7 +99,7 @@ public class OptionsTests
     [Fact]
     public void SupportOpensItsAddressInTheBrowserAndQuitEndsTheGame()
     {
-        GamePlayer player = ShopTests.LogIn();
+        GamePlayer player = PveTests.Login();
         OpenMore(player, "m_SupportBtn");
         Assert.True(player.WaitUntil(() => player.Screen().Contains("[Support_Dlg]")));
         TextWriter err = Console.Error;

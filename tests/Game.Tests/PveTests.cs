@@ -6,8 +6,12 @@ public class PveTests
 {
     internal static GameServer.Account Veteran => GameServer.ServerHost.Store.Find("veteran@example.com");
 
-    /// <summary>Clicks name once the screen takes input (dialogs lock it while they open).</summary>
-    internal static void Tap(GamePlayer player, string name) => Assert.True(player.WaitUntil(() => player.Click(name) == null, 5), name);
+    /// <summary>Clicks name once the screen takes input (dialogs lock it while they open); a failure tells why and shows the screen.</summary>
+    internal static void Tap(GamePlayer player, string name, float maxSeconds = 5)
+    {
+        string why = null;
+        Assert.True(player.WaitUntil(() => (why = player.Click(name)) == null, maxSeconds), name + ": " + why + "\n" + player.Screen());
+    }
 
     /// <summary>Logs in as the veteran, or the account given (after changing the stored account), on a new server or the
     /// running one; then OpenChapter opens chapter 1 of the normal maps (Menu_PveLevel).</summary>

@@ -5,7 +5,7 @@ using Xunit;
 public class PvpTests
 {
     static GameServer.Account Account(string name) => GameServer.ServerHost.Store.Find(name);
-    static GameServer.Account Veteran => Account("veteran@example.com");
+    static GameServer.Account Veteran => PveTests.Veteran;
     static GameServer.Account Rival => Account("rival@example.com");
 
     static GamePlayer OpenArena()
@@ -17,7 +17,7 @@ public class PvpTests
         return player;
     }
 
-    static void Tap(GamePlayer player, string name) { Assert.True(player.WaitUntil(() => player.Click(name) == null)); }
+    static void Tap(GamePlayer player, string name) => PveTests.Tap(player, name, 10);
 
     /// <summary>Challenge → the opponents → Challenge Rival → the attack team → the battle starts.</summary>
     static void ChallengeRival(GamePlayer player)

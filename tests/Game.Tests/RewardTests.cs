@@ -5,10 +5,7 @@ using Xunit;
 // the Player as the existing account (level 20, seven login days, mission 1 done, map 10101 cleared).
 public class RewardTests
 {
-    static void Tap(GamePlayer player, string name)
-    {
-        Assert.True(player.WaitUntil(() => player.Click(name) == null), name + "\n" + player.Screen());
-    }
+    static void Tap(GamePlayer player, string name) => PveTests.Tap(player, name, 10);
 
     static GamePlayer Open() => PveTests.Login();
 

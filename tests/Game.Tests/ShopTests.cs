@@ -4,13 +4,11 @@ using Xunit;
 // Shop draws, recharge, VIP and the touchstone (issue 21), typed into the Player as the existing account.
 public class ShopTests
 {
-    internal static GamePlayer LogIn() => PveTests.Login();
-
-    internal static GameServer.Account Veteran => GameServer.ServerHost.Store.Find("veteran@example.com");
+    static GameServer.Account Veteran => PveTests.Veteran;
 
     static GamePlayer OpenShop()
     {
-        GamePlayer player = LogIn();
+        GamePlayer player = PveTests.Login();
         Assert.Null(player.Click("m_ShopBtn"));
         Assert.True(player.WaitUntil(() => player.Screen().Contains("m_OnePriceLabel: 30[gold]")));
         return player;
@@ -62,7 +60,7 @@ public class ShopTests
     [Fact]
     public void TheStoreAnswersUnpaidAndARechargeAddsNothing()
     {
-        GamePlayer player = LogIn();
+        GamePlayer player = PveTests.Login();
         Assert.Null(player.Click("m_RechargeBtn"));
         Assert.True(player.WaitUntil(() => player.Screen().Contains("m_BuyGoldLabel: 60 gold")));
         Assert.Null(player.Click("m_BuyButton#2"));
@@ -80,7 +78,7 @@ public class ShopTests
     [Fact]
     public void APaidChargeReachesTheServerTheVipLevelFollowsAndTheFirstChargeBonusOpens()
     {
-        GamePlayer player = LogIn();
+        GamePlayer player = PveTests.Login();
         System.Func<int, bool> unpaid = ChargeManager.StorePurchase;
         // This test's own store answers paid and tells the game server, as a store's payment notice does.
         ChargeManager.StorePurchase = value => GameServer.GameSession.Recharge(GameServer.ServerHost.Store, "veteran@example.com", value);
@@ -112,7 +110,7 @@ public class ShopTests
     [Fact]
     public void TheTouchstoneTakesDiamondsForCoinsByItsRowsWithinTheVipAllowance()
     {
-        GamePlayer player = LogIn();
+        GamePlayer player = PveTests.Login();
         Assert.Null(player.Click("m_TouchStone"));
         Assert.True(player.WaitUntil(() => player.Screen().Contains("m_TodayExchange: Exchanges today: 3/3")));
         foreach (string next in new[] { "[gold]20", "[gold]40" })

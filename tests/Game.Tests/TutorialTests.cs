@@ -5,18 +5,12 @@ using Xunit;
 // speaker and the finger tip; the step reached is kept by the server and continued at the next login.
 public class TutorialTests
 {
-    static void Tap(GamePlayer player, string name)
-    {
-        string why = null;
-        Assert.True(player.WaitUntil(() => (why = player.Click(name)) == null, 5), name + ": " + why + "\n" + player.Screen());
-    }
-
     static bool Talks(GamePlayer player, string text) => player.Screen().Contains("[Speaker_Dlg]") && player.Screen().Contains(text);
 
     /// <summary>Closes the speaker (a click while it types shows the whole text, the next one closes it).</summary>
     static void CloseTalk(GamePlayer player)
     {
-        for (int i = 0; i < 3 && player.Screen().Contains("[Speaker_Dlg]"); i++) Tap(player, "Speaker(Clone)");
+        for (int i = 0; i < 3 && player.Screen().Contains("[Speaker_Dlg]"); i++) PveTests.Tap(player, "Speaker(Clone)");
         Assert.DoesNotContain("[Speaker_Dlg]", player.Screen());
     }
 
@@ -33,17 +27,17 @@ public class TutorialTests
             player.Start(GameServer.ServerHost.Ports.GamePort, GameServer.ServerHost.Ports.HttpPort);
             UnityEngine.PlayerPrefs.SetString("KEY_GuestAccount", account);
         }
-        Tap(player, "m_StartUpBtn");
+        PveTests.Tap(player, "m_StartUpBtn");
         Assert.True(player.WaitUntil(() => player.Find("m_GuestLoginBtn") != null && player.Find("m_GuestLoginBtn").activeInHierarchy));
-        Tap(player, "m_GuestLoginBtn");
+        PveTests.Tap(player, "m_GuestLoginBtn");
         Assert.True(player.WaitUntil(() => player.Screen().Contains("[ServerList_Dlg]")));
-        Tap(player, "m_SelectBtn");
+        PveTests.Tap(player, "m_SelectBtn");
         if (account == null)
         {
             Assert.True(player.WaitUntil(() => player.Screen().Contains("[FirstLogin_Panel]")));
             player.Wait(1);
             Assert.Null(player.Type("m_Input", nickname));
-            Tap(player, "m_SendBtn");
+            PveTests.Tap(player, "m_SendBtn");
         }
         Assert.True(player.WaitUntil(() => player.Screen().Contains("scene Menu_Main")), player.Screen());
         return player;
@@ -58,41 +52,41 @@ public class TutorialTests
         CloseTalk(player);
         Assert.Contains("[FingerTip_Dlg]", player.Screen());
 
-        Tap(player, "m_CardBtn");
+        PveTests.Tap(player, "m_CardBtn");
         Assert.True(player.WaitUntil(() => Talks(player, "These are your cards.")));
         Assert.Contains("[CardAllTeam_Panel]", player.Screen());
         CloseTalk(player);
         Assert.Contains("[FingerTip_Dlg]", player.Screen());
 
-        Tap(player, "m_PveBtn");
+        PveTests.Tap(player, "m_PveBtn");
         Assert.True(player.WaitUntil(() => Talks(player, "This is the world map.")));
         CloseTalk(player);
         Assert.True(player.WaitUntil(() => Account("Rookie").tutorial == 104)); // waits for the level-up of an unlock
         Assert.DoesNotContain("[FingerTip_Dlg]", player.Screen());
         Assert.Equal(0, TutorialManager.Instance.StateFlag);
 
-        Tap(player, "989899");
+        PveTests.Tap(player, "989899");
         Assert.True(player.WaitUntil(() => player.Screen().Contains("PveSmallArea"), 5));
         player.Wait(1);
-        Tap(player, "PveSmallArea");
+        PveTests.Tap(player, "PveSmallArea");
         player.Wait(1);
-        Tap(player, "m_StartBtn");
-        for (int i = 0; i < 5 && player.WaitUntil(() => player.Screen().Contains("[Plot_Dlg]"), 2); i++) Tap(player, "Plot_Dlg");
+        PveTests.Tap(player, "m_StartBtn");
+        for (int i = 0; i < 5 && player.WaitUntil(() => player.Screen().Contains("[Plot_Dlg]"), 2); i++) PveTests.Tap(player, "Plot_Dlg");
         Assert.True(player.WaitUntil(() => player.Screen().Contains("scene Menu_Battle"), 10), player.Screen());
         Assert.Equal(10001, PlayerInfomation.Instance.MapID);
 
         // Won, its story plays before the result; the next stage of the chapter is sent as mission 10002.
         PveTests.Tap(player, "m_AutoBtn");
         Assert.True(player.WaitUntil(() => player.Screen().Contains("The training ground is free of slimes."), 200), player.Screen());
-        for (int i = 0; i < 5 && player.Screen().Contains("[Plot_Dlg]"); i++) Tap(player, "Plot_Dlg");
+        for (int i = 0; i < 5 && player.Screen().Contains("[Plot_Dlg]"); i++) PveTests.Tap(player, "Plot_Dlg");
         Assert.True(player.WaitUntil(() => player.Find("m_OkButton") != null, 30));
-        Tap(player, "m_OkButton");
+        PveTests.Tap(player, "m_OkButton");
         Assert.True(player.WaitUntil(() => player.Screen().Contains("PveSmallArea#2"), 10), player.Screen());
         Assert.Equal(10001, Account("Rookie").mission);
         player.Wait(1);
-        Tap(player, "PveSmallArea#2");
+        PveTests.Tap(player, "PveSmallArea#2");
         player.Wait(1);
-        Tap(player, "m_StartBtn");
+        PveTests.Tap(player, "m_StartBtn");
         Assert.True(player.WaitUntil(() => player.Screen().Contains("scene Menu_Battle"), 10), player.Screen());
         Assert.Equal(10002, PlayerInfomation.Instance.MapID);
     }
@@ -103,7 +97,7 @@ public class TutorialTests
         GamePlayer player = LoginAsGuest("Returner");
         Assert.True(player.WaitUntil(() => Talks(player, "Welcome, commander!")));
         CloseTalk(player);
-        Tap(player, "m_CardBtn");
+        PveTests.Tap(player, "m_CardBtn");
         Assert.True(player.WaitUntil(() => Talks(player, "These are your cards.")));
         Assert.Equal(102, Account("Returner").tutorial);
 
@@ -120,20 +114,20 @@ public class TutorialTests
     {
         GamePlayer player = PveTests.OpenChapter(a => { a.level = 2; a.exp = 195; });
         PveTests.Stage(player, 1);
-        Tap(player, "m_StartBtn");
+        PveTests.Tap(player, "m_StartBtn");
         Assert.True(player.WaitUntil(() => player.Find("m_AutoBtn") != null, 20));
-        Tap(player, "m_AutoBtn");
+        PveTests.Tap(player, "m_AutoBtn");
         Assert.True(player.WaitUntil(() => player.Find("m_OkButton") != null, 200));
-        Tap(player, "m_OkButton");
-        Tap(player, "m_OKButton");
+        PveTests.Tap(player, "m_OkButton");
+        PveTests.Tap(player, "m_OKButton");
         Assert.True(player.WaitUntil(() => player.Screen().Contains("The Arena is now open!")), player.Screen());
-        Tap(player, "m_Button");
+        PveTests.Tap(player, "m_Button");
         Assert.True(player.WaitUntil(() => player.Screen().Contains("You are strong enough for the Arena now")), player.Screen());
-        for (int i = 0; i < 5 && player.Screen().Contains("[Plot_Dlg]"); i++) Tap(player, "Plot_Dlg");
+        for (int i = 0; i < 5 && player.Screen().Contains("[Plot_Dlg]"); i++) PveTests.Tap(player, "Plot_Dlg");
         Assert.True(player.WaitUntil(() => Talks(player, "The Arena is open.")), player.Screen());
         Assert.NotEqual(0, TutorialManager.Instance.StateFlag);
         CloseTalk(player);
-        Tap(player, "m_PvpBtn");
+        PveTests.Tap(player, "m_PvpBtn");
         Assert.True(player.WaitUntil(() => PveTests.Veteran.tutorial == TutorialManager.Done));
         Assert.True(player.WaitUntil(() => player.Screen().Contains("[PVPStart_Panel]")), player.Screen());
     }
