@@ -69,6 +69,24 @@ public class PveTests
     }
 
     [Fact]
+    public void AfterAWonArenaFightTheChapterMapOpensAndItsStageStarts()
+    {
+        GamePlayer player = PvpTests.OpenArena();
+        PvpTests.ChallengeRival(player);
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("[PVPHome_Panel]"), 300));
+        Tap(player, "m_BackBtn");
+        Tap(player, "m_PveBtn");
+        Tap(player, "m_NormalBtn");
+        Tap(player, "989899");
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("PveSmallArea#1"), 5));
+        player.Wait(1);
+        lock (UnityEngine.EngineHost.Exceptions) Assert.Empty(UnityEngine.EngineHost.Exceptions.OfType<System.Collections.Generic.KeyNotFoundException>());
+        Stage(player, 1);
+        Tap(player, "m_StartBtn");
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("[GameUI]"), 10));
+    }
+
+    [Fact]
     public void AStageShowsItsCostAndStartingItTakesTheEnergyAndLoadsTheBattle()
     {
         GamePlayer player = OpenChapter();

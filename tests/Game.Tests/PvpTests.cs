@@ -8,7 +8,7 @@ public class PvpTests
     static GameServer.Account Veteran => PveTests.Veteran;
     static GameServer.Account Rival => Account("rival@example.com");
 
-    static GamePlayer OpenArena()
+    internal static GamePlayer OpenArena()
     {
         GamePlayer player = PveTests.Login();
         Tap(player, "m_PvpBtn");
@@ -20,7 +20,7 @@ public class PvpTests
     static void Tap(GamePlayer player, string name) => PveTests.Tap(player, name, 10);
 
     /// <summary>Challenge → the opponents → Challenge Rival → the attack team → the battle starts.</summary>
-    static void ChallengeRival(GamePlayer player)
+    internal static void ChallengeRival(GamePlayer player)
     {
         Tap(player, "m_ChallengeBtn");
         Assert.True(player.WaitUntil(() => player.Screen().Contains("[PVPChooseOpponent_Panel]")));

@@ -735,6 +735,7 @@ namespace ClientCSharp.Logic
             PlayerInfomation.Instance.MissionStateHard = detailsinfo.hardMission;
             // Runs after MissionState is set, because it rewrites that value.
             UpdateNewPlayer();
+            PlayerInfomation.Instance.Last_MissionState = PlayerInfomation.Instance.MissionState;
             PlayerInfomation.Instance.SkillPoint = detailsinfo.skillPoint;
             PlayerInfomation.Instance.SkillPointUpdateTime = (Int32)detailsinfo.lastUpdateSkillPoint;
             PlayerInfomation.Instance.TutorialState = (Int32)detailsinfo.tutorial;
