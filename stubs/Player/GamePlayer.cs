@@ -201,7 +201,7 @@ public class GamePlayer
 
     public bool Quit => EngineHost.QuitRequested;
 
-    /// <summary>Clicks a button or collider by object name or path suffix (NAME#k: the k-th of that name);
+    /// <summary>Presses, releases and clicks (as NGUI sends them) a button or collider by object name or path suffix (NAME#k: the k-th of that name);
     /// null when clicked, else why not.</summary>
     public string Click(string name)
     {
@@ -211,6 +211,8 @@ public class GamePlayer
         GameObject target = index > 0 ? (index <= all.Count ? all[index - 1] : null) : all.LastOrDefault(Enabled);
         if (target == null) return index > 0 ? "no button " + name : name + " is disabled";
         if (!Enabled(target)) return name + " is disabled";
+        target.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+        target.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
         target.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
         Frames(SettleFrames, true);
         return null;

@@ -1,7 +1,7 @@
 // Stand-in for NGUI's input controls and event plumbing (UISlider, UICheckbox, UIInput, UIInputSaved, UIScrollBar,
 // UIEventListener, UICamera), renamed NGUI*, and for the XUI button (XUIButton, namespace XUI).
 // Events arrive as in NGUI, by message: the host (Player, tests) clicks an object with
-// gameObject.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver), presses with "OnPress" (bool),
+// gameObject.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver) after "OnPress" true and false,
 // types by setting NGUIInput.text and submits with NGUIInput.Submit().
 // References that only code sets are [NonSerialized], so a blank prefab leaves them empty.
 using UnityEngine;
@@ -79,9 +79,10 @@ public class XUIButton : MonoBehaviour
         }
     }
 
-    public void AddClickDelegate(NGUIEventListener.VoidDelegate del) { mClick += del; }
-    public void AddPreResponder(NGUIEventListener.VoidDelegate del) { mPre += del; }
-    public void AddPressDelegate(NGUIEventListener.BoolDelegate del) { mPress += del; }
+    // A delegate the button already holds is held once.
+    public void AddClickDelegate(NGUIEventListener.VoidDelegate del) { mClick -= del; mClick += del; }
+    public void AddPreResponder(NGUIEventListener.VoidDelegate del) { mPre -= del; mPre += del; }
+    public void AddPressDelegate(NGUIEventListener.BoolDelegate del) { mPress -= del; mPress += del; }
 
     public void OnClick()
     {

@@ -22,6 +22,17 @@ public class CardTests
         return player;
     }
 
+    /// <summary>The leader's DevilBlood_Panel (fruits).</summary>
+    static GamePlayer Bloodline()
+    {
+        GamePlayer player = Cards();
+        Assert.Null(player.Click("m_CardList0#1"));
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("[CardInfoHome_Panel]")));
+        Assert.Null(player.Click("m_DevilBloodBtn"));
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("[DevilBlood_Panel]")));
+        return player;
+    }
+
     internal static bool Idle(GamePlayer p) { return !p.Screen().Contains("[Wait_Dlg]") && !p.Screen().Contains("(input locked)"); }
 
     static int Dolls() { return PlayerInfomation.Instance.CardData.Values.Count(c => c.ID == 4001100); }
@@ -70,6 +81,23 @@ public class CardTests
     }
 
     [Fact]
+    public void AfterTheAutoPickATapOnAFilledSlotPicksAgainAndTheUpgradeLevelsTheCard()
+    {
+        GamePlayer player = Knight();
+        Assert.Null(player.Click("m_UpgradeBtn"));
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("[CardUpgrade_Panel]")));
+        Assert.Null(player.Click("m_AutoChooseBtn"));
+        Assert.Null(player.Click("m_CardHolderList0"));
+        Assert.True(player.WaitUntil(() => player.Find("CardItem000") != null));
+        Assert.Null(player.Click("CardItem000"));
+        Assert.Null(player.Click("m_LeftBtn#2"));
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("[CardUpgrade_Panel]") && Idle(player)));
+        Assert.Null(player.Click("m_UpgradeBtn"));
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("[CardUpgradeLevelUpResult_Dlg]"), 20));
+        Assert.Contains("Tide Knight[-]   Lv.2", player.Screen());
+    }
+
+    [Fact]
     public void UpgradingWithNoCardPickedShowsTheMessage()
     {
         GamePlayer player = Knight();
@@ -93,11 +121,7 @@ public class CardTests
     [Fact]
     public void FruitsRaiseTheLeadersStatsUpTo45PercentAndAreUsedUp()
     {
-        GamePlayer player = Cards();
-        Assert.Null(player.Click("m_CardList0#1"));
-        Assert.True(player.WaitUntil(() => player.Screen().Contains("[CardInfoHome_Panel]")));
-        Assert.Null(player.Click("m_DevilBloodBtn"));
-        Assert.True(player.WaitUntil(() => player.Screen().Contains("[DevilBlood_Panel]")));
+        GamePlayer player = Bloodline();
         Assert.Null(player.Click("m_AutoChooseBtn"));
         Assert.Null(player.Click("m_UseBtn"));
         CardInfo knight = null;
@@ -106,6 +130,25 @@ public class CardTests
         Assert.Equal((int)(knight.AtkNoEquipment * 0.45f), knight.AtkEnhance);
         Assert.Equal((int)(knight.DefNoEquipment * 0.45f), knight.DefEnhance);
         Assert.True(PlayerInfomation.Instance.BankBagData.GetNum(20007) < 10);
+    }
+
+    [Fact]
+    public void TheFruitCountsPlusAndMinusSetHowManyAreUsed()
+    {
+        GamePlayer player = Bloodline();
+        Assert.Null(player.Click("m_BagItemList0"));
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("[DevilBloodBagSelect_Panel]")));
+        Assert.Null(player.Click("m_Btn#1"));
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("[DevilBloodConfirm_Dlg]")));
+        Assert.Null(player.Click("m_AddButton"));
+        Assert.Null(player.Click("m_AddButton"));
+        Assert.Null(player.Click("m_AddButton"));
+        Assert.Null(player.Click("m_MinusButton"));
+        Assert.Contains("m_CurrentNumText: 3", player.Screen());
+        Assert.Null(player.Click("m_OkButton"));
+        Assert.Null(player.Click("m_UseBtn"));
+        Assert.True(player.WaitUntil(() => PlayerInfomation.Instance.CardData[1].HpEnhance == 150 && Idle(player), 20));
+        Assert.Equal(7, PlayerInfomation.Instance.BankBagData.GetNum(20001));
     }
 
     [Fact]
