@@ -13,10 +13,10 @@ namespace GameServer
 
     public partial class GameSession
     {
-        const int SweepTicket = 9999, ResetPrice = 50;
+        const int SweepTicket = 9999;
 
         // maplist.basic columns
-        const int MapBase = 2, MapType = 3, MapHope = 7, MapAttackNum = 8, MapCoin = 9, MapDrops = 11;
+        const int MapBase = 2, MapType = 3, MapHope = 7, MapAttackNum = 8, MapCoin = 9, MapSoul = 10, MapDrops = 11;
 
         static string[] MapRow(int mapID) { return Tables.Rows("maplist.basic").FirstOrDefault(r => Tables.Int(r, 0) == mapID); }
 
@@ -110,18 +110,23 @@ namespace GameServer
             Send("On_CreateMissionGameOK", mapID);
         }
 
-        /// <summary>A won stage: three stars, the next stage opens, exp and the map's rewards. The tutorial missions
-        /// (no chapter, no type) count on the normal line.</summary>
+        /// <summary>The chapter's stages a new player picks, sent as the tutorial missions (Panel_PveLevel.startGame).</summary>
+        static readonly Dictionary<int, int> TutorialStages = new Dictionary<int, int> { { 10001, 10101 }, { 10002, 10102 }, { 10003, 10103 } };
+
+        /// <summary>A won stage: three stars, the next stage opens, exp, soul and the map's rewards. The tutorial missions
+        /// (no chapter, no type) count on the normal line; their stars also go to the chapter's stage the player picked.</summary>
         BattleResult MapWon(string[] row)
         {
             int map = Tables.Int(row, 0);
             BattleResult r = new BattleResult { exp = MapExp(row), stars = 3 };
             me.stars[map] = System.Math.Max(r.stars, me.stars.TryGetValue(map, out int s) ? s : 0);
             Send("On_UpdateMapStar", map, me.stars[map]);
+            if (TutorialStages.TryGetValue(map, out int picked)) { me.stars[picked] = me.stars[map]; Send("On_UpdateMapStar", picked, me.stars[picked]); }
             if (Tables.Int(row, MapType) <= 1 && map > me.mission) { me.mission = map; Send("On_UpdateUserMission", map, new EMapType(EMapType.Normal)); }
             else if (Tables.Int(row, MapType) == 2 && map > me.hardMission) { me.hardMission = map; Send("On_UpdateUserMission", map, new EMapType(EMapType.Difficult)); }
             List<KeyValuePair<int, int>> items = MapRewards(row);
             GrantAll(items);
+            me.soul += Tables.Int(row, MapSoul); Send("On_updateSoul", me.soul);
             r.rewards = RewardItems(items);
             AddExp(r.exp);
             TrackMission(Tables.Int(row, MapType) == 2 ? GameEnum.MissionTrackType_PVE_Hard : GameEnum.MissionTrackType_PVE_Normal, map);
@@ -145,6 +150,7 @@ namespace GameServer
             Send("On_NotifyItemUpdate", BagBank, ItemInfo(tickets));
             List<KeyValuePair<int, int>> items = MapRewards(row);
             GrantAll(items);
+            me.soul += Tables.Int(row, MapSoul); Send("On_updateSoul", me.soul);
             AddExp(MapExp(row));
             return RewardItems(items);
         }
@@ -174,18 +180,20 @@ namespace GameServer
             Send("On_SupperSweepMapResult", mapID, E(error), rewards, special);
         }
 
-        /// <summary>A new day's attempts for a limited stage, for gold (one reset a day).</summary>
+        /// <summary>A new day's attempts for a limited stage: the nth reset of the day costs the conversionnum.change
+        /// row of type 1 with Num n, within the VIP level's HardNum (VIP.NewVip column 4).</summary>
         void ResetPveMapCount(int mapID)
         {
             string[] row = MapRow(mapID);
+            int done = me.mapResets.TryGetValue(mapID, out int n) ? n : 0, price = ConversionGold(1, done + 1);
             int error = row == null || Tables.Int(row, MapAttackNum) == 0 ? EServerErrorType.eUnknownError
-                : me.mapResets.TryGetValue(mapID, out int n) && n > 0 ? EServerError.MISSION_REACH_MAXNUM
-                : me.gold < ResetPrice ? EServerError.BAG_MONEY_GOLD_NOT_ENOUGH : EServerError.OPERATE_SUCCESS;
+                : done >= VipAllows(4) ? EServerError.MISSION_REACH_MAXNUM
+                : me.gold < price ? EServerError.BAG_MONEY_GOLD_NOT_ENOUGH : EServerError.OPERATE_SUCCESS;
             if (error == EServerError.OPERATE_SUCCESS)
             {
-                me.gold -= ResetPrice;
+                me.gold -= price;
                 me.mapCounts.Remove(mapID);
-                me.mapResets[mapID] = 1;
+                me.mapResets[mapID] = done + 1;
                 SendMoney();
                 SendMapCounts();
             }

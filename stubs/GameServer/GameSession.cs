@@ -10,7 +10,7 @@ namespace GameServer
 {
     public partial class GameSession
     {
-        const int EnergySeconds = 600, SkillPointSeconds = 600, MaxSkillPoint = 20;
+        const int EnergySeconds = 300, SkillPointSeconds = 600, MaxSkillPoint = 20;
         readonly Stream stream;
         readonly Store store;
         static readonly string[] Open = { "RequestToken", "UserLogin", "UserCreateAccount", "Ping", "PushNewUI" };
@@ -131,6 +131,7 @@ namespace GameServer
                 me.lastLoginDay = today;
                 me.onlineRewardsTaken.Clear();
                 me.mapCounts.Clear();
+                me.mapResets.Clear();
             }
             SAccountInfo info = new SAccountInfo { account = me.account, ID = me.id, type = me.type, usertype = me.type, firstlogin = me.tutorial == 0 ? 1 : 0 };
             Send("On_UserLoginOK", reconnected, info);
@@ -181,7 +182,7 @@ namespace GameServer
         }
 
         // ---- state pushes ----
-        /// <summary>Energy and skill points grow by one every 10 minutes up to their maximum; the stored
+        /// <summary>Energy grows by one every 5 minutes and skill points every 10, up to their maximum; the stored
         /// time is when the next point comes.</summary>
         void Regenerate()
         {
@@ -309,9 +310,7 @@ namespace GameServer
 
         void GetPveMapCountInfo()
         {
-            SPveMapCount c = B<SPveMapCount>();
-            foreach (KeyValuePair<int, int> m in me.mapCounts) c.dayPveMap[m.Key] = new SPveMapCountInfo { attackCount = m.Value };
-            Send("On_GetPveMapCountInfoResult", c);
+            SendMapCounts();
         }
 
         /// <summary>levelupReward.reward: flag 0 not reached, 1 reached and not taken, 2 taken.</summary>

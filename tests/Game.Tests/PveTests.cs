@@ -1,7 +1,7 @@
 using System.Linq;
 using Xunit;
 
-// The PvE map (issue 13), typed into the Player as the existing account: stages, energy, sweeps, star chests.
+// The PvE map (issues 13, 29), typed into the Player as the existing account: stages, energy, sweeps, star chests.
 public class PveTests
 {
     internal static GameServer.Account Veteran => GameServer.ServerHost.Store.Find("veteran@example.com");
@@ -122,6 +122,8 @@ public class PveTests
         Assert.True(player.WaitUntil(() => player.Screen().Contains("[SweepReward_Dlg]")));
         Assert.Equal(65, Veteran.energy);
         Assert.Equal(19, Veteran.bank.First(i => i.id == 9999).count);
+        Assert.Equal(60, PlayerInfomation.Instance.Soul); // "Soul: 10" of the stage
+        Assert.Equal(60, Veteran.soul);
 
         // The map offers Sweep only for three stars; the server checks its own record again.
         lock (GameServer.ServerHost.Store.Lock) Veteran.stars[10101] = 2;
@@ -141,5 +143,62 @@ public class PveTests
         Assert.True(player.WaitUntil(() => player.Screen().Contains("m_RewardStarNum: 8")));
         Assert.Equal(55, Veteran.bank.First(i => i.id == 8001).count);
         Assert.Equal(new[] { 1 }, Veteran.starChests[10100]);
+    }
+
+    [Fact]
+    public void AMapResetTakesThePriceThePopupNamesUpToTheVipAllowance()
+    {
+        // VIP 2 allows two resets of a map a day; with one taken, the next is the type 1 row of Num 2.
+        GamePlayer player = Login(a => { a.vipLevel = 2; a.lastLoginDay = System.DateTime.UtcNow.ToString("yyyy-MM-dd"); a.mapCounts[20101] = 3; a.mapResets[20101] = 1; });
+        Tap(player, "m_PveBtn");
+        Tap(player, "m_HeroBtn");
+        Tap(player, "979899");
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("PveSmallArea"), 5));
+        player.Wait(1);
+        Stage(player, 1);
+        Assert.Contains("Tries left today: 0/3", player.Screen());
+        Tap(player, "m_AddBtn");
+        Assert.Contains("Spend 20 gold to reset the tries of this map? (1 left today)", player.Screen());
+        Tap(player, "m_OkButton");
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("Tries left today: 3/3")));
+        Assert.Equal(5000 - 20, Veteran.gold);
+        Tap(player, "m_OkButton");
+        Tap(player, "m_AddBtn");
+        Assert.Contains("No resets left.", player.Screen());
+    }
+
+    [Fact]
+    public void TheSheetsRefillTimeCountsThreeHundredSecondsAPoint()
+    {
+        // The point due a second ago comes at the login; the next in 300 s, the ninth missing one 8 x 300 s later.
+        GamePlayer player = Login(a => { a.energy = 60; a.energyTime = GameServer.Tables.Now() - 1; });
+        Tap(player, "m_InfoBtn");
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("[PlayerInformation_Dlg]")));
+        Assert.Contains("m_Energy: 61/70", player.Screen());
+        Assert.Contains("m_AllTime: 00:44:", player.Screen());
+    }
+
+    [Fact]
+    public void AWonTutorialStageShowsItsStarsOnTheChapterAndGivesItsSoul()
+    {
+        // A new player's first stage (10101) is played as the tutorial mission 10001 (Soul: 5).
+        GamePlayer player = Login(a => { a.mission = 0; a.stars.Remove(10101); });
+        Tap(player, "m_PveBtn");
+        Tap(player, "989899");
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("m_StartNumber: [00ff00]8[-]/12"), 5));
+        player.Wait(1);
+        Tap(player, "PveSmallArea");
+        player.Wait(1);
+        Tap(player, "m_StartBtn");
+        Tap(player, "m_SkipButton"); // its story
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("[GameUI]") && player.Find("m_TurnNum") != null, 20), player.Screen());
+        Assert.Equal(10001, PlayerInfomation.Instance.MapID);
+        Tap(player, "m_AutoBtn");
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("[Plot_Dlg]"), 200), player.Screen());
+        for (int i = 0; i < 5 && player.Screen().Contains("[Plot_Dlg]"); i++) Tap(player, "Plot_Dlg");
+        Assert.True(player.WaitUntil(() => player.Find("m_OkButton") != null, 30), player.Screen());
+        Assert.Equal(55, PlayerInfomation.Instance.Soul);
+        Tap(player, "m_OkButton");
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("m_StartNumber: [00ff00]11[-]/12"), 10), player.Screen());
     }
 }
