@@ -94,6 +94,7 @@ namespace GameServer
             a.id = ++nextId;
             a.NumberSlots();
             foreach (Mail m in a.mails) if (m.id == 0) m.id = nextMail++;
+            foreach (Mine m in a.mines) if (m.birth <= 0) m.birth += Tables.Now();
             Accounts[a.account] = a;
             return a;
         }

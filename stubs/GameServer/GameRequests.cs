@@ -16,6 +16,9 @@ namespace GameServer
             return r == null ? 0 : Tables.Int(r, 3);
         }
 
+        /// <summary>Whether count more cards would pass the card bag's capacity.</summary>
+        bool CardBagFull(int count) { return me.cards.Count + count > me.cardCapacity; }
+
         /// <summary>Adds count of item id where it belongs (coins and gold to the money; cards and equipment one
         /// a slot; fragments and other items stacked) and tells the client; returns whether it was kept.</summary>
         bool Grant(int id, int count)
@@ -30,6 +33,7 @@ namespace GameServer
             int type = ItemType(id);
             byte bagId = type == 1 || type == 16 ? BagCard : type == 12 || type == 13 ? BagEquipment : BagBank;
             List<Item> bag = bagId == BagCard ? me.cards : bagId == BagEquipment ? me.equipment : me.bank;
+            if (type == 1 && CardBagFull(count)) return false;
             if (type == 1 || type == 12)
             {
                 for (int n = 0; n < count; n++)
@@ -70,7 +74,8 @@ namespace GameServer
         {
             List<KeyValuePair<int, int>> items = RowItems("levelupReward.reward", level, 1, 2).ToList();
             int error = items.Count == 0 ? EServerErrorType.eNoLevelUpreward : me.levelRewardsTaken.Contains(level) ? EServerErrorType.eDayRewardError_AlreadyGet
-                : me.level < level ? EServerErrorType.eDayRewardError_NotComplete : EServerError.OPERATE_SUCCESS;
+                : me.level < level ? EServerErrorType.eDayRewardError_NotComplete
+                : CardBagFull(items.Where(i => ItemType(i.Key) == 1).Sum(i => i.Value)) ? EServerErrorType.eItemError_CardBagFull : EServerError.OPERATE_SUCCESS;
             vectorInt ids = new vectorInt();
             if (error == EServerError.OPERATE_SUCCESS) { me.levelRewardsTaken.Add(level); ids = GrantAll(items); }
             Send("On_GetLevelupRewardAck", level, ids, E(error));
@@ -115,6 +120,7 @@ namespace GameServer
         {
             Mail m = me.mails.FirstOrDefault(x => x.id == mailID);
             if (m == null || m.items.Count == 0) { Send("On_GetMailAllResult", mailID, E(m == null ? EServerErrorType.eMailError_MailNotExist : EServerErrorType.eMailError_MailStateError)); return; }
+            if (CardBagFull(m.items.Where(i => ItemType(i.id) == 1).Sum(i => i.count))) { Send("On_GetMailAllResult", mailID, E(EServerErrorType.eItemError_CardBagFull)); return; }
             foreach (Item i in m.items) Grant(i.id, i.count);
             m.items.Clear();
             m.read = true;

@@ -226,7 +226,7 @@ namespace GameServer
             int error = bagID != wantBag ? EServerErrorType.eCardSplit_bagNotRight : frag == null ? EServerErrorType.eCardSplit_splitNotExist
                 : r == null ? EServerErrorType.eCardSplit_splitNotExist_In_Merge : frag.count < Tables.Int(r, 2) ? EServerErrorType.eCardSplit_splitItemNotEnough
                 : EServerError.OPERATE_SUCCESS;
-            if (error != EServerError.OPERATE_SUCCESS || !Grant(Tables.Int(r, 1), 1)) return error == EServerError.OPERATE_SUCCESS ? EServerErrorType.eUnknownError : error;
+            if (error != EServerError.OPERATE_SUCCESS || !Grant(Tables.Int(r, 1), 1)) return error == EServerError.OPERATE_SUCCESS ? EServerErrorType.eItemError_CardBagFull : error;
             made = BagList(bagID).Last();
             Spend(bagID, frag, Tables.Int(r, 2));
             return error;

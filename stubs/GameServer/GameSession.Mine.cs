@@ -10,7 +10,7 @@ namespace GameServer
 {
     public class Mine
     {
-        public long id, birth;
+        public long id, birth;                          // a seeded birth of 0 or less counts back from the server's start
         public int type, produce;
         public string assistant = "";
         public List<int> defenders = new List<int>();   // the owner's card slots

@@ -18,14 +18,14 @@ namespace GameServer
     public partial class Account
     {
         public int pvpRank, pvpMoney, pvpShopState;
-        public long pvpRewardTime;
+        public long pvpRewardTime, pvpNextTime;   // pvpNextTime: the end of the cooldown after an arena battle
         public string pvpDay = "";
         public List<PvpReport> pvpReports = new List<PvpReport>();
     }
 
     public partial class GameSession
     {
-        const int ShopRefreshGold = 20;
+        const int ShopRefreshGold = 20, PvpCooldown = 600;
         static long lastReportId;
         List<int> pvpAttack = new List<int>();
 
@@ -180,6 +180,8 @@ namespace GameServer
                 attackRank = change, defRank = -change, attackCards = mine, defCards = theirs,
             };
             me.pvpReports.Add(r);
+            me.pvpNextTime = r.time + PvpCooldown;
+            Send("On_UpdatePvpLeftTime", (int)me.pvpNextTime);
             opp.pvpReports.Add(new PvpReport
             {
                 id = r.id, time = r.time, win = won, attacker = r.attacker, defender = r.defender,
@@ -231,11 +233,13 @@ namespace GameServer
             Send("On_RequestPvPLeaderboardOK", type, v);
         }
 
-        /// <summary>No cooldown runs between battles here; skipping one still costs its gold.</summary>
+        /// <summary>Ends the cooldown of the last arena battle for its gold; refused when none runs.</summary>
         void SkipPvPCooldownRequest()
         {
+            if (me.pvpNextTime <= Tables.Now()) { Send("On_SkipPvPCooldownResult", E(EServerErrorType.eItemError_NoPVPCOOLDOWN), 0); return; }
             if (me.gold < GameEnum.PVPResetCoolDownGold) { Send("On_SkipPvPCooldownResult", E(EServerError.BAG_MONEY_GOLD_NOT_ENOUGH), 0); return; }
             me.gold -= GameEnum.PVPResetCoolDownGold;
+            me.pvpNextTime = 0;
             SendMoney();
             Send("On_SkipPvPCooldownResult", Ok, 0);
         }

@@ -152,7 +152,8 @@ namespace GameServer
         void BuyCardBag(SBuyItemInfo item, int unused)
         {
             string[] pack = Packs().FirstOrDefault(p => Tables.Int(p, 0) == item.itemID && !IsFree(p));
-            int error = pack == null ? EServerErrorType.eItemError_BuyCantFindItem : Pay(Tables.Int(pack, 1), Tables.Int(pack, 2));
+            int error = pack == null ? EServerErrorType.eItemError_BuyCantFindItem
+                : CardBagFull(Tables.Int(pack, 3)) ? EServerErrorType.eItemError_CardBagFull : Pay(Tables.Int(pack, 1), Tables.Int(pack, 2));
             if (error != EServerError.OPERATE_SUCCESS) { Send("On_BuyItemResult", E(error)); return; }
             Send("On_BuyItemSuccAck", 0, item, Draw(pack));
         }
@@ -160,7 +161,8 @@ namespace GameServer
         void BuyCardBagForFree(SBuyItemInfo item)
         {
             string[] pack = Packs().FirstOrDefault(p => Tables.Int(p, 0) == item.itemID && IsFree(p));
-            int error = pack == null ? EServerErrorType.eItemError_BuyCantFindItem : FreeDrawError(pack);
+            int error = pack == null ? EServerErrorType.eItemError_BuyCantFindItem
+                : CardBagFull(Tables.Int(pack, 3)) ? EServerErrorType.eItemError_CardBagFull : FreeDrawError(pack);
             if (error != EServerError.OPERATE_SUCCESS) { Send("On_BuyItemResult", E(error)); return; }
             long now = Tables.Now();
             me.freeDrawTime[item.itemID] = now;
@@ -208,7 +210,8 @@ namespace GameServer
         void GetFirstChargeRewardBag()
         {
             int error = me.charges.Count == 0 ? EServerErrorType.eChargeReward_NotChargeGold
-                : me.firstChargeTaken ? EServerErrorType.eChargeReward_HaveGottenRewards : EServerError.OPERATE_SUCCESS;
+                : me.firstChargeTaken ? EServerErrorType.eChargeReward_HaveGottenRewards
+                : CardBagFull(Tables.Rows("charge.FirstReward").Where(r => ItemType(Tables.Int(r, 0)) == 1).Sum(r => Tables.Int(r, 1))) ? EServerErrorType.eItemError_CardBagFull : EServerError.OPERATE_SUCCESS;
             if (error == EServerError.OPERATE_SUCCESS)
             {
                 me.firstChargeTaken = true;

@@ -12,7 +12,7 @@ namespace GameServer
     {
         public long sendTime;          // when this account may give again (the end of the day it gave)
         public int sendValue, recvValue, recvTotal;
-        public long recvTime;          // the friend's gift waits until then
+        public long recvTime;          // the friend's gift waits until then (the client shows an hour before as the gift's time)
     }
 
     public partial class Account
@@ -25,7 +25,7 @@ namespace GameServer
 
     public partial class GameSession
     {
-        const long GiftSeconds = 86400;
+        const long GiftSeconds = 3600;
         /// <summary>The connected, logged-in sessions (registered when the client asks for its relations after login).</summary>
         static readonly List<GameSession> liveSessions = new List<GameSession>();
 
@@ -176,7 +176,7 @@ namespace GameServer
             Send("On_DeleteFriendResult", account, E(had ? EServerError.OPERATE_SUCCESS : EServerErrorType.eFriendError_NotFriend));
         }
 
-        // ---- energy gifts: one gift to each friend a day; a friend's gift waits a day; GameEnum.GetEnergyMax taken a day ----
+        // ---- energy gifts: one gift to each friend a day; a friend's gift waits an hour; GameEnum.GetEnergyMax taken a day ----
         int GiveError(string account, int amount)
         {
             if (!me.friends.Contains(account) || store.Find(account) == null) return EServerErrorType.eFriendError_NotFriend;

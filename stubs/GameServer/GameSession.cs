@@ -178,6 +178,7 @@ namespace GameServer
             PvpDay(me);
             d.bossLeftNum = me.bossLeftNum;
             d.pvpLeftNum = me.pvpLeftNum;
+            d.pvpNextTime = (int)me.pvpNextTime;
             return d;
         }
 

@@ -48,6 +48,21 @@ public class MineTests
     }
 
     [Fact]
+    public void TheSeededMineShowsItsProduceAndTimeAndItsRewardDialogNamesWhatTheCollectGives()
+    {
+        GamePlayer player = OpenMine("rival@example.com", "rival1");
+        Account rival = Find("rival@example.com");
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("m_CumulativeProductionLabel: Produced: 8 [mine02]")));
+        Assert.Contains("m_RemainingLabel: Remaining: 21:", player.Screen());
+        int had = rival.bank.Where(i => i.id == 20003).Sum(i => i.count);
+        Assert.Null(player.Click("m_QuitBtn"));
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("m_Label: Mining finished. You gained 8[mine02].")));
+        Assert.Null(player.Click("m_OkBtn"));
+        Assert.True(player.WaitUntil(() => rival.mines.Count == 0 && player.Screen().Contains("[PopupS_Dlg]")));
+        Assert.Equal(had + 8, rival.bank.Where(i => i.id == 20003).Sum(i => i.count));
+    }
+
+    [Fact]
     public void AWonAttackOnASearchedPublicMineTakesIt()
     {
         GamePlayer player = OpenMine();
@@ -71,11 +86,7 @@ public class MineTests
     [Fact]
     public void AnInvitedFriendSeesTheInvitationAtLoginAndAcceptsIt()
     {
-        GamePlayer player = OpenMine(change: _ =>
-        {
-            GameSession.TakeMine(Find("veteran@example.com"), Find("rival@example.com"), Find("rival@example.com").mines[0]);
-            Find("rival@example.com").level = 20;
-        });
+        GamePlayer player = OpenMine(change: _ => GameSession.TakeMine(Find("veteran@example.com"), Find("rival@example.com"), Find("rival@example.com").mines[0]));
         Account me = Find("veteran@example.com"), rival = Find("rival@example.com");
         Assert.True(player.WaitUntil(() => player.Screen().Contains("m_InvitationBtn")));
         Assert.Null(player.Click("m_InvitationBtn"));

@@ -67,6 +67,31 @@ public class PvpTests
     }
 
     [Fact]
+    public void ASkipWithoutACooldownIsRefusedAndAfterABattleItTakesItsGold()
+    {
+        GamePlayer player = OpenArena();
+        Tap(player, "m_ChallengeBtn");
+        Tap(player, "m_Reset");
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("m_Content: There is no cooldown to reset.")));
+        Assert.Equal(5000, Veteran.gold);
+        Tap(player, "m_OkButton");
+        Tap(player, "m_BackBtn");
+
+        ChallengeRival(player);
+        Tap(player, "m_PauseBtn");
+        Tap(player, "m_QuitBtn");
+        Tap(player, "m_OkButton");
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("[MatchEnd_Dlg]")));
+        Tap(player, "m_OkButton");
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("[PVPHome_Panel]") && PlayerInfomation.Instance.PvpNextTime > SyncTime.GetSystemTimeLong(), 30));
+        Tap(player, "m_ResetBtn");
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("Spend 5 gold to reset the cooldown?")));
+        Tap(player, "m_OkButton");
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("m_Gold: 4995")));
+        Assert.Equal(0, Veteran.pvpNextTime);
+    }
+
+    [Fact]
     public void TheArenaShopTakesMedalsAndRefusesWithoutThem()
     {
         GamePlayer player = OpenArena();

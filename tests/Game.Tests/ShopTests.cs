@@ -58,6 +58,18 @@ public class ShopTests
     }
 
     [Fact]
+    public void ADrawThatDoesNotFitTheCardBagIsRefusedUnpaid()
+    {
+        GamePlayer player = OpenShop();
+        lock (GameServer.ServerHost.Store.Lock) Veteran.cardCapacity = Veteran.cards.Count + 9;
+        int cards = Veteran.cards.Count;
+        Assert.Null(player.Click("m_TenBtn#1"));
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("m_Content: Your card bag is full.")));
+        Assert.Equal(5000, Veteran.gold);
+        Assert.Equal(cards, Veteran.cards.Count);
+    }
+
+    [Fact]
     public void TheStoreAnswersUnpaidAndARechargeAddsNothing()
     {
         GamePlayer player = PveTests.Login();

@@ -101,10 +101,13 @@ public class SocialTests
         pal.Send("GetEnergy", VeteranAccount);
         Assert.Equal(EServerError.OPERATE_SUCCESS, pal.Error("On_GetEnergyResult", 1));
         Assert.Equal(palEnergy + 5, Find(PalAccount).energy);
+        string before = System.DateTime.UtcNow.ToString("yyyy-MM-dd HH:mm");
         pal.Send("GiveEnergy", VeteranAccount, 5);
         Assert.Equal(EServerError.OPERATE_SUCCESS, pal.Error("On_GiveEnergyResult", 3));
+        string after = System.DateTime.UtcNow.ToString("yyyy-MM-dd HH:mm");
         OpenFriends(player);
         Assert.True(player.WaitUntil(() => player.Screen().Contains("m_Label: Receive")));
+        Assert.True(player.Screen().Contains("Last gift: " + before) || player.Screen().Contains("Last gift: " + after), player.Screen());
         Assert.Null(player.Click(Row(player, "Pal") + "m_Gift"));
         Popup(player, "You received 5 energy from Pal.");
         Assert.Contains("m_Energy: 75/70", player.Screen());
