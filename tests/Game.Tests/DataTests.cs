@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using Xunit;
 
@@ -70,5 +71,56 @@ public class DataTests
             Assert.Equal("buff_def", DataManager.Instance.BuffData[7].IconName);
             Assert.False(DataManager.Instance.BuffData.ContainsKey(8));
         });
+    }
+
+    /// <summary>Runs act and returns what the game logged to the error stream meanwhile.</summary>
+    internal static string Log(System.Action act)
+    {
+        TextWriter err = System.Console.Error;
+        var log = new StringWriter();
+        System.Console.SetError(log);
+        try { act(); }
+        finally { System.Console.SetError(err); }
+        return log.ToString();
+    }
+
+    [Fact]
+    public void FiveTrainingDollsAreExchangedForOneOfTheNextGrade()
+    {
+        GamePlayer player = PveTests.Login(a =>
+        {
+            for (int i = 0; i < 2; i++) a.cards.Add(new GameServer.Item { id = GameEnum.CARD_EXPID01, slot = GameServer.Account.NextSlot(a.cards) });
+        });
+        PveTests.Tap(player, "m_CardBtn");
+        // The team's leader skill is the one in effect.
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("m_LeaderSkilLab: Team leader skill: Guardian's Will Lv.1")));
+        PveTests.Tap(player, "m_CardList0#2");
+        PveTests.Tap(player, "m_UpgradeBtn");
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("[CardUpgrade_Panel]")));
+        PveTests.Tap(player, "m_Exchangebtn");
+        Assert.Contains("Trade every 5 experience cards of one grade for 1 of the next grade?", player.Screen());
+        PveTests.Tap(player, "m_OkButton");
+        Assert.True(player.WaitUntil(() => PlayerInfomation.Instance.CardData.Values.Any(c => c.ID == GameEnum.CARD_EXPID02)), player.Screen());
+        Assert.DoesNotContain(PlayerInfomation.Instance.CardData.Values, c => c.ID == GameEnum.CARD_EXPID01);
+        Assert.Equal("Yellow Training Doll", PlayerInfomation.Instance.CardData.Values.Single(c => c.ID == GameEnum.CARD_EXPID02).Data.Name);
+    }
+
+    [Fact]
+    public void BothPrizeTablesOpenWithEveryIdInTheTables()
+    {
+        GamePlayer player = PveTests.Login();
+        PveTests.Tap(player, "m_ShopBtn");
+        string log = Log(() =>
+        {
+            foreach (string look in new[] { "m_GoldLook/m_Lookbtn", "m_CoinLook/m_Lookbtn" })
+            {
+                PveTests.Tap(player, look);
+                Assert.True(player.WaitUntil(() => player.Screen().Contains("[DrawCardDescriptiop_Dlg]")));
+                player.Wait(1);
+                PveTests.Tap(player, "m_OkBtn");
+                Assert.True(player.WaitUntil(() => !player.Screen().Contains("[DrawCardDescriptiop_Dlg]")));
+            }
+        });
+        Assert.DoesNotContain("Class ID is Error", log);
     }
 }

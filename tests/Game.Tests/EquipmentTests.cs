@@ -92,6 +92,20 @@ public class EquipmentTests
     }
 
     [Fact]
+    public void TheBagsCentreButtonNamesTheOtherTab()
+    {
+        GamePlayer player = CardScreen();
+        Assert.Null(player.Click("m_BackBtn"));
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("[CardAllTeam_Panel]")));
+        Assert.Null(player.Click("m_EquipmentsBtn"));
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("m_CenterLabel: Fragment")));
+        Assert.Null(player.Click("m_CenternBtn"));
+        Assert.Contains("m_CenterLabel: Whole pieces", player.Screen());
+        Assert.Null(player.Click("m_CenternBtn"));
+        Assert.Contains("m_CenterLabel: Fragment", player.Screen());
+    }
+
+    [Fact]
     public void ALevelUpTheCoinsCannotPayIsRefused()
     {
         GamePlayer player = CardScreen();

@@ -45,11 +45,14 @@ public class ExpeditionTests
         Assert.Contains("m_CancelBtn", player.Screen());
         Assert.True(player.WaitUntil(() => player.Find("m_ReceiveBtn") != null && player.Find("m_ReceiveBtn").activeInHierarchy, 3000));
         Tap(player, "m_FinishedBtn");
+        int sent = PlayerInfomation.Instance.ExpeditionTaskData.taskMap.Values.Single().slotVec.Count;
         Tap(player, "m_ReceiveBtn");
         Assert.True(player.WaitUntil(() => player.Screen().Contains("[ExpeditionSubResult_Dlg]")), player.Screen());
         Assert.Contains("×1000", player.Screen());
         Assert.Contains("m_Coin: 501000", player.Screen());
         Assert.Contains("m_SmallRewardNum: 1/1", player.Screen());
+        // The result shows an experience bar for each card sent and no more.
+        Assert.Equal(sent, player.Screen().Split('\n').Count(l => l.Contains("slider m_ExpBar")));
 
         Tap(player, "ExpeditionSubResult_Dlg/m_CloseBtn");
         Tap(player, "m_SmallRewardBtn");
@@ -59,6 +62,10 @@ public class ExpeditionTests
         CS_Main.Instance.g_commModule.SendMessageByGameProtocol(ProtocolGame_SendRequest.GetExpeditionRewardReq(new EExpeditionStarRewardType(1), 1));
         Assert.Contains(EServerErrorTypeLoc.GetLocalizedString(new EServerErrorType(EServerErrorType.eStarReward_AlreadyGot)), Popup(player));
         Assert.Contains("m_Coin: 503000", player.Screen());
+        // The next daily tier asks for six stars.
+        PanelManagerCtrl.DestroyDialog("ExpeditionReward_Dlg");
+        Tap(player, "m_SmallRewardBtn");
+        Assert.Contains("Not enough stars for this reward yet.", Popup(player));
     }
 
     [Fact]

@@ -51,6 +51,7 @@ public class RewardTests
         Tap(player, "m_MissionBtn");
         Assert.True(player.WaitUntil(() => player.Screen().Contains("[DayMission_Dlg]")));
         Assert.Contains("m_MissionName: Win 3 battles", player.Screen());
+        Assert.Contains("m_MissionName: VIP daily gift (your VIP level: 0)", player.Screen());
         Tap(player, "m_Receive#1");
         Assert.True(player.WaitUntil(() => player.Screen().Contains("m_Coin: 502000")));
         Assert.Equal(600, PlayerInfomation.Instance.EXP);
@@ -88,5 +89,40 @@ public class RewardTests
         Assert.True(player.WaitUntil(() => player.Screen().Contains("m_Coin: 500600")), player.Screen());
         Tap(player, "m_OkButton");
         Refusal(player, ProtocolGame_SendRequest.GetDayOnlineReward(1), EServerErrorType.eDayOnlineRewardError_AlreadyGet);
+    }
+
+    [Fact]
+    public void ASweepListsItsCoinsAsAKnownItem()
+    {
+        GamePlayer player = PveTests.OpenChapter();
+        PveTests.Stage(player, 1);
+        Tap(player, "m_PurgeBtn");
+        string log = DataTests.Log(() =>
+        {
+            Tap(player, "m_PurgeSD01");
+            Assert.True(player.WaitUntil(() => player.Screen().Contains("[SweepReward_Dlg]")));
+            player.Wait(1);
+        });
+        Assert.Contains("m_NumText: ×100", player.Screen());
+        Assert.DoesNotContain("Class ID is Error", log);
+    }
+
+    [Fact]
+    public void TheMapsShortcutColumnOpensTheGiftsEvolutionAndAutoEquipDialogs()
+    {
+        GamePlayer player = PveTests.OpenChapter();
+        Assert.Contains("m_Giftlabel: 5", player.Screen());
+        string log = DataTests.Log(() =>
+        {
+            foreach (string[] d in new[] { new[] { "m_CompleteBtn", "PveGift_Dlg" }, new[] { "m_EvolveBtn", "SelectBagEvolve_Dlg" }, new[] { "m_CardEquiptmentBtn", "PveAutoEquipment_Dlg" } })
+            {
+                Tap(player, "GetAllRewardItem/" + d[0]);
+                Assert.True(player.WaitUntil(() => player.Screen().Contains("[" + d[1] + "]")));
+                player.Wait(1);
+                PanelManagerCtrl.DestroyDialog(d[1]);
+                player.Wait(1);
+            }
+        });
+        Assert.DoesNotContain("Class ID is Error", log);
     }
 }

@@ -112,7 +112,7 @@ public class TutorialTests
     [Fact]
     public void ALevelUpsUnlockPlaysItsStoryAndStartsTheTutorialOfItsFeature()
     {
-        GamePlayer player = PveTests.OpenChapter(a => { a.level = 2; a.exp = 195; });
+        GamePlayer player = PveTests.OpenChapter(a => { a.level = GameEnum.OPEN_PVP_LEVEL - 1; a.exp = 1195; });
         PveTests.Stage(player, 1);
         PveTests.Tap(player, "m_StartBtn");
         Assert.True(player.WaitUntil(() => player.Find("m_AutoBtn") != null, 20));
