@@ -45,8 +45,6 @@ public class Panel_GamePause : MonoBehaviour
 	}
 
 	void OptionDelegate(GameObject obj){
-		// Closes IngameMenu_Dlg before opening the options dialog.
-		PanelManagerCtrl.DestroyDialog("IngameMenu_Dlg");
 		PanelManagerCtrl.ShowDialog(OPTION_PANEL);
 
 	}

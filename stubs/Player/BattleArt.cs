@@ -17,10 +17,11 @@ public class BattleArt : MonoBehaviour
     readonly HashSet<AnimationState> fired = new HashSet<AnimationState>();
     public GameObject game;
 
-    /// <summary>One group a model bundle: its name after the prefix (CH_TideKnight: TideKnight).</summary>
+    /// <summary>One group a model bundle: its name after the prefix (CH_TideKnight: TideKnight); the weak points' crystals
+    /// (CH_BossCrystal_N, AgentUnity.Set) share one.</summary>
     void Awake()
     {
-        GamePrefab.instance.AnimGroups = DataManager.Instance.CardData.Values.Select(c => c.BundleName).Where(b => b != null && b.Contains("_"))
+        GamePrefab.instance.AnimGroups = DataManager.Instance.CardData.Values.Select(c => c.BundleName).Append("CH_BossCrystal").Where(b => b != null && b.Contains("_"))
             .Distinct().Select(b => new GamePrefab.AnimGroup { GroupName = b.Substring(b.IndexOf('_') + 1) }).ToArray();
     }
 

@@ -220,13 +220,15 @@ public class GamePlayer
 
     /// <summary>A flick in the battle from the ball (FROM) to an enemy (TO: its health bar or model), released over
     /// the enemy's place; null when thrown, else why not. The engine stand-in casts no rays, so the press on the
-    /// ball and the place the drag ends on are handed to FlickControl as its Update would find them.</summary>
+    /// ball (none once a card skill has used it up) and the place the drag ends on are handed to FlickControl as its
+    /// Update would find them.</summary>
     public string Drag(string from, string to)
     {
         var flick = UnityEngine.Object.FindObjectOfType(typeof(FlickControl)) as FlickControl;
         GameObject f = Find(from), t = Find(to);
         if (flick == null || !flick.CanFlick || f == null) return "nothing to flick from " + from;
         const System.Reflection.BindingFlags Private = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
+        if ((GameObject)typeof(FlickControl).GetField("m_FireBall", Private).GetValue(flick) == null) return "no ball to flick at " + from;
         IngameHealthBar bar = t == null ? null : t.GetComponent<IngameHealthBar>();
         AgentUnity agent = t == null ? null : bar != null ? (AgentUnity)typeof(IngameHealthBar).GetField("m_Agent", Private).GetValue(bar) : t.GetComponentInParent<AgentUnity>();
         SpawnPointUnity slot = agent == null || agent.Agent.teamId == 0 ? null : agent.GetComponentInParent<SpawnPointUnity>();

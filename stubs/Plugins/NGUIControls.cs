@@ -109,7 +109,8 @@ public class XUIButton : MonoBehaviour
 }
 
 /// <summary>A check box; a click toggles it. In a radio group (radioButtonRoot holding other check boxes) checking one unchecks the
-/// others, and a checked one stays checked.</summary>
+/// others, and a checked one stays checked. A change goes to onStateChange and, as the message functionName (when the scene names
+/// one), to this object and its parents.</summary>
 public class NGUICheckbox : MonoBehaviour
 {
     public delegate void OnStateChange(bool state);
@@ -117,6 +118,7 @@ public class NGUICheckbox : MonoBehaviour
     public bool startsChecked;
     public Transform radioButtonRoot;
     public OnStateChange onStateChange;
+    public string functionName;
     bool mChecked;
     bool mStarted;
 
@@ -156,6 +158,7 @@ public class NGUICheckbox : MonoBehaviour
         }
         mChecked = state;
         if (onStateChange != null) onStateChange(mChecked);
+        if (!string.IsNullOrEmpty(functionName)) gameObject.SendMessageUpwards(functionName, mChecked, SendMessageOptions.DontRequireReceiver);
     }
 }
 

@@ -24,7 +24,7 @@ namespace UnityEngine
         public static void Destroy(Object obj) => Destroy(obj, 0f);
         public static void Destroy(Object obj, float t)
         {
-            if (obj) EngineHost.ScheduleDestroy(obj, Time.time + t);
+            if (obj) EngineHost.ScheduleDestroy(obj, Time.timeAsDouble + t);
         }
         public static void DestroyImmediate(Object obj) => EngineHost.DestroyNow(obj);
 

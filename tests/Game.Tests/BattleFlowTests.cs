@@ -73,6 +73,45 @@ public class BattleFlowTests
         PveTests.Tap(player, "m_OkBtn");
         Assert.Equal(0, agent.ap);
         Assert.True(player.WaitUntil(() => enemy.health < health, 10), player.Screen());
+        // The skill used up the turn's ball: a flick in the same turn finds nothing to press.
+        Assert.Equal("no ball to flick at m_BallHolder", player.Drag("m_BallHolder", "healthBar0"));
+    }
+
+    [Fact]
+    public void AStageStartsOnlyOnceItsDetailsShow()
+    {
+        GamePlayer player = PveTests.OpenChapter();
+        PveTests.Tap(player, "PveSmallArea#3");
+        // The camera still moves in: the start button sits on the stage's details, not on the chapter map.
+        Assert.Equal("no button m_StartBtn", player.Click("m_StartBtn"));
+        PveTests.Tap(player, "m_StartBtn");
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("[GameUI]"), 10));
+        Assert.Empty(UnityEngine.EngineHost.Exceptions);
+    }
+
+    [Fact]
+    public void ThePausesOptionsCloseBackToThePauseAndTheFightResumes()
+    {
+        GamePlayer player = StartStage();
+        PveTests.Tap(player, "m_PauseBtn");
+        PveTests.Tap(player, "m_Option");
+        Assert.Contains("[Options_Dlg]", player.Screen());
+        PveTests.Tap(player, "m_OKBtn");
+        Assert.True(player.WaitUntil(() => !player.Screen().Contains("[Options_Dlg]"), 2), player.Screen());
+        Assert.Contains("[GamePause_Dlg]", player.Screen());
+        PveTests.Tap(player, "m_ResumeBtn");
+        Assert.DoesNotContain("[GamePause_Dlg]", player.Screen());
+        Assert.Equal(1f, UnityEngine.Time.timeScale);
+    }
+
+    [Fact]
+    public void ForwardDoublesTheFightsSpeedUntilClickedAgain()
+    {
+        GamePlayer player = StartStage();
+        PveTests.Tap(player, "m_ForwardBtn");
+        Assert.Equal(2f, UnityEngine.Time.timeScale);
+        PveTests.Tap(player, "m_ForwardBtn");
+        Assert.Equal(1f, UnityEngine.Time.timeScale);
     }
 
     [Fact]

@@ -42,18 +42,23 @@ public class BossTests
     {
         GamePlayer player = OpenRaid();
         GameServer.Boss boss = GameServer.GameSession.CurrentBoss(GameServer.ServerHost.Store);
-        lock (GameServer.ServerHost.Store.Lock) boss.hp = 6000;
         Assert.Null(player.Click("m_EngageBtn1"));
         Assert.True(player.WaitUntil(() => player.Screen().Contains("m_WaveText: Wave 1/1"), 20));
         Assert.Null(player.Click("m_AutoBtn"));
         Assert.True(player.WaitUntil(() => player.Screen().Contains("[BossEnd_Dlg]"), 900));
         long dealt = long.Parse(player.Find("m_PointText").GetComponent<NGUILabel>().text);
-        Assert.True(dealt > 0);
-        Assert.Equal(6000 - dealt, boss.hp);
+        // The weak points' crystals died too, and the boss outlived the veteran's team.
+        Assert.Empty(UnityEngine.EngineHost.Exceptions);
+        Assert.InRange(dealt, 1, 99999);
+        Assert.Equal(100000 - dealt, boss.hp);
         Assert.Equal(dealt, Veteran.bossDamage[boss.dbID]);
 
         Assert.Null(player.Click("m_OkButton"));
         Assert.True(player.WaitUntil(() => player.Screen().Contains("[PVEHome_Panel/m_LevelList3]") && player.Screen().Contains("m_AttackNum: Battles left: 4/5"), 20));
+        Assert.Contains("m_RemainHp: [ffcc33]" + (100000 - dealt).ToString("N0", System.Globalization.CultureInfo.InvariantCulture) + "[-]/100,000", player.Screen());
+        Assert.Null(player.Click("m_TopBtn"));
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("[BossRank_Dlg]") && player.Screen().Contains("m_RankName: Veteran")));
+        Assert.Contains(dealt.ToString(), player.Screen().Substring(player.Screen().IndexOf("[BossRank_Dlg]")));
     }
 
     [Fact]
