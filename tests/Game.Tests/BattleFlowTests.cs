@@ -26,6 +26,8 @@ public class BattleFlowTests
         string screen = player.Screen();
         Assert.Contains("+60 XP", screen);
         Assert.Contains("99999 x 140", screen);
+        // The wave and skill banners go away after their second.
+        Assert.True(screen.Split('\n').Count(l => l.Contains("WaveText(Clone)")) <= 1, screen);
         Assert.Equal(3, Veteran.stars[10103]);
         Assert.Equal(21, Veteran.level);
 

@@ -40,11 +40,14 @@ public class ExpeditionTests
     public void ATaskRunsIsCollectedAndTheDailyChestIsClaimedOnce()
     {
         GamePlayer player = Open();
+        Assert.Contains("m_TimeLabel: Refreshes in", player.Screen());
         Start(player, 1);
         Tap(player, "m_OnGoingBtn");
+        // One tab's list at a time.
         Assert.Contains("m_CancelBtn", player.Screen());
-        Assert.True(player.WaitUntil(() => player.Find("m_ReceiveBtn") != null && player.Find("m_ReceiveBtn").activeInHierarchy, 3000));
+        Assert.DoesNotContain("m_StartBtn", player.Screen());
         Tap(player, "m_FinishedBtn");
+        Assert.True(player.WaitUntil(() => player.Find("m_ReceiveBtn") != null && player.Find("m_ReceiveBtn").activeInHierarchy, 3000));
         int sent = PlayerInfomation.Instance.ExpeditionTaskData.taskMap.Values.Single().slotVec.Count;
         Tap(player, "m_ReceiveBtn");
         Assert.True(player.WaitUntil(() => player.Screen().Contains("[ExpeditionSubResult_Dlg]")), player.Screen());

@@ -116,8 +116,14 @@ public class PveTests
     public void ASweepOfAThreeStarStageGivesItsRewardsAndIsRefusedBelowThreeStars()
     {
         GamePlayer player = OpenChapter();
+        // The stage's controls stand on its details, not on the chapter map.
+        Assert.Equal("no button m_PurgeBtn", player.Click("m_PurgeBtn"));
         Stage(player, 1);
+        Assert.DoesNotContain("m_AddBtn", player.Screen());
         Tap(player, "m_PurgeBtn");
+        // Ten sweeps at once come with VIP 1.
+        Assert.Contains("m_DropPureLabel: Sweep tickets: 20", player.Screen());
+        Assert.DoesNotContain("m_PurgeSD10", player.Screen());
         Tap(player, "m_PurgeSD01");
         Assert.True(player.WaitUntil(() => player.Screen().Contains("[SweepReward_Dlg]")));
         Assert.Equal(65, Veteran.energy);

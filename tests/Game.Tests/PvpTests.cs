@@ -63,6 +63,7 @@ public class PvpTests
 
         Tap(player, "m_HistoryBtn");
         Assert.True(player.WaitUntil(() => player.Screen().Contains("m_Result: Victory")));
+        Assert.Contains("m_Time: " + System.DateTime.UtcNow.ToString("M/d/yyyy", System.Globalization.CultureInfo.InvariantCulture), player.Screen());
         Assert.True(player.WaitUntil(() => Veteran.pvpReports[0].read && Rival.pvpReports[0].read == false));
     }
 
