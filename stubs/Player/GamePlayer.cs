@@ -365,7 +365,8 @@ public class GamePlayer
         {
             screen = screen == null ? g.name : screen + "/" + g.name;
             var cls = g.GetComponents<MonoBehaviour>().Select(c => c.GetType().Name).Where(n => n.StartsWith("Panel_") || n.StartsWith("GUI_") || n == "GameUI" || n == "PanelSwitch");
-            sb.Append("[").Append(screen).Append("] ").Append(string.Join(" ", cls)).Append(IsButton(g) ? " (click " + shown(g) + ")" : "").Append('\n');
+            sb.Append("[").Append(screen).Append("] ").Append(string.Join(" ", cls)).Append(IsButton(g) ? " (click " + shown(g) + ")"
+                : t.parent != null && IsButton(t.parent.gameObject) ? " (click " + shown(t.parent.gameObject) + ")" : "").Append('\n');
         }
         else if (screen != null)
         {

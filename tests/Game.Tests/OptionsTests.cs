@@ -24,6 +24,7 @@ public class OptionsTests
         Assert.Contains("m_Coin: 500000", sheet);
         Assert.Contains("m_VipLv: 0", sheet);
         Assert.Contains("m_RaidBossMoney: 500", sheet);
+        Assert.Contains("m_Demon: Cards collected: 5/", sheet);
 
         // VIP 0 allows two energy purchases a day, at the first two conversionnum.change rows of type 4.
         foreach (string after in new[] { "m_Energy: 140/70", "m_Energy: 210/70" })

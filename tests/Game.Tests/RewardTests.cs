@@ -52,6 +52,7 @@ public class RewardTests
         Assert.True(player.WaitUntil(() => player.Screen().Contains("[DayMission_Dlg]")));
         Assert.Contains("m_MissionName: Win 3 battles", player.Screen());
         Assert.Contains("m_MissionName: VIP daily gift (your VIP level: 0)", player.Screen());
+        Assert.Contains("m_MissionName: Upgrade any skill 2 times", player.Screen());
         Tap(player, "m_Receive#1");
         Assert.True(player.WaitUntil(() => player.Screen().Contains("m_Coin: 502000")));
         Assert.Equal(600, PlayerInfomation.Instance.EXP);

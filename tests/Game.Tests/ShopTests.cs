@@ -124,14 +124,14 @@ public class ShopTests
     {
         GamePlayer player = PveTests.Login();
         Assert.Null(player.Click("m_TouchStone"));
-        Assert.True(player.WaitUntil(() => player.Screen().Contains("m_TodayExchange: Exchanges today: 3/3")));
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("m_TodayExchange: Exchanges left today: 3/3")));
         foreach (string next in new[] { "[gold]20", "[gold]40" })
         {
             Assert.Null(player.Click("m_Exchange01"));
             Assert.True(player.WaitUntil(() => player.Screen().Contains("m_ExchangeGold: " + next)));
         }
         Assert.Null(player.Click("m_Exchange01"));
-        Assert.True(player.WaitUntil(() => player.Screen().Contains("Exchanges today: 0/3")));
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("Exchanges left today: 0/3")));
         Assert.Equal(5000 - 10 - 20 - 40, Veteran.gold);
         Assert.Equal(500000 + 1000 + 1500 + 2000, Veteran.coin);
 

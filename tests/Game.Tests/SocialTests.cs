@@ -84,14 +84,14 @@ public class SocialTests
         Assert.Null(player.Click("m_AddBtn#2"));
         Popup(player, "Friend request sent.");
 
-        // Pal logs in later: the application comes with the relations; Pal accepts and the Player hears at once.
+        // Pal logs in later: the application comes with the relations; Pal accepts and the open list shows Pal at once.
         var pal = new Peer(PalAccount, "pal1");
         Assert.True(((SRelationInfo)pal.Relations[0]).beApplyMap.ContainsKey(VeteranAccount));
+        OpenFriends(player);
         pal.Send("AcceptFriend", VeteranAccount);
         Assert.Equal(EServerError.OPERATE_SUCCESS, pal.Error("On_AcceptFriendResult", 0));
-        Assert.True(player.WaitUntil(() => PlayerInfomation.Instance.FriendDict.ContainsKey(PalAccount)));
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("m_NameLevel: Pal Lv.10")), player.Screen());
         OpenFriends(player);
-        Assert.Contains("m_NameLevel: Pal Lv.10", player.Screen());
 
         // Veteran gives energy; Pal gets it and gives back; Veteran takes it.
         Assert.Null(player.Click(Row(player, "Pal") + "m_Gift"));

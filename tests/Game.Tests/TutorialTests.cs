@@ -5,7 +5,7 @@ using Xunit;
 // speaker and the finger tip; the step reached is kept by the server and continued at the next login.
 public class TutorialTests
 {
-    static bool Talks(GamePlayer player, string text) => player.Screen().Contains("[Speaker_Dlg]") && player.Screen().Contains(text);
+    static bool Talks(GamePlayer player, string text) => player.Screen().Contains("[Speaker_Dlg]  (click Speaker(Clone))") && player.Screen().Contains(text);
 
     /// <summary>Closes the speaker (a click while it types shows the whole text, the next one closes it).</summary>
     static void CloseTalk(GamePlayer player)

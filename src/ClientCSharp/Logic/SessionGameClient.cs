@@ -1831,6 +1831,7 @@ namespace ClientCSharp.Logic
             LogManager.Log_Debug(string.Format("On_AddFriendNotify Account{0}",friendInfo.nickname));
             // Add throws on an account that is already in FriendDict.
             PlayerInfomation.Instance.FriendDict.Add(friendInfo.account, new PlayerInfo(friendInfo));
+            MenuObject.Instance.On_AddFriend(friendInfo.account);
             MenuObject.Instance.On_FriendOperate();
         }
 
