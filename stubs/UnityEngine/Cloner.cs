@@ -158,7 +158,8 @@ namespace UnityEngine
 
         // What the flat fill can't give, line by line in order: "x < y" puts the child x under the child y (blank ones
         // where there are none), "x : T U" adds components to the child x, "x.f = v" sets field f of a component on the
-        // child x (x may be a path a.b; a list's children are a.0, a.1, ...; a Transform field's v may name a child).
+        // child x (x may be a path a.b; a list's children are a.0, a.1, ...; a Transform field's v may name a child;
+        // v "-" leaves the field empty, as "f = -" does on the root).
         static void Shape(GameObject go, string path, IEnumerable<string> lines)
         {
             Transform Node(string n)
@@ -223,6 +224,7 @@ namespace UnityEngine
         static void Apply(Component owner, FieldInfo f, string value, Dictionary<string, int> counts)
         {
             Type ft = f.FieldType, et = ElementType(ft);
+            if (value == "-") { if (f.GetValue(owner) is Component blank && blank.transform.parent == owner.transform) Object.DestroyImmediate(blank.gameObject); f.SetValue(owner, null); return; }
             bool isNumber = double.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out double num);
             if (et != null && isNumber) { counts[f.Name] = (int)num; return; }
             if (ft == typeof(GameObject) || typeof(Component).IsAssignableFrom(ft))

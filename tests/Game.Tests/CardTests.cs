@@ -105,6 +105,7 @@ public class CardTests
         Assert.True(player.WaitUntil(() => player.Screen().Contains("[CardUpgrade_Panel]")));
         Assert.Null(player.Click("m_UpgradeBtn"));
         Assert.Contains("Select at least one card.", player.Screen());
+        Assert.DoesNotContain("m_CancelButton", player.Screen());
         Assert.Equal(3, Dolls());
     }
 
