@@ -176,7 +176,7 @@ namespace UnityEngine
                 {
                     string key = line.Substring(0, eq).Trim();
                     int dot = key.LastIndexOf('.');
-                    if (dot < 0) continue;
+                    if (dot < 0) { ShareList(go, key, line.Substring(eq + 1).Trim()); continue; }
                     Transform t = Node(key.Substring(0, dot));
                     string name = key.Substring(dot + 1);
                     Component owner = t == null ? null : t.gameObject.comps.FirstOrDefault(c => !(c is Transform) && FindField(c.GetType(), name) != null);
@@ -209,6 +209,18 @@ namespace UnityEngine
             }
         }
 
+        // "list = other" on the root: the list holds the components of its item type on the other list's items.
+        static void ShareList(GameObject go, string key, string other)
+        {
+            Component o = go.comps.FirstOrDefault(c => !(c is Transform) && FindField(c.GetType(), key) != null && FindField(c.GetType(), other) != null);
+            if (o == null || !(FindField(o.GetType(), other).GetValue(o) is IList items)) return;
+            FieldInfo to = FindField(o.GetType(), key);
+            Type et = ElementType(to.FieldType);
+            var list = (IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(et));
+            foreach (Component c in items) list.Add(c.gameObject.GetComponent(et) ?? c.gameObject.AddComponent(et));
+            to.SetValue(o, list);
+        }
+
         static FieldInfo FindField(Type type, string name)
         {
             for (Type t = type; t != null && t != typeof(object); t = t.BaseType)
@@ -227,6 +239,7 @@ namespace UnityEngine
             if (value == "-") { if (f.GetValue(owner) is Component blank && blank.transform.parent == owner.transform) Object.DestroyImmediate(blank.gameObject); f.SetValue(owner, null); return; }
             bool isNumber = double.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out double num);
             if (et != null && isNumber) { counts[f.Name] = (int)num; return; }
+            if (et != null) return;   // "list = other": ShareList
             if (ft == typeof(GameObject) || typeof(Component).IsAssignableFrom(ft))
             {
                 var asset = Resources.Load(value, typeof(GameObject)) as GameObject;

@@ -126,4 +126,14 @@ public class RewardTests
         });
         Assert.DoesNotContain("Class ID is Error", log);
     }
+
+    [Fact]
+    public void TheAutoEquipDialogPutsThePieceOnThePickedCard()
+    {
+        GamePlayer player = PveTests.OpenChapter();
+        Tap(player, "GetAllRewardItem/m_CardEquiptmentBtn");
+        Tap(player, "m_AutoEquipmentBtn#1");
+        Tap(player, "m_CardHolderList0");
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("[ShowPower_Dlg]")), player.Screen());
+    }
 }
