@@ -238,6 +238,13 @@ namespace UnityEngine
             Type ft = f.FieldType, et = ElementType(ft);
             if (value == "-") { if (f.GetValue(owner) is Component blank && blank.transform.parent == owner.transform) Object.DestroyImmediate(blank.gameObject); f.SetValue(owner, null); return; }
             bool isNumber = double.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out double num);
+            if (et != null && et.IsPrimitive && ft.IsGenericType)   // a list of numbers: its values, "5" or "1,5"
+            {
+                var values = (IList)Activator.CreateInstance(ft);
+                foreach (string v in value.Split(',')) values.Add(Convert.ChangeType(v.Trim(), et, CultureInfo.InvariantCulture));
+                f.SetValue(owner, values);
+                return;
+            }
             if (et != null && isNumber) { counts[f.Name] = (int)num; return; }
             if (et != null) return;   // "list = other": ShareList
             if (ft == typeof(GameObject) || typeof(Component).IsAssignableFrom(ft))

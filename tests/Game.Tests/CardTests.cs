@@ -107,6 +107,13 @@ public class CardTests
         Assert.Contains("Select at least one card.", player.Screen());
         Assert.DoesNotContain("m_CancelButton", player.Screen());
         Assert.Equal(3, Dolls());
+
+        // Three dolls are too few to exchange.
+        Assert.Null(player.Click("m_OkButton"));
+        PveTests.Tap(player, "m_Exchangebtn");
+        PveTests.Tap(player, "m_OkButton");
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("Exchanging needs five experience cards")), player.Screen());
+        Assert.Equal(3, Dolls());
     }
 
     [Fact]

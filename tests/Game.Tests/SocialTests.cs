@@ -150,7 +150,10 @@ public class SocialTests
         Assert.Contains("m_Form: From: Pal", player.Screen());
         Assert.Null(player.Click("m_BackBtn"));
 
-        // Chat: Pal's line shows in the Player's chat, and the Player's line reaches Pal.
+        // Chat: Pal's line shows on the home screen's ticker and in the Player's chat, and the Player's line reaches Pal.
+        pal.Send("ChatRequest", new EChatType(5), "", 0, "Hi all");
+        pal.Until("On_ChatResponse");
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("m_ContText: [ Pal ]: Hi all")), player.Screen());
         Assert.True(player.WaitUntil(() => player.Click("m_ShowBtn") == null && player.Screen().Contains("[Chat_Dlg]")));
         pal.Send("ChatRequest", new EChatType(5), "", 0, "Hi Veteran");
         Assert.Equal("Hi Veteran", (string)pal.Until("On_ChatResponse")[2]); // the sender's own line comes back too
