@@ -160,6 +160,17 @@ public class CardTests
     }
 
     [Fact]
+    public void ACardNotOwnedInTheCollectionShowsWhereItsFragmentsAre()
+    {
+        GamePlayer player = Cards();
+        Assert.Null(player.Click("m_AllCardBtn"));
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("[CardBagColleciton_Panel]")));
+        PveTests.Tap(player, "100_02#1");
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("m_NotifyName: Where to find the fragments (20 make one)")), player.Screen());
+        lock (UnityEngine.EngineHost.Exceptions) Assert.Empty(UnityEngine.EngineHost.Exceptions);
+    }
+
+    [Fact]
     public void TwentyFragmentsSummonATideKnight()
     {
         GamePlayer player = Cards();
