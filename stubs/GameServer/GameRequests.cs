@@ -19,6 +19,9 @@ namespace GameServer
         /// <summary>Whether count more cards would pass the card bag's capacity.</summary>
         bool CardBagFull(int count) { return me.cards.Count + count > me.cardCapacity; }
 
+        /// <summary>Whether the cards among these grants (item id, count) would pass the card bag's capacity.</summary>
+        bool CardBagFull(IEnumerable<KeyValuePair<int, int>> grants) { return CardBagFull(grants.Where(g => ItemType(g.Key) == 1).Sum(g => g.Value)); }
+
         /// <summary>Adds count of item id where it belongs (coins and gold to the money; cards and equipment one
         /// a slot; fragments and other items stacked) and tells the client; returns whether it was kept.</summary>
         bool Grant(int id, int count)
@@ -75,7 +78,7 @@ namespace GameServer
             List<KeyValuePair<int, int>> items = RowItems("levelupReward.reward", level, 1, 2).ToList();
             int error = items.Count == 0 ? EServerErrorType.eNoLevelUpreward : me.levelRewardsTaken.Contains(level) ? EServerErrorType.eDayRewardError_AlreadyGet
                 : me.level < level ? EServerErrorType.eDayRewardError_NotComplete
-                : CardBagFull(items.Where(i => ItemType(i.Key) == 1).Sum(i => i.Value)) ? EServerErrorType.eItemError_CardBagFull : EServerError.OPERATE_SUCCESS;
+                : CardBagFull(items) ? EServerErrorType.eItemError_CardBagFull : EServerError.OPERATE_SUCCESS;
             vectorInt ids = new vectorInt();
             if (error == EServerError.OPERATE_SUCCESS) { me.levelRewardsTaken.Add(level); ids = GrantAll(items); }
             Send("On_GetLevelupRewardAck", level, ids, E(error));
@@ -120,7 +123,7 @@ namespace GameServer
         {
             Mail m = me.mails.FirstOrDefault(x => x.id == mailID);
             if (m == null || m.items.Count == 0) { Send("On_GetMailAllResult", mailID, E(m == null ? EServerErrorType.eMailError_MailNotExist : EServerErrorType.eMailError_MailStateError)); return; }
-            if (CardBagFull(m.items.Where(i => ItemType(i.id) == 1).Sum(i => i.count))) { Send("On_GetMailAllResult", mailID, E(EServerErrorType.eItemError_CardBagFull)); return; }
+            if (CardBagFull(m.items.Select(i => new KeyValuePair<int, int>(i.id, i.count)))) { Send("On_GetMailAllResult", mailID, E(EServerErrorType.eItemError_CardBagFull)); return; }
             foreach (Item i in m.items) Grant(i.id, i.count);
             m.items.Clear();
             m.read = true;

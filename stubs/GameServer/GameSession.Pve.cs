@@ -124,11 +124,7 @@ namespace GameServer
             if (TutorialStages.TryGetValue(map, out int picked)) { me.stars[picked] = me.stars[map]; Send("On_UpdateMapStar", picked, me.stars[picked]); }
             if (Tables.Int(row, MapType) <= 1 && map > me.mission) { me.mission = map; Send("On_UpdateUserMission", map, new EMapType(EMapType.Normal)); }
             else if (Tables.Int(row, MapType) == 2 && map > me.hardMission) { me.hardMission = map; Send("On_UpdateUserMission", map, new EMapType(EMapType.Difficult)); }
-            List<KeyValuePair<int, int>> items = MapRewards(row);
-            GrantAll(items);
-            me.soul += Tables.Int(row, MapSoul); Send("On_updateSoul", me.soul);
-            r.rewards = RewardItems(items);
-            AddExp(r.exp);
+            r.rewards = RewardItems(GrantMap(row));
             TrackMission(Tables.Int(row, MapType) == 2 ? GameEnum.MissionTrackType_PVE_Hard : GameEnum.MissionTrackType_PVE_Normal, map);
             CheckAchievements();
             return r;
@@ -148,11 +144,17 @@ namespace GameServer
             Item tickets = me.bank.First(i => i.id == SweepTicket);
             tickets.count--;
             Send("On_NotifyItemUpdate", BagBank, ItemInfo(tickets));
+            return RewardItems(GrantMap(row));
+        }
+
+        /// <summary>A won run's rewards, soul (the row's skillmaterialmin) and exp, granted; returns the rewards.</summary>
+        List<KeyValuePair<int, int>> GrantMap(string[] row)
+        {
             List<KeyValuePair<int, int>> items = MapRewards(row);
             GrantAll(items);
             me.soul += Tables.Int(row, MapSoul); Send("On_updateSoul", me.soul);
             AddExp(MapExp(row));
-            return RewardItems(items);
+            return items;
         }
 
         void SweepMapReq(int mapID)

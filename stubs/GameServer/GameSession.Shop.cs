@@ -209,13 +209,14 @@ namespace GameServer
 
         void GetFirstChargeRewardBag()
         {
+            List<KeyValuePair<int, int>> items = Tables.Rows("charge.FirstReward").Select(r => new KeyValuePair<int, int>(Tables.Int(r, 0), Tables.Int(r, 1))).ToList();
             int error = me.charges.Count == 0 ? EServerErrorType.eChargeReward_NotChargeGold
                 : me.firstChargeTaken ? EServerErrorType.eChargeReward_HaveGottenRewards
-                : CardBagFull(Tables.Rows("charge.FirstReward").Where(r => ItemType(Tables.Int(r, 0)) == 1).Sum(r => Tables.Int(r, 1))) ? EServerErrorType.eItemError_CardBagFull : EServerError.OPERATE_SUCCESS;
+                : CardBagFull(items) ? EServerErrorType.eItemError_CardBagFull : EServerError.OPERATE_SUCCESS;
             if (error == EServerError.OPERATE_SUCCESS)
             {
                 me.firstChargeTaken = true;
-                GrantAll(Tables.Rows("charge.FirstReward").Select(r => new KeyValuePair<int, int>(Tables.Int(r, 0), Tables.Int(r, 1))));
+                GrantAll(items);
             }
             Send("On_GetFirstChargeRewardBagResult", E(error));
         }
