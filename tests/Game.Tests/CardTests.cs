@@ -14,20 +14,21 @@ public class CardTests
         return player;
     }
 
-    static GamePlayer Knight()
+    /// <summary>The card screen (CardInfoHome_Panel) of a team card.</summary>
+    internal static GamePlayer CardScreen(string card)
     {
         GamePlayer player = Cards();
-        Assert.Null(player.Click("m_CardList0#2"));
+        Assert.Null(player.Click(card));
         Assert.True(player.WaitUntil(() => player.Screen().Contains("[CardInfoHome_Panel]")));
         return player;
     }
 
+    static GamePlayer Knight() => CardScreen("m_CardList0#2");
+
     /// <summary>The leader's DevilBlood_Panel (fruits).</summary>
     static GamePlayer Bloodline()
     {
-        GamePlayer player = Cards();
-        Assert.Null(player.Click("m_CardList0#1"));
-        Assert.True(player.WaitUntil(() => player.Screen().Contains("[CardInfoHome_Panel]")));
+        GamePlayer player = CardScreen("m_CardList0#1");
         Assert.Null(player.Click("m_DevilBloodBtn"));
         Assert.True(player.WaitUntil(() => player.Screen().Contains("[DevilBlood_Panel]")));
         return player;

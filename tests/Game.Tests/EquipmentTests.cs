@@ -5,15 +5,7 @@ using Xunit;
 // level 20, water) and its equipment bag (a water ring, a level-15 Abyss Blade, a sword, armour, a charm).
 public class EquipmentTests
 {
-    static GamePlayer CardScreen()
-    {
-        GamePlayer player = PveTests.Login();
-        Assert.True(player.WaitUntil(() => player.Click("m_CardBtn") == null));
-        Assert.True(player.WaitUntil(() => player.Screen().Contains("[CardAllTeam_Panel]")));
-        Assert.Null(player.Click("m_CardList0#1"));
-        Assert.True(player.WaitUntil(() => player.Screen().Contains("[CardInfoHome_Panel]")));
-        return player;
-    }
+    static GamePlayer CardScreen() => CardTests.CardScreen("m_CardList0#1");
 
     /// <summary>Taps the card's slot, picks the item-th piece the bag dialog lists and confirms.</summary>
     static void PutOn(GamePlayer player, string slot, string item)

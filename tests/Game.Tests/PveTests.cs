@@ -43,6 +43,14 @@ public class PveTests
         return player;
     }
 
+    /// <summary>Turns on auto in a stage's fight and plays through the story that follows the win.</summary>
+    internal static void AutoWinThroughItsStory(GamePlayer player)
+    {
+        Tap(player, "m_AutoBtn");
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("[Plot_Dlg]"), 200), player.Screen());
+        for (int i = 0; i < 5 && player.Screen().Contains("[Plot_Dlg]"); i++) Tap(player, "Plot_Dlg");
+    }
+
     /// <summary>Opens a stage's details on the chapter map.</summary>
     internal static void Stage(GamePlayer player, int k)
     {
@@ -199,9 +207,7 @@ public class PveTests
         Tap(player, "m_SkipButton"); // its story
         Assert.True(player.WaitUntil(() => player.Screen().Contains("[GameUI]") && player.Find("m_TurnNum") != null, 20), player.Screen());
         Assert.Equal(10001, PlayerInfomation.Instance.MapID);
-        Tap(player, "m_AutoBtn");
-        Assert.True(player.WaitUntil(() => player.Screen().Contains("[Plot_Dlg]"), 200), player.Screen());
-        for (int i = 0; i < 5 && player.Screen().Contains("[Plot_Dlg]"); i++) Tap(player, "Plot_Dlg");
+        AutoWinThroughItsStory(player);
         Assert.True(player.WaitUntil(() => player.Find("m_OkButton") != null, 30), player.Screen());
         Assert.Equal(55, PlayerInfomation.Instance.Soul);
         Tap(player, "m_OkButton");

@@ -77,9 +77,7 @@ public class SocialTests
         PveTests.Tap(player, "m_StartBtn");
         PveTests.Tap(player, "m_SelectBtn#2");
         Assert.True(player.WaitUntil(() => player.Screen().Contains("[GameUI]") && player.Find("m_TurnNum") != null, 20));
-        PveTests.Tap(player, "m_AutoBtn");
-        Assert.True(player.WaitUntil(() => player.Screen().Contains("[Plot_Dlg]"), 200), player.Screen());
-        for (int i = 0; i < 5 && player.Screen().Contains("[Plot_Dlg]"); i++) PveTests.Tap(player, "Plot_Dlg");
+        PveTests.AutoWinThroughItsStory(player);
         PveTests.Tap(player, "m_OkButton", 30);
         Assert.True(player.WaitUntil(() => player.Screen().Contains("[NewFriend_Dlg]") && player.Screen().Contains("m_NameLevel: Pal Lv.10"), 10));
         Assert.DoesNotContain("m_RemoveBtn", player.Screen());
