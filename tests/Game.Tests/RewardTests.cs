@@ -131,9 +131,13 @@ public class RewardTests
     public void TheAutoEquipDialogPutsThePieceOnThePickedCard()
     {
         GamePlayer player = PveTests.OpenChapter();
-        Tap(player, "GetAllRewardItem/m_CardEquiptmentBtn");
-        Tap(player, "m_AutoEquipmentBtn#1");
+        Assert.Contains("m_CardEquipmentLabel: 4", player.Screen());
+        string log = DataTests.Log(() => Tap(player, "GetAllRewardItem/m_CardEquiptmentBtn"));
+        Assert.DoesNotContain("Parse Equipment Error", log);
+        Assert.Contains("m_AutoEquipmentBtn#4", player.Screen());
+        Assert.DoesNotContain("m_AutoEquipmentBtn#5", player.Screen());
+        Tap(player, "m_AutoEquipmentBtn#4");
         Tap(player, "m_CardHolderList0");
-        Assert.True(player.WaitUntil(() => player.Screen().Contains("[ShowPower_Dlg]")), player.Screen());
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("m_Label: Team power +")), player.Screen());
     }
 }
