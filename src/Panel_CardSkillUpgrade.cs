@@ -391,9 +391,9 @@ public class Panel_CardSkillUpgrade : MonoBehaviour
         m_LevelupSuccess.transform.localPosition = m_LevelupSuccessStart.localPosition;
         NGUITools.SetActive(m_BOxCollider, false);
 
-        // Re-enables the buttons that were disabled when the request was sent.
-        m_UpgradeBtn.isEnabled = true;
-        m_AutoBtn.isEnabled = true;
+        // Re-enables the buttons that were disabled when the request was sent, unless the top level was reached.
+        m_UpgradeBtn.isEnabled = DataManager.Instance.SkillData[tskillID].NextLevel != 0;
+        m_AutoBtn.isEnabled = m_UpgradeBtn.isEnabled;
     }
 
 }

@@ -60,15 +60,17 @@ namespace GameServer
 
         // ---- level up by feeding cards ----
         /// <summary>Each fed experience card (card.General Type 1) gives its HP as experience and costs as many coins;
-        /// cardlevel.basic gives the experience of each level, and a card does not pass the player's level.</summary>
+        /// cardlevel.basic gives the experience of each level, and a card does not pass the player's level (at it, it takes
+        /// experience short of the next level, as the client's upgrade screen allows).</summary>
         void LevelUpCard(byte bagID, uint slot, VectorItemSlotCount materials)
         {
             Item card = bagID == BagCard ? Card((int)slot) : null;
             List<KeyValuePair<Item, int>> fed = materials.Cast<SItemSlotCount>().Select(m => new KeyValuePair<Item, int>(me.cards.FirstOrDefault(c => c.slot == m.slot), m.count)).ToList();
-            int exp = fed.Sum(f => f.Key == null ? 0 : Stat(f.Key, 7) * f.Value);
+            int exp = fed.Sum(f => f.Key == null ? 0 : Stat(f.Key, 7) * f.Value), reach = card == null ? 0 : card.level;
+            for (int left = card == null ? 0 : card.exp + exp, need; (need = CardExp(reach)) > 0 && left >= need; reach++) left -= need;
             int error = card == null ? EServerErrorType.eItemError_CardSlot_NoExist
                 : fed.Count == 0 || fed.Any(f => f.Key == null || f.Key == card || f.Value <= 0 || f.Value > f.Key.count || Tables.Int(CardGeneral(f.Key.id) ?? new string[0], 6) != 1 || InTeam(f.Key.slot)) ? EServerErrorType.eItemError_Card_Levelup_param
-                : card.level >= me.level ? EServerErrorType.eItemError_Card_Maxlevel
+                : reach > me.level ? EServerErrorType.eItemError_Card_Maxlevel
                 : me.coin < exp ? EServerError.BAG_MONEY_WOLD_NOT_ENOUGH : EServerError.OPERATE_SUCCESS;
             if (error != EServerError.OPERATE_SUCCESS) { Send("On_LevelUpCardResult", E(error), 0); return; }
             foreach (KeyValuePair<Item, int> f in fed) Spend(BagCard, f.Key, f.Value);

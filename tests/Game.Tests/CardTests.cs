@@ -79,6 +79,20 @@ public class CardTests
         Assert.Null(player.Click("m_UpgradeBtn"));
         Assert.True(player.WaitUntil(() => player.Screen().Contains("m_ActiveSkillNameText: Tidal Slash Lv.2"), 10));
         Assert.Equal(45, PlayerInfomation.Instance.Soul);
+        // Lv.2 is the skill's top level: its buttons stay off after the animation.
+        player.Wait(3);
+        Assert.Contains("button m_UpgradeBtn (off)", player.Screen());
+    }
+
+    [Fact]
+    public void ACardAtThePlayersLevelTakesExperienceShortOfTheNextLevel()
+    {
+        GamePlayer player = CardScreen("m_CardList0#1");
+        PveTests.Tap(player, "m_UpgradeBtn");
+        PveTests.Tap(player, "m_AutoChooseBtn");
+        PveTests.Tap(player, "m_UpgradeBtn");
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("m_CurrentExp: 350/20000")), player.Screen());
+        Assert.Contains("m_Level: Lv.20", player.Screen());
     }
 
     [Fact]
@@ -194,6 +208,10 @@ public class CardTests
         Assert.True(player.WaitUntil(() => player.Screen().Contains("m_LeftLabel: Sell") && player.Find("CardItem005") != null));
         int[] sold = new[] { 1, 2 }.Select(i => player.Find("CardItem00" + i).GetComponent<DeckItem_Select>().Card.Info.bagSlot).ToArray();
         int price = sold.Sum(s => PlayerInfomation.Instance.CardData[s].SellPrice);
+        Assert.Null(player.Click("m_LeftBtn#2"));
+        Assert.Null(player.Click("m_LeftBtn#2"));
+        Assert.Contains("Select the cards to sell first.", player.Screen());
+        Assert.Null(player.Click("m_OkButton"));
         Assert.Null(player.Click("m_LeftBtn#2"));
         Assert.Null(player.Click("CardItem001"));
         Assert.Null(player.Click("CardItem002"));

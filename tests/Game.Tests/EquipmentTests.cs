@@ -61,6 +61,19 @@ public class EquipmentTests
     }
 
     [Fact]
+    public void APieceWithNoFurtherStageOpensItsStrengthenScreenAndIsRefused()
+    {
+        GamePlayer player = CardScreen();
+        PutOn(player, "m_Holderwuqi", "EquipmentItem000");
+        PveTests.Tap(player, "m_Holderwuqi");
+        PveTests.Tap(player, "m_StrengthenBtn");
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("[StrengthenEquipment_Panel]")));
+        lock (UnityEngine.EngineHost.Exceptions) Assert.Empty(UnityEngine.EngineHost.Exceptions);
+        PveTests.Tap(player, "m_StrengthenBtn");
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("It cannot evolve further.")), player.Screen());
+    }
+
+    [Fact]
     public void SellingTwoPiecesFromTheBagRemovesThemAndAddsTheirPrice()
     {
         GamePlayer player = CardScreen();

@@ -25,6 +25,9 @@ public class RewardTests
         GamePlayer player = Open();
         Tap(player, "m_GiftBtn");
         Assert.Contains("m_Tabs0 [x]", player.Screen());
+        // Seven days, each with its count (day 6: five fragments).
+        Assert.Contains("m_Num: ×5\n", player.Screen());
+        Assert.DoesNotContain("m_Btn#8", player.Screen());
         Tap(player, "m_Btn#1");
         Tap(player, "m_ReceiveBtn");
         Assert.True(player.WaitUntil(() => player.Screen().Contains("m_Coin: 501000")));

@@ -18,6 +18,8 @@ public class ShopTests
     public void AFreeDrawShowsTheDrawnCardAndPutsItInTheBag()
     {
         GamePlayer player = OpenShop();
+        // VIP 1 saves two hours on the gold pack only.
+        Assert.Single(player.Screen().Split('\n'), l => l.Contains("m_Vip: -120 minutes (VIP 1)"));
         Assert.Null(player.Click("m_GoldLook/m_Lookbtn"));
         Assert.True(player.WaitUntil(() => player.Screen().Contains("[DrawCardDescriptiop_Dlg]")));
         Assert.Null(player.Click("m_OkBtn"));

@@ -172,6 +172,7 @@ public class SocialTests
         Assert.Null(player.Click("m_MailBtn"));
         Assert.True(player.WaitUntil(() => player.Click("m_DeltailBtn") == null && player.Screen().Contains("[MailDetail_Dlg]")));
         Assert.Contains("m_Content: You received Evolution Crystal x5.", player.Screen());
+        Assert.Contains("m_NumText: ×5", player.Screen());
         Assert.Null(player.Click("m_TakeBtn"));
         Assert.True(player.WaitUntil(() => !player.Screen().Contains("[MailDetail_Dlg]")));
         Assert.Equal(crystals + 5, veteran.bank.Single(i => i.id == 8001).count);
