@@ -67,8 +67,8 @@ public class Panel_PvpChooseOpponent : MonoBehaviour
 
     private void InitReset()
     {
-        // Enabled only when PvpNextTime is at or before the current synced time.
-        m_Reset.isEnabled = PlayerInfomation.Instance.PvpNextTime <= SyncTime.GetSystemTimeLong();
+        // Enabled only while the cooldown runs (PvpNextTime after the current synced time).
+        m_Reset.isEnabled = PlayerInfomation.Instance.PvpNextTime > SyncTime.GetSystemTimeLong();
     }
 
     private void ClosePvpChoosePanel()

@@ -156,6 +156,7 @@ namespace GameServer
             PvpDay(me);
             Account opp = Opponents().FirstOrDefault(a => a.account == opponentAccount);
             int error = opp == null ? EServerErrorType.eGS_NOOpponent : me.pvpLeftNum <= 0 ? EServerError.BATTLE_TICKET_NOT_ENOUGH
+                : me.pvpNextTime > Tables.Now() ? EServerErrorType.eItemError_PVPCOOLDOWNTIME
                 : pvpAttack.Count == 0 ? EServerErrorType.eItemError_CardSlot_NoExist : EServerError.OPERATE_SUCCESS;
             if (error != EServerError.OPERATE_SUCCESS) { Send("On_StartPvPGameResult", E(error)); return; }
             me.pvpLeftNum--;

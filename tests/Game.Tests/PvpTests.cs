@@ -68,14 +68,12 @@ public class PvpTests
     }
 
     [Fact]
-    public void ASkipWithoutACooldownIsRefusedAndAfterABattleItTakesItsGold()
+    public void AfterABattleTheChallengeWaitsForTheCooldownWhoseResetTakesItsGold()
     {
         GamePlayer player = OpenArena();
         Tap(player, "m_ChallengeBtn");
-        Tap(player, "m_Reset");
-        Assert.True(player.WaitUntil(() => player.Screen().Contains("m_Content: There is no cooldown to reset.")));
-        Assert.Equal(5000, Veteran.gold);
-        Tap(player, "m_OkButton");
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("[PVPChooseOpponent_Panel]")));
+        Assert.Contains("button m_Reset (off)", player.Screen());
         Tap(player, "m_BackBtn");
 
         ChallengeRival(player);
@@ -85,6 +83,16 @@ public class PvpTests
         Assert.True(player.WaitUntil(() => player.Screen().Contains("[MatchEnd_Dlg]")));
         Tap(player, "m_OkButton");
         Assert.True(player.WaitUntil(() => player.Screen().Contains("[PVPHome_Panel]") && PlayerInfomation.Instance.PvpNextTime > SyncTime.GetSystemTimeLong(), 30));
+        Tap(player, "m_ChallengeBtn");
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("[PVPChooseOpponent_Panel]")));
+        Assert.DoesNotContain("m_Reset (off)", player.Screen());
+        Tap(player, "m_ChallengeBtn#1");
+        Tap(player, "m_OkBtn");
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("m_Content: The arena is cooling down.")), player.Screen());
+        Assert.Equal(9, Veteran.pvpLeftNum);
+        Tap(player, "m_OkButton");
+        Tap(player, "m_BackBtn");
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("[PVPHome_Panel]")));
         Tap(player, "m_ResetBtn");
         Assert.True(player.WaitUntil(() => player.Screen().Contains("Spend 5 gold to reset the cooldown?")));
         Tap(player, "m_OkButton");
