@@ -25,6 +25,7 @@ public class BattleFlowTests
         Assert.True(player.WaitUntil(() => player.Find("m_OkButton") != null, 30));
         string screen = player.Screen();
         Assert.Contains("+60 XP", screen);
+        Assert.DoesNotContain("m_Ok01", screen);
         Assert.Contains("99999 x 140", screen);
         // The wave and skill banners go away after their second.
         Assert.True(screen.Split('\n').Count(l => l.Contains("WaveText(Clone)")) <= 1, screen);
@@ -126,6 +127,7 @@ public class BattleFlowTests
         Assert.True(player.WaitUntil(() => player.Screen().Contains("[MatchEnd_Dlg]"), 10));
         Assert.Contains("+0 XP", player.Screen());
         Assert.True(player.Find("m_LoseGroup").activeInHierarchy);
+        Assert.Contains("m_Ok01", player.Screen());
         Assert.Equal(2, Veteran.stars[10103]);
         Assert.Equal(64, Veteran.energy);
     }
