@@ -89,11 +89,13 @@ namespace LogicModule
         }
 
         /// <summary>
-        /// A skill needs a full AP bar and its own condition.
+        /// A skill needs a full AP bar, its own condition and the agent's turn (an assistant's: its
+        /// team's turn), the moves MainGame.AgentMakeMove accepts.
         /// </summary>
         public bool CanUseSkill()
         {
-            return skill != null && ap >= maxAP && skill.CanUse();
+            Agent current = MainGame.instance.currentAgent;
+            return skill != null && ap >= maxAP && skill.CanUse() && current != null && (assist ? current.teamId == teamId : current == this);
         }
 
         public float GetActionValue(float rate)

@@ -69,6 +69,14 @@ public class BattleFlowTests
         var flick = (FlickControl)UnityEngine.Object.FindObjectOfType(typeof(FlickControl));
         Assert.True(player.WaitUntil(() => flick.CanFlick, 10));
         LogicModule.Agent agent = MainGameUnity.instance.game.currentAgent, enemy = MainGameUnity.instance.game.teams[1].agents.Values.First();
+        // Another full card outside its turn shows the not-ready hint.
+        LogicModule.Agent other = MainGameUnity.instance.game.teams[0].agents.Values.First(a => a != agent && !a.assist && a.IsAlive);
+        other.APChange(other.maxAP);
+        NGUILabel hint = player.Find("m_SkillNotReadyHint").GetComponent<NGUILabel>();
+        hint.enabled = false;
+        PveTests.Tap(player, GameUI.instance.GetCardItem(other.id).name);
+        Assert.True(hint.enabled);
+        Assert.DoesNotContain("[SkillControl_Dlg]", player.Screen());
         agent.APChange(agent.maxAP);
         long health = enemy.health;
         PveTests.Tap(player, GameUI.instance.GetCardItem(agent.id).name);
