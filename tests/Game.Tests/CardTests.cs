@@ -48,7 +48,7 @@ public class CardTests
         Assert.True(player.WaitUntil(() => player.Find("CardItem001") != null));
         Assert.Null(player.Click("CardItem000"));
         Assert.Null(player.Click("CardItem001"));
-        Assert.Null(player.Click("m_LeftBtn#2"));
+        Assert.Null(player.Click("m_LeftBtn"));
         Assert.True(player.WaitUntil(() => player.Screen().Contains("m_AddExp: +200 EXP")));
         Assert.Null(player.Click("m_UpgradeBtn"));
         Assert.True(player.WaitUntil(() => player.Screen().Contains("[CardUpgradeLevelUpResult_Dlg]"), 20));
@@ -105,7 +105,7 @@ public class CardTests
         Assert.Null(player.Click("m_CardHolderList0"));
         Assert.True(player.WaitUntil(() => player.Find("CardItem000") != null));
         Assert.Null(player.Click("CardItem000"));
-        Assert.Null(player.Click("m_LeftBtn#2"));
+        Assert.Null(player.Click("m_LeftBtn"));
         Assert.True(player.WaitUntil(() => player.Screen().Contains("[CardUpgrade_Panel]") && Idle(player)));
         Assert.Null(player.Click("m_UpgradeBtn"));
         Assert.True(player.WaitUntil(() => player.Screen().Contains("[CardUpgradeLevelUpResult_Dlg]"), 20));

@@ -56,7 +56,7 @@ public class MineTests
         Assert.Contains("m_RemainingLabel: Remaining: 21:", player.Screen());
         int had = rival.bank.Where(i => i.id == 20003).Sum(i => i.count);
         Assert.Null(player.Click("m_QuitBtn"));
-        Assert.True(player.WaitUntil(() => player.Screen().Contains("m_Label: Mining finished. You gained 8[mine02].")));
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("m_Label: You leave the mine early. You keep 8[mine02].")));
         Assert.Null(player.Click("m_OkBtn"));
         Assert.True(player.WaitUntil(() => rival.mines.Count == 0 && player.Screen().Contains("[PopupS_Dlg]")));
         Assert.Equal(had + 8, rival.bank.Where(i => i.id == 20003).Sum(i => i.count));

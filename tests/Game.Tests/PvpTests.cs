@@ -106,6 +106,9 @@ public class PvpTests
         GamePlayer player = OpenArena();
         Tap(player, "m_ArenaShopBtn");
         Assert.True(player.WaitUntil(() => player.Screen().Contains("You have 500[AC]")));
+        // Five fragments say how many; the top bar's arrows go with its hidden buttons.
+        Assert.Contains("m_Num: ×5", player.Screen());
+        Assert.DoesNotContain("m_LeftBtn", player.Screen());
         Tap(player, "m_BuyBtn#2");
         Assert.True(player.WaitUntil(() => player.Screen().Contains("You have 200[AC]")));
         Assert.Equal(13, Veteran.cards.Single(c => c.id == 1002101).count);
