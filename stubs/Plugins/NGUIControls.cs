@@ -108,7 +108,7 @@ public class XUIButton : MonoBehaviour
     void OnHover(bool isOver) { }
 }
 
-/// <summary>A check box; a click toggles it. In a radio group (radioButtonRoot holding other check boxes) checking one unchecks the
+/// <summary>A check box; a click toggles it (not one its button's pre-responders refused). In a radio group (radioButtonRoot holding other check boxes) checking one unchecks the
 /// others, and a checked one stays checked. A change goes to onStateChange and, as the message functionName (when the scene names
 /// one), to this object and its parents.</summary>
 public class NGUICheckbox : MonoBehaviour
@@ -139,7 +139,8 @@ public class NGUICheckbox : MonoBehaviour
 
     void OnClick()
     {
-        if (enabled) isChecked = !isChecked;
+        XUIButton button = GetComponent<XUIButton>();
+        if (enabled && (button == null || button.PreClickValid)) isChecked = !isChecked;
     }
 
     void Set(bool state)

@@ -92,6 +92,8 @@ public class BattleFlowTests
     public void AStageStartsOnlyOnceItsDetailsShow()
     {
         GamePlayer player = PveTests.OpenChapter();
+        // The stage's monster pager stands on its details too.
+        Assert.Equal("no button m_ArrowNext", player.Click("m_ArrowNext"));
         PveTests.Tap(player, "PveSmallArea#3");
         // The camera still moves in: the start button sits on the stage's details, not on the chapter map.
         Assert.Equal("no button m_StartBtn", player.Click("m_StartBtn"));

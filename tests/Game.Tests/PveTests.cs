@@ -160,6 +160,27 @@ public class PveTests
     }
 
     [Fact]
+    public void ALockedTabIsRefusedAndTheShownTabStaysTicked()
+    {
+        GamePlayer player = Login(account: "pal@example.com", password: "pal1");
+        Tap(player, "m_PveBtn");
+        Tap(player, "m_EventBtn");
+        Assert.Contains("Events open at level 12.", player.Screen());
+        Assert.Contains("m_NormalBtn [x]", player.Screen());
+        Assert.Contains("m_EventBtn [ ]", player.Screen());
+    }
+
+    [Fact]
+    public void TheLastStarChestTierTakesTheChestAway()
+    {
+        GamePlayer player = OpenChapter(a => { a.stars[10103] = 3; a.starChests[10100] = new System.Collections.Generic.List<int> { 1, 2 }; });
+        Tap(player, "m_GiftBoxBtn");
+        Assert.Contains("12 Star Reward", player.Screen());
+        Tap(player, "m_OK");
+        Assert.True(player.WaitUntil(() => Veteran.starChests[10100].Count == 3 && !player.Screen().Contains("m_GiftBoxBtn")), player.Screen());
+    }
+
+    [Fact]
     public void AMapResetTakesThePriceThePopupNamesUpToTheVipAllowance()
     {
         // VIP 2 allows two resets of a map a day; with one taken, the next is the type 1 row of Num 2.
