@@ -162,6 +162,7 @@ namespace GameServer
             Send("On_RefuseFriendResult", account, E(had ? EServerError.OPERATE_SUCCESS : EServerErrorType.eFriendError_NotBeApply));
         }
 
+        /// <summary>Both sides lose the friend; the day's gift records stay, so one added again gets no second gift.</summary>
         void DeleteFriend(string account)
         {
             bool had = me.friends.Remove(account);
@@ -169,10 +170,8 @@ namespace GameServer
             if (had && a != null)
             {
                 a.friends.Remove(me.account);
-                a.gifts.Remove(me.account);
                 Push(a, "On_DeleteFriendNotify", me.account);
             }
-            me.gifts.Remove(account);
             Send("On_DeleteFriendResult", account, E(had ? EServerError.OPERATE_SUCCESS : EServerErrorType.eFriendError_NotFriend));
         }
 

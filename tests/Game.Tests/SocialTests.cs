@@ -188,6 +188,12 @@ public class SocialTests
         Assert.Equal(EServerError.OPERATE_SUCCESS, veteran.Error("On_GiveEnergyResult", 3));
         veteran.Send("GiveEnergy", "rival@example.com", 5);
         Assert.Equal(EServerErrorType.eFriendError_HaveGiveEnergy, veteran.Error("On_GiveEnergyResult", 3));
+        // Removing and adding the friend again gives no second gift that day.
+        veteran.Send("DeleteFriend", "rival@example.com");
+        Assert.Equal(EServerError.OPERATE_SUCCESS, veteran.Error("On_DeleteFriendResult", 1));
+        lock (GameServer.ServerHost.Store.Lock) { Find(VeteranAccount).friends.Add("rival@example.com"); Find("rival@example.com").friends.Add(VeteranAccount); }
+        veteran.Send("GiveEnergy", "rival@example.com", 5);
+        Assert.Equal(EServerErrorType.eFriendError_HaveGiveEnergy, veteran.Error("On_GiveEnergyResult", 3));
 
         GameServer.Account pal = Find(PalAccount);
         lock (GameServer.ServerHost.Store.Lock) while (pal.friends.Count < 10 + pal.level / 2) pal.friends.Add("friend" + pal.friends.Count);
