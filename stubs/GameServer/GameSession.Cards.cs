@@ -66,8 +66,9 @@ namespace GameServer
         {
             Item card = bagID == BagCard ? Card((int)slot) : null;
             List<KeyValuePair<Item, int>> fed = materials.Cast<SItemSlotCount>().Select(m => new KeyValuePair<Item, int>(me.cards.FirstOrDefault(c => c.slot == m.slot), m.count)).ToList();
-            int exp = fed.Sum(f => f.Key == null ? 0 : Stat(f.Key, 7) * f.Value), reach = card == null ? 0 : card.level;
-            for (int left = card == null ? 0 : card.exp + exp, need; (need = CardExp(reach)) > 0 && left >= need; reach++) left -= need;
+            // The level and experience the fed experience reaches, checked against the player's level, then kept.
+            int exp = fed.Sum(f => f.Key == null ? 0 : Stat(f.Key, 7) * f.Value), reach = card == null ? 0 : card.level, left = card == null ? 0 : card.exp + exp;
+            for (int need; (need = CardExp(reach)) > 0 && left >= need; reach++) left -= need;
             int error = card == null ? EServerErrorType.eItemError_CardSlot_NoExist
                 : fed.Count == 0 || fed.Any(f => f.Key == null || f.Key == card || f.Value <= 0 || f.Value > f.Key.count || Tables.Int(CardGeneral(f.Key.id) ?? new string[0], 6) != 1 || InTeam(f.Key.slot)) ? EServerErrorType.eItemError_Card_Levelup_param
                 : reach > me.level ? EServerErrorType.eItemError_Card_Maxlevel
@@ -75,8 +76,8 @@ namespace GameServer
             if (error != EServerError.OPERATE_SUCCESS) { Send("On_LevelUpCardResult", E(error), 0); return; }
             foreach (KeyValuePair<Item, int> f in fed) Spend(BagCard, f.Key, f.Value);
             me.coin -= exp;
-            card.exp += exp;
-            for (int need; card.level < me.level && (need = CardExp(card.level)) > 0 && card.exp >= need; ) { card.exp -= need; card.level++; }
+            card.level = reach;
+            card.exp = left;
             SendCard(card);
             SendMoney();
             Send("On_LevelUpCardResult", Ok, exp);
