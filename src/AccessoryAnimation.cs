@@ -33,7 +33,8 @@ public class AccessoryAnimation : MonoBehaviour {
         
         // Needs a child named exactly as the matched group. Without an AnimationGroup there, setup
         // stops and Play and CrossFade do nothing.
-        AnimGroup = transform.FindChild(m_GroupName).GetComponent<AnimationGroup>();
+        Transform groupChild = m_GroupName != null ? transform.FindChild(m_GroupName) : null;
+        AnimGroup = groupChild != null ? groupChild.GetComponent<AnimationGroup>() : null;
 
         if (AnimGroup == null)
             yield break;
