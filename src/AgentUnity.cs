@@ -445,8 +445,8 @@ public class AgentUnity : MonoBehaviour {
 		if(Agent.teamId == 1 && MainGameUnity.instance.game.gameType == MainGame.EGameStyle.eGameStyle_PvE)
 			MainGameUnity.instance.GenDropItem(this);
 
-		string clipName = this.AnimGroup.GetClipName(AnimationGroup.ClipType.Clip_Death1);
-		this.m_Anim.Play(clipName);
+		string clipName = this.AnimGroup != null ? this.AnimGroup.GetClipName(AnimationGroup.ClipType.Clip_Death1) : null;
+		if (clipName != null) this.m_Anim.Play(clipName);
 		
 		if (VOSound != null) VOSound.Play("Death",this.gameObject);
 
@@ -476,7 +476,7 @@ public class AgentUnity : MonoBehaviour {
 			t.parent = null;
 		}
 		
-		yield return new WaitForSeconds(this.m_Anim.GetClip(clipName).length);
+		if (clipName != null) yield return new WaitForSeconds(this.m_Anim.GetClip(clipName).length);
 		
 		if (this.m_HealthBar != null) {
 			this.m_HealthBar.MakeEmpty();
