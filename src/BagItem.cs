@@ -32,6 +32,10 @@ public class BagItem : MonoBehaviour
         if (id > 99998 && id < 100011)
         {
             SetMoney(id, val);
+            if (m_NumText != null)
+            {
+                m_NumText.text = string.Format("×" + "{0}", val);
+            }
             return;
         }
         if (m_NumText != null)
