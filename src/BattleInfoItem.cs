@@ -58,10 +58,7 @@ public class BattleInfoItem : MonoBehaviour
         m_SBattlefieldReport = sBattlefieldReport;
         // The player is the attacker only when the attacker nickname matches their own; otherwise
         // the report is read as the defender's.
-        if (m_SBattlefieldReport.attackNickname.Equals(PlayerInfomation.Instance.NickName))
-        {
-            m_Attack = true;
-        }
+        m_Attack = m_SBattlefieldReport.attackNickname.Equals(PlayerInfomation.Instance.NickName);
         InitTime();
         InitResult();
         InitDuishou();
