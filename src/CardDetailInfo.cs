@@ -25,7 +25,9 @@ public class CardDetailInfo : MonoBehaviour {
 
     private void Init()
     {
-        // A null card clears only the name; the skill and property items keep what they showed.
+        // A null card clears the name and hides the skill and property items.
+        NGUITools.SetActive(m_CardSKillItem.gameObject, m_CardInfo != null);
+        NGUITools.SetActive(m_CardPropertiesItem.gameObject, m_CardInfo != null);
         if (m_CardInfo==null)
         {
             m_CardName.text = string.Empty;
@@ -43,8 +45,8 @@ public class CardDetailInfo : MonoBehaviour {
         m_TeamID = TeamID;
 
         Init();
-        // Set always hides the no-card tip, even when the card is null.
-        NGUITools.SetActive(m_NoCardTips.gameObject,false);
+        // Set shows the no-card tip only when the card is null.
+        NGUITools.SetActive(m_NoCardTips.gameObject, m_CardInfo == null);
     }
 
     public CardInfo GetCardInfo()
