@@ -112,7 +112,7 @@ public class CardInfo
     {
         get
         {
-            return DataManager.Instance.CardData[ID].Name;
+            return DataManager.Instance.CardData[DataID].Name;
         }
     }
     public bool PVPValid
