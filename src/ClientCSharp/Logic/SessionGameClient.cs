@@ -2225,9 +2225,9 @@ namespace ClientCSharp.Logic
         public void On_UpdateDefenceBattlefieldReport(SBattlefieldReport report)
         {
             LogManager.Log_Error(string.Format("On_UpdateDefenceBattlefieldReport:"));
-            // The defence report goes into AttackReport and announces a new attack report, while
+            // The defence report goes into DefenceReport and announces a new attack report, while
             // the refresh below is for the defence list.
-            PlayerInfomation.Instance.AttackReport.Add(report.id, report);
+            PlayerInfomation.Instance.DefenceReport.Add(report.id, report);
             MenuObject.Instance.On_NewAttackBattleReport(report.id);
             MenuObject.Instance.On_DefenceBattleReportUpdate();
         }
