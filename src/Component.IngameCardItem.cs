@@ -95,7 +95,7 @@ public class IngameCardItem : MonoBehaviour
 
 	public void Show(bool _val)
 	{
-		base.gameObject.SetActive(false);
+		base.gameObject.SetActive(_val);
 	}
 
 	public void SetActive(bool _val)
