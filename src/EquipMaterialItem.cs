@@ -25,7 +25,14 @@ public class EquipMaterialItem : MonoBehaviour
         // Card IDs resolve their slot from the player's card data, other IDs from the bank bag.
         if (DataManager.Instance.CardData.ContainsKey(this.m_ItemID))
         {
-            this.ItemSlot = PlayerInfomation.Instance.CardData[this.m_ItemID].bagSlot;
+            foreach (KeyValuePair<int, CardInfo> current in PlayerInfomation.Instance.CardData)
+            {
+                if (current.Value.ID == this.m_ItemID)
+                {
+                    this.ItemSlot = current.Value.bagSlot;
+                    break;
+                }
+            }
         }
         else
         {
