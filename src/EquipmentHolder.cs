@@ -86,9 +86,10 @@ public class EquipmentHolder : MonoBehaviour
     {
         if (m_Equipment != null)
         {
-            // Destroy is deferred and m_Equipment is not cleared, so a later Set with the same ID
-            // still calls into the destroyed item.
+            // Destroy is deferred, so m_Equipment is cleared here and a later Set with the same ID
+            // creates a new item.
             GameObject.Destroy(m_Equipment.gameObject);
+            m_Equipment = null;
         }
     }
 
