@@ -228,6 +228,7 @@ public class EquipmentItem : MonoBehaviour
     public void SetInfo(EquipmentInfo eEquipmentInfo)
     {
         Info = eEquipmentInfo;
+        NGUITools.SetActive(m_EvoloveObj, false);
         if (ShowFragment())
         {
             return;
