@@ -88,7 +88,7 @@ public class ExpeditionChooseItem : MonoBehaviour
         for (int i = tFriendInfo.Count - 1; i >= 0; i--)
         {
             CardInfo tInfo = tFriendInfo[i].LeadCard;
-            if (tInfo.Data.Element != m_Element)
+            if (tInfo == null || tInfo.Data.Element != m_Element)
             {
                 tFriendInfo.Remove(tFriendInfo[i]);
             }
