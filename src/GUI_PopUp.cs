@@ -25,6 +25,7 @@ public class GUI_PopUp : MonoBehaviour
     [SerializeField]
     protected GameObject obj;
     private PopUpEndEvent funCallback;
+    private bool m_Closing;
     /// <summary>
     /// The null checks let a prefab leave out any of the three buttons.
     /// </summary>
@@ -84,6 +85,11 @@ public class GUI_PopUp : MonoBehaviour
     }
     protected void OkButtonChangedDelegate(GameObject obj)
     {
+        if (m_Closing)
+        {
+            return;
+        }
+        m_Closing = true;
         if (funCallback != null)
         {
             // Exceptions from the callback are swallowed so the dialog still closes.
@@ -98,6 +104,11 @@ public class GUI_PopUp : MonoBehaviour
     }
     protected void CancelButtonChangedDelegate(GameObject obj)
     {
+        if (m_Closing)
+        {
+            return;
+        }
+        m_Closing = true;
         if (funCallback != null)
         {
             try
@@ -111,6 +122,11 @@ public class GUI_PopUp : MonoBehaviour
     }
     protected void AltButtonChangedDelegate(GameObject obj)
     {
+        if (m_Closing)
+        {
+            return;
+        }
+        m_Closing = true;
         if (funCallback != null)
         {
             try
