@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Globalization;
 /// <summary>
 /// Shared constants. LoadConfig overwrites several of the static fields at startup, so their values
 /// here are only defaults.
@@ -199,7 +200,7 @@ public class GameEnum
         }
         if (configDict.ContainsKey("ExpeditionTaskTime02"))
         {
-            ExpeditionTimeXishuBaifeibi = float.Parse(configDict["ExpeditionTaskTime02"]);
+            ExpeditionTimeXishuBaifeibi = float.Parse(configDict["ExpeditionTaskTime02"], CultureInfo.InvariantCulture);
         }
         if (configDict.ContainsKey("MineSearchBaseTime"))
         {
