@@ -99,6 +99,7 @@ public class GiftBox : MonoBehaviour
 
     private void InitRewardtime()
     {
+        rewardtime = 0;
         if (PlayerInfomation.Instance.MapStarRewardInfo != null)
         {
             if (PlayerInfomation.Instance.MapStarRewardInfo.ContainsKey(m_MapID))
