@@ -23,8 +23,9 @@ namespace LogicModule
                 case Type.Recover:
                     HpDeltaInfo tmp = new HpDeltaInfo(AG_HURT_TYPE.AG_HURT_SKILL, 0, owner.id, owner.id);
                     tmp.paramId = skillId;
-                    // The heal is applied, but no entry is added to hpdict here.
+                    // The heal is applied and its entry is added to hpdict here.
                     owner.DoHeal(owner, owner.GetActionValue(param1), ref tmp);
+                    hpdict.Add(tmp);
                     break;
             }
         }
