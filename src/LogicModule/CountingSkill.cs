@@ -27,9 +27,8 @@ namespace LogicModule
                 {
                     HpDeltaInfo hpInfo = new HpDeltaInfo(AG_HURT_TYPE.AG_HURT_SKILL, 0, tar.id, owner.id);
                     hpInfo.paramId = skillId;
-                    // The damage uses the unchanged param1, while the burn strength uses the
-                    // growing m_AtkParam.
-                    tar.DoDamage(owner, owner.GetActionValue(param1), owner.element, ref hpInfo);
+                    // The damage and the burn strength both use the growing m_AtkParam.
+                    tar.DoDamage(owner, owner.GetActionValue(m_AtkParam), owner.element, ref hpInfo);
 
                     hpdict.Add(hpInfo);
                 }
