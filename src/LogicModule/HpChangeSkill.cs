@@ -37,7 +37,11 @@ namespace LogicModule
             // and param1 1.5 spend 200 and heal 300.
             hpLost = (long) Math.Ceiling(hpLost * param1);
             // Only target[0] is healed. An empty target array, for example after every target
-            // missed, throws here.
+            // missed, heals nobody.
+            if (target == null || target.Length == 0)
+            {
+                return;
+            }
             HpDeltaInfo target0 = new HpDeltaInfo(AG_HURT_TYPE.AG_HURT_SKILL, 0, target[0].id, owner.id);
             target0.paramId = skillId;
             target[0].DoHeal(owner, (int) hpLost, ref target0);
