@@ -11,7 +11,7 @@ namespace LogicModule
         private int inextp;
         private Int32[] SeedArray = new Int32[56];
 
-        public Random()
+        public Random() : this(Environment.TickCount & Int32.MaxValue)
         {
         }
 
