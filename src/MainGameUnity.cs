@@ -494,6 +494,7 @@ public class MainGameUnity : MonoBehaviour
 					}
 					startDead = true;
 					yield return new WaitForSeconds(3f);
+					break;
 				}
 				else
 				{
