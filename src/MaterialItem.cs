@@ -46,6 +46,9 @@ public class MaterialItem : MonoBehaviour
         // 卡牌、装备碎片不放在背包里.
         if (!DataManager.Instance.ItemData.ContainsKey(m_NeedID))
         {
+            Enough = false;
+            m_Slot = -1;
+            m_MaterialNum.text = string.Empty;
             return;
         }
         UseItemData data = DataManager.Instance.ItemData[m_NeedID];
