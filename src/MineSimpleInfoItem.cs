@@ -115,8 +115,8 @@ public class MineSimpleInfoItem : MonoBehaviour
 	// 防守阵容
 	private void InitMineDefendCardInfoList()
 	{
-        // Fills holders in list order but counts only non-empty ids; holders from count onward are
-        // emptied, so a zero id before a filled one can be emptied by the second loop.
+        // Fills holders in list order with the non-empty ids only; holders from count onward are
+        // emptied.
         SDefCardArrayInfo defCardArrayInfo = m_Info.cardinfo;
 		vectorItemInfos viItemInfo = defCardArrayInfo.iteminfos;
         int count = 0;
@@ -127,7 +127,7 @@ public class MineSimpleInfoItem : MonoBehaviour
                 SItemInfo itemInfo = (SItemInfo)viItemInfo[i];
                 if (itemInfo.ID != 0)
                 {
-                    m_CardHolderList[i].Set(new CardInfo(itemInfo,GameEnum.BAG_Other));
+                    m_CardHolderList[count].Set(new CardInfo(itemInfo,GameEnum.BAG_Other));
                     count ++;
                 }
 			}
