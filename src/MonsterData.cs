@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 public class MonsterData
@@ -9,7 +10,7 @@ public class MonsterData
         CardID = int.Parse(itemInfoList[1]);
         CardName = itemInfoList[2];
         Level = int.Parse(itemInfoList[3]);
-        Size = float.Parse(itemInfoList[4]);
+        Size = float.Parse(itemInfoList[4], CultureInfo.InvariantCulture);
         // A size of 0 from the table is treated as 1.
         if (Size == 0)
             Size = 1.0f;
