@@ -172,13 +172,17 @@ public class Panel_DailyRewardReceive : MonoBehaviour
 	}
 
     /// <summary>
-    /// Both the receive button and the back key reach this method, so both send the claim. The
-    /// dialog closes at once, and the result arrives through the day-reward event.
+    /// Both the receive button and the back key reach this method, and the claim is sent only while
+    /// the receive button is enabled. The dialog closes at once, and the result arrives through the
+    /// day-reward event.
     /// </summary>
     void BackDelegate()
     {
-		PanelManagerCtrl.ShowWait();
-		CS_Main.Instance.g_commModule.SendMessageByGameProtocol( ProtocolGame_SendRequest.GetDayeReward((int)DayID) );
+		if(m_ReceiveBtn.isEnabled)
+		{
+			PanelManagerCtrl.ShowWait();
+			CS_Main.Instance.g_commModule.SendMessageByGameProtocol( ProtocolGame_SendRequest.GetDayeReward((int)DayID) );
+		}
 
         PanelManagerCtrl.DestroyDialog("DailyRewardReceive_Dlg");
     }
