@@ -321,19 +321,19 @@ public class Panel_DevilBloodConfirm : MonoBehaviour
         UseItemData data = (UseItemData)DataManager.Instance.ItemData[id];
         if (data.Attributes.ContainsKey(1))
         {
-            m_MaxAddPro = (int)(m_Card.HpNoEquipment * 0.45f) - m_Card.HpEnhance;
+            m_MaxAddPro = m_Card == null ? 0 : (int)(m_Card.HpNoEquipment * 0.45f) - m_Card.HpEnhance;
             labelDes = StringLoc.Loc("fHp");
             m_Cardinal = data.Attributes[1];
         }
         else if (data.Attributes.ContainsKey(2))
         {
-            m_MaxAddPro = (int)(m_Card.AtkNoEquipment * 0.45f) - m_Card.AtkEnhance;
+            m_MaxAddPro = m_Card == null ? 0 : (int)(m_Card.AtkNoEquipment * 0.45f) - m_Card.AtkEnhance;
             labelDes = StringLoc.Loc("fAtk");
             m_Cardinal = data.Attributes[2];
         }
         else if (data.Attributes.ContainsKey(3))
         {
-            m_MaxAddPro = (int)(m_Card.DefNoEquipment * 0.45f) - m_Card.DefEnhance;
+            m_MaxAddPro = m_Card == null ? 0 : (int)(m_Card.DefNoEquipment * 0.45f) - m_Card.DefEnhance;
             labelDes = StringLoc.Loc("fDef");
             m_Cardinal = data.Attributes[3];
         }
