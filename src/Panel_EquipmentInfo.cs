@@ -263,7 +263,6 @@ public class Panel_EquipmentInfo : MonoBehaviour {
         uint sourceSlot = 0;
 
         int equipSlot = 0;
-        int srcSlot = 0;
         // Same source addressing as in auto upgrade: the item's own bag for loose items, the owner
         // card's bag for equipped ones.
         if (m_EquipmentInfo.OwnerCard == null)
@@ -280,7 +279,7 @@ public class Panel_EquipmentInfo : MonoBehaviour {
                 EquipmentInfo tEquipmentInfo = item.Value;
                 if (tEquipmentInfo.ID == m_EquipmentInfo.ID)
                 {
-                    srcSlot = item.Key;
+                    equipSlot = item.Key;
                 }
             }
         }
