@@ -90,9 +90,9 @@ public class Panel_LostIslandLevel : MonoBehaviour
         PlayerInfoDataTool.GetSomeBaseMapList(todoMapIDList, iMapGroupID);
         todoMapIDList.Sort();
         m_SmallArea.Clear();
-        // The loop stops at Count - 1, so the last map ID in sorted order gets no area. An empty
+        // The loop creates one area per map ID in sorted order. An empty
         // list creates none.
-        for (int i = 0, imax = todoMapIDList.Count - 1; i < imax; i++)
+        for (int i = 0, imax = todoMapIDList.Count; i < imax; i++)
         {
             GameObject go = NGUITools.AddChild(m_LevelHolder.gameObject, m_PrefabSmallArena.gameObject);
             PveSmallArea sa = go.GetComponent<PveSmallArea>();
