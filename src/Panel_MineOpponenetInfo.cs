@@ -131,7 +131,7 @@ public class Panel_MineOpponenetInfo : MonoBehaviour
 				SItemInfo itemInfo = (SItemInfo)itemInfos[i];
 				if (itemInfo.ID != 0)
 				{
-                    m_CardHolderList[i].Set(new CardInfo(itemInfo,GameEnum.BAG_Other));
+                    m_CardHolderList[cardnum].Set(new CardInfo(itemInfo,GameEnum.BAG_Other));
 					cardnum++;
 				}
 			}
