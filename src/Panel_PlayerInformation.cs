@@ -156,7 +156,7 @@ public class Panel_PlayerInformation : MonoBehaviour
     private void CalEnergy()
     {
         // At full energy NextTime becomes 0 and the countdown shows zeros.
-        if(PlayerInfomation.Instance.EnergyMax==PlayerInfomation.Instance.Energy)
+        if(PlayerInfomation.Instance.EnergyMax<=PlayerInfomation.Instance.Energy)
         {
             NextTime = 0;
             return;
@@ -169,7 +169,7 @@ public class Panel_PlayerInformation : MonoBehaviour
         }
         // NextTime is the moment the bar becomes full. EnergyUpdateTime is when the next single
         // point arrives, and each further missing point adds 300 more. Example: 3 missing points
-        // gives EnergyUpdateTime + 600. This is computed once, in Start.
+        // gives EnergyUpdateTime + 600. This is computed in Start and again whenever energy changes.
         Energy = (Energy-1) * 300;
         NextTime = Energy + (int)PlayerInfomation.Instance.EnergyUpdateTime;
     }
@@ -398,6 +398,7 @@ public class Panel_PlayerInformation : MonoBehaviour
     private void onEnergyUpdate()
     {
         m_Energy.text = PlayerInfomation.Instance.Energy.ToString() + "/" + PlayerInfomation.Instance.EnergyMax.ToString();
+        CalEnergy();
     }
 
     /// <summary>
