@@ -136,6 +136,10 @@ public class Panel_Plot : MonoBehaviour
 				m_PlotText.text = cont [3];
 			}
         }
+        else
+        {
+            m_IsSpeaking = false;
+        }
     }
 
     public void OnClick()
