@@ -44,7 +44,7 @@ public class Panel_SelectBagEvolve : MonoBehaviour
 
         List<EquipmentInfo> tEquipmentevolve = new List<EquipmentInfo>();
         DeckInfo tDInfo = PlayerInfomation.Instance.DeckData[1];
-        for (int i = 0; i < tDInfo.CardSlot.Count; i++)
+        foreach (int i in tDInfo.CardSlot.Keys)
         {
             if (tDInfo.CardSlot.ContainsKey(i))
             {
