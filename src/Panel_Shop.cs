@@ -96,15 +96,18 @@ public class Panel_Shop : MonoBehaviour
             {
                 continue;
             }
-            for (int i = 0, lenght = tShopItem.Count; i < lenght; i++)
+            int tSlot = -1;
+            for (int i = 0, lenght = m_ShopList.Count; i < lenght; i++)
             {
                 if (m_ShopList[i].ShopBaseID == tKey)
                 {
                     m_ShopList[i].Set(tShopItem[0], tShopItem[1], tShopItem[2]);
+                    tSlot = i;
                     break;
                 }
             }
-            NGUITools.SetActive(m_ShopList[tIndex].gameObject, true);
+            if (tSlot >= 0)
+                NGUITools.SetActive(m_ShopList[tSlot].gameObject, true);
             tIndex++;
         }
     }
