@@ -131,8 +131,9 @@ public class Panel_Start : MonoBehaviour
         // The port is always 7001, whatever was entered.
         ChargeManager.Instance.ServerPort = 7001;
 
-        // Goes on to the main menu directly without waiting for a login reply.
-        On_LoginOK();
+        // Sends the login request; the main menu loads once the server confirms the login.
+        m_StatusText.text = StringLoc.Loc("tLoginVerify");
+        ChargeManager.Instance.Login();
     }
 
     void StartDelegate(GameObject obj)
