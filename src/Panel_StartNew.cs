@@ -162,6 +162,7 @@ public class Panel_StartNew : MonoBehaviour
         if (FB.IsLoggedIn)
         {
             PlayerInfomation.Instance.UserType = PlayerInfomation.eUserType.USERTYPE_FACEBOOK;
+            PlayerInfomation.Instance.IsGuest = false;
             // A Facebook login sends the FB user id as the user name and the access token as the
             // password.
             PlayerInfomation.Instance.UserName = FB.UserId;
@@ -185,6 +186,7 @@ public class Panel_StartNew : MonoBehaviour
             return;
         }
         LogManager.Log_Debug("FB login succeeded");
+        PlayerInfomation.Instance.IsGuest = false;
         PlayerInfomation.Instance.UserType = PlayerInfomation.eUserType.USERTYPE_FACEBOOK;
         PlayerInfomation.Instance.UserName = FB.UserId;
         PlayerInfomation.Instance.Password = FB.AccessToken;
@@ -194,9 +196,12 @@ public class Panel_StartNew : MonoBehaviour
 
     void OnSubmit()
     {
-        // The fields are saved on every submit, whether or not the save-setting box is checked.
+        // The user name and server IP are saved on every submit; the password only when the save-setting box is checked.
         m_UserNameInput.Save();
-        m_PasswordInput.Save();
+        if (m_SaveSetting.isChecked)
+        {
+            m_PasswordInput.Save();
+        }
         m_ServerIPInput.Save();
         PlayerPrefs.Save();
         PlayerInfomation.Instance.UserName = m_UserNameInput.text;
@@ -204,6 +209,7 @@ public class Panel_StartNew : MonoBehaviour
         ChargeManager.Instance.ServerIP = m_ServerIPInput.text;
         // The port is fixed at 7001. Only the IP comes from the input.
         ChargeManager.Instance.ServerPort = 7001;
+        PlayerInfomation.Instance.IsGuest = false;
         PlayerInfomation.Instance.UserType = PlayerInfomation.eUserType.USERTYPE_GAMEACCOUNT;
         ChargeManager.Instance.Login();
         PanelManagerCtrl.ShowWait();       
