@@ -95,7 +95,7 @@ public class Panel_ToolTipShard : MonoBehaviour {
 			m_BagItem.Set (ID, 1);
 
 			//material Name
-			if(DataManager.Instance.ItemData.ContainsKey(DataManager.Instance.ItemData[ID].MergeId))
+			if(DataManager.Instance.CardData.ContainsKey(DataManager.Instance.ItemData[ID].MergeId))
 			{
 				m_MaterialName.text = string.Format("{0}",DataManager.Instance.CardData[DataManager.Instance.ItemData[ID].MergeId].Name);
 		    }
@@ -142,7 +142,7 @@ public class Panel_ToolTipShard : MonoBehaviour {
 				m_BagItem.Set (ID, 1);
 	
 				//material Name
-				if(DataManager.Instance.ItemData.ContainsKey(DataManager.Instance.ItemData[ID].MergeId))
+				if(DataManager.Instance.EquipmentData.ContainsKey(DataManager.Instance.ItemData[ID].MergeId))
 				{
 					m_MaterialName.text = string.Format("{0}",DataManager.Instance.EquipmentData[DataManager.Instance.ItemData[ID].MergeId].Name);
 				}
