@@ -884,7 +884,7 @@ public class PlayerInfoDataTool
                 return true;
             }
         }
-        return true;
+        return false;
 
     }
 
