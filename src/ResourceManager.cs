@@ -707,6 +707,7 @@ public class ResourceManager : MonoBehaviour
 					yield return null;
 				}
 				Transform t = (Instantiate(request.asset) as GameObject).transform;
+				t.AddRef(bundlename, ResType.eVFX);
 			}
 			else
 			{
