@@ -45,7 +45,7 @@ public class TeamIndexIcon : MonoBehaviour {
 		{
 			m_LeftDirection.spriteName = m_NoCanSprite;
 		}
-		else if (iIndex > PageMin && iIndex < PageMax && m_LeftDirection != null)
+		else if (iIndex > PageMin && m_LeftDirection != null)
 		{
 			m_LeftDirection.spriteName = m_CanSprite;
 		}
