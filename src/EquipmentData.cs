@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 
 public class EquipmentData
 {
@@ -15,10 +16,10 @@ public class EquipmentData
         Evolve = EParse(itemInfoList[5]);
         Level = EParse(itemInfoList[6]);
 
-        HPRise = float.Parse(itemInfoList[7]);
-        ATKRise = float.Parse(itemInfoList[8]);
-        DEFRise = float.Parse(itemInfoList[9]);
-        CritRise = float.Parse(itemInfoList[10]);
+        HPRise = float.Parse(itemInfoList[7], CultureInfo.InvariantCulture);
+        ATKRise = float.Parse(itemInfoList[8], CultureInfo.InvariantCulture);
+        DEFRise = float.Parse(itemInfoList[9], CultureInfo.InvariantCulture);
+        CritRise = float.Parse(itemInfoList[10], CultureInfo.InvariantCulture);
 
         int firstCol = 13;
         int MaterialCount = 4;

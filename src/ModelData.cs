@@ -1,3 +1,4 @@
+using System.Globalization;
 public class ModelData
 {
     public ModelData(string[] itemInfoList)
@@ -5,12 +6,12 @@ public class ModelData
         Id = int.Parse(itemInfoList[0]);
         VOSoundBundle = itemInfoList[1];
         WeaponSoundBundle = itemInfoList[2];
-        YOffset = float.Parse(itemInfoList[3]);
-        Scale = float.Parse(itemInfoList[4]);
-        YRotation = float.Parse(itemInfoList[5]);
-        YOffset02 = float.Parse(itemInfoList[6]);
-        Scale02 = float.Parse(itemInfoList[7]);
-        YRotation02 = float.Parse(itemInfoList[8]);
+        YOffset = float.Parse(itemInfoList[3], CultureInfo.InvariantCulture);
+        Scale = float.Parse(itemInfoList[4], CultureInfo.InvariantCulture);
+        YRotation = float.Parse(itemInfoList[5], CultureInfo.InvariantCulture);
+        YOffset02 = float.Parse(itemInfoList[6], CultureInfo.InvariantCulture);
+        Scale02 = float.Parse(itemInfoList[7], CultureInfo.InvariantCulture);
+        YRotation02 = float.Parse(itemInfoList[8], CultureInfo.InvariantCulture);
     }
 
     public int Id { get; private set; }

@@ -1,3 +1,4 @@
+using System.Globalization;
 public class SkillData
 {
 	public SkillData(string[] itemInfoList)
@@ -21,9 +22,9 @@ public class SkillData
 
         SkillAttribute = int.Parse(itemInfoList[8]);
 
-        Param1 = float.Parse(itemInfoList[9]);
+        Param1 = float.Parse(itemInfoList[9], CultureInfo.InvariantCulture);
 
-        Param2 = float.Parse(itemInfoList[10]);
+        Param2 = float.Parse(itemInfoList[10], CultureInfo.InvariantCulture);
 
         Time = int.Parse(itemInfoList[11]);
 
@@ -37,7 +38,7 @@ public class SkillData
 
         EffectType = int.Parse(itemInfoList[14]);
 
-        EffectParam = float.Parse(itemInfoList[15]);
+        EffectParam = float.Parse(itemInfoList[15], CultureInfo.InvariantCulture);
 
         EffectTime = int.Parse(itemInfoList[16]);
 
