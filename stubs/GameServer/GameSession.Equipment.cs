@@ -126,11 +126,10 @@ namespace GameServer
             Send("On_RequestAutoEquipResult", E(card == null ? EServerErrorType.eEquip_CardNotExist : changed ? EServerError.OPERATE_SUCCESS : EServerErrorType.eEquip_HaveNoEquipMatch));
         }
 
-        /// <summary>An equipped piece is named by its part; the client sends it as equipSlot or, failing that, as the piece's slot.</summary>
+        /// <summary>An equipped piece is named by its part, equipSlot.</summary>
         void LevelupEquip(byte bagID, uint slot, int equipSlot, int equipBagSlot)
         {
-            int part = equipSlot > 0 ? equipSlot : equipBagSlot;
-            Send("On_LevelupEquipResult", E(EquipLevels(bagID, (int)slot, part, 1)), bagID, slot, part);
+            Send("On_LevelupEquipResult", E(EquipLevels(bagID, (int)slot, equipSlot, 1)), bagID, slot, equipSlot);
         }
 
         void AutoLevelUpEquip(byte bagID, uint slot, int equipBagSlot)
