@@ -103,4 +103,14 @@ public class IslandTests
         Assert.Equal(3, Veteran.equipment.Single(e => e.id == 300201).count);
         Assert.Null(Veteran.cards.FirstOrDefault(c => c.id == 1003101));
     }
+
+    [Fact]
+    public void TheChainsLastIslandHasItsArea()
+    {
+        GamePlayer player = PveTests.Login(a => a.lostIsland = 70004);
+        Tap(player, "m_PvpBtn");
+        Tap(player, "m_LostIsland");
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("m_BigMapLevelName: Lost Island")));
+        Assert.Contains("m_MapName: Golem Keep", player.Screen());
+    }
 }
