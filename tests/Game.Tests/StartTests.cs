@@ -57,5 +57,8 @@ public class StartTests
         Assert.True(player.WaitUntil(() => player.Screen().Contains("[Home_Panel]")));
         Assert.Contains("m_Username: Veteran", player.Screen());
         Assert.Contains("m_Level: Lv.20", player.Screen());
+        // The save-settings box is left unticked: the name is kept, the password is not.
+        Assert.Equal("veteran@example.com", UnityEngine.PlayerPrefs.GetString("m_UserNameInput"));
+        Assert.False(UnityEngine.PlayerPrefs.HasKey("m_PasswordInput"));
     }
 }
