@@ -1,7 +1,7 @@
 using System.Linq;
 using Xunit;
 
-// The battle (issue 14): a stage started from the map, fought in the Player, to its result.
+// The battle: a stage started from the map, fought in the Player, to its result.
 public class BattleFlowTests
 {
     static GameServer.Account Veteran => PveTests.Veteran;

@@ -1,7 +1,7 @@
 using System;
 using Xunit;
 
-// The raid boss (issue 16), typed into the Player as the existing account: PvE -> Raid.
+// The raid boss, typed into the Player as the existing account: PvE -> Raid.
 public class BossTests
 {
     static GameServer.Account Veteran => PveTests.Veteran;

@@ -1,7 +1,7 @@
 using System.Linq;
 using Xunit;
 
-// Cards (issue 10), typed into the Player as the existing account. Its team 2 starts with the second
+// Cards, typed into the Player as the existing account. Its team 2 starts with the second
 // Tide Knight (level 1, bag slot 6); the bag holds three Training Dolls (100 exp each), 25 Tide Knight
 // fragments and 50 evolution crystals.
 public class CardTests

@@ -1,7 +1,7 @@
 using System.Linq;
 using Xunit;
 
-// Equipment (issue 12), typed into the Player as the existing account: its first card (Tide Knight,
+// Equipment, typed into the Player as the existing account: its first card (Tide Knight,
 // level 20, water) and its equipment bag (a water ring, a level-15 Abyss Blade, a sword, armour, a charm).
 public class EquipmentTests
 {

@@ -1,7 +1,7 @@
 using System.Linq;
 using Xunit;
 
-// Expedition (issue 18), typed into the Player as the existing account: PvP -> Expedition.
+// Expedition, typed into the Player as the existing account: PvP -> Expedition.
 public class ExpeditionTests
 {
     static void Tap(GamePlayer player, string name) => PveTests.Tap(player, name, 10);

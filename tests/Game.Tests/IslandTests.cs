@@ -1,7 +1,7 @@
 using System.Linq;
 using Xunit;
 
-// The Lost Island (issue 17), typed into the Player as the existing account (at the first island, VIP 0).
+// The Lost Island, typed into the Player as the existing account (at the first island, VIP 0).
 public class IslandTests
 {
     static GameServer.Account Veteran => PveTests.Veteran;

@@ -2,7 +2,7 @@ using System.Linq;
 using GameServer;
 using Xunit;
 
-// The mines (issue 19), typed into the Player: PvP -> Mine.
+// The mines, typed into the Player: PvP -> Mine.
 public class MineTests
 {
     static Account Find(string name) => ServerHost.Store.Find(name);

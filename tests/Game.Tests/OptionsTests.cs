@@ -2,7 +2,7 @@ using System;
 using System.IO;
 using Xunit;
 
-// Player information, options, push settings, support and quit (issue 23), typed into the Player as the existing account.
+// Player information, options, push settings, support and quit, typed into the Player as the existing account.
 public class OptionsTests
 {
     static void OpenMore(GamePlayer player, string button)

@@ -1,7 +1,7 @@
 using System.Linq;
 using Xunit;
 
-// The PvE map (issues 13, 29), typed into the Player as the existing account: stages, energy, sweeps, star chests.
+// The PvE map, typed into the Player as the existing account: stages, energy, sweeps, star chests.
 public class PveTests
 {
     internal static GameServer.Account Veteran => GameServer.ServerHost.Store.Find("veteran@example.com");

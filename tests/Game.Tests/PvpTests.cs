@@ -1,7 +1,7 @@
 using System.Linq;
 using Xunit;
 
-// The PvP arena (issue 15), typed into the Player as the existing account (rank 2; Rival holds rank 1).
+// The PvP arena, typed into the Player as the existing account (rank 2; Rival holds rank 1).
 public class PvpTests
 {
     static GameServer.Account Account(string name) => GameServer.ServerHost.Store.Find(name);

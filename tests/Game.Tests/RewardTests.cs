@@ -1,7 +1,7 @@
 using System.Linq;
 using Xunit;
 
-// Gifts, daily and level-up rewards, online gifts, missions and achievements (issue 22), typed into
+// Gifts, daily and level-up rewards, online gifts, missions and achievements, typed into
 // the Player as the existing account (level 20, seven login days, mission 1 done, map 10101 cleared).
 public class RewardTests
 {

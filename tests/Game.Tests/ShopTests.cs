@@ -1,7 +1,7 @@
 using System.Linq;
 using Xunit;
 
-// Shop draws, recharge, VIP and the touchstone (issue 21), typed into the Player as the existing account.
+// Shop draws, recharge, VIP and the touchstone, typed into the Player as the existing account.
 public class ShopTests
 {
     static GameServer.Account Veteran => PveTests.Veteran;

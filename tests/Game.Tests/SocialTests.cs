@@ -3,7 +3,7 @@ using System.Net.Sockets;
 using System.Reflection;
 using Xunit;
 
-// Friends, mail and chat (issue 20): the existing account typed into the Player, and a second player (Pal)
+// Friends, mail and chat: the existing account typed into the Player, and a second player (Pal)
 // on the same server stand-in, connected as its client would be, sending the same requests.
 public class SocialTests
 {

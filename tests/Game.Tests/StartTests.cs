@@ -1,6 +1,6 @@
 using Xunit;
 
-// The start (issue 9), typed into the Player as a person would: login scene -> Menu_Main.
+// The start, typed into the Player as a person would: login scene -> Menu_Main.
 public class StartTests
 {
     static GamePlayer Open()

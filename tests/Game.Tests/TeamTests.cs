@@ -1,7 +1,7 @@
 using System.Linq;
 using Xunit;
 
-// Teams (issue 11), typed into the Player as the existing account: team 1 holds bag slots 1-4 (the
+// Teams, typed into the Player as the existing account: team 1 holds bag slots 1-4 (the
 // level-20 Tide Knight leads), team 2 slots 6, 2, 3 (the level-1 Tide Knight leads).
 public class TeamTests
 {

@@ -1,7 +1,7 @@
 using System.Linq;
 using Xunit;
 
-// The tutorial (issue 24), typed into the Player: a new guest is walked through Home -> Cards -> PvE by the
+// The tutorial, typed into the Player: a new guest is walked through Home -> Cards -> PvE by the
 // speaker and the finger tip; the step reached is kept by the server and continued at the next login.
 public class TutorialTests
 {
