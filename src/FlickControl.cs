@@ -203,7 +203,6 @@ public class FlickControl : MonoBehaviour {
 		float nearestDist = 999f;
 		SpawnPointUnity nearest = null;
 		 
-		bool isEmptySpawn = false;
 		for(int i = 0; i < 3; i++)
 		{
 			// Assumes spawnPoint holds at least six entries, three per row.

@@ -71,7 +71,6 @@ public class PlayerInfoPVPNum : MonoBehaviour {
         m_PVPBattleNum = 0;
         var AttackReportArray = PlayerInfomation.Instance.AttackReport;
         var DefenceReportArray = PlayerInfomation.Instance.DefenceReport;
-        int count = 0;
         foreach(var Item in AttackReportArray) {
             int flag2 = Item.Value.flag & 2;
             if(flag2 == 2) {
