@@ -25,13 +25,10 @@ public class EquipMaterialItem : MonoBehaviour
         // Card IDs resolve their slot from the player's card data, other IDs from the bank bag.
         if (DataManager.Instance.CardData.ContainsKey(this.m_ItemID))
         {
-            foreach (KeyValuePair<int, CardInfo> current in PlayerInfomation.Instance.CardData)
+            CardInfo card = PlayerInfoDataTool.GetCardBag(this.m_ItemID);
+            if (card != null)
             {
-                if (current.Value.ID == this.m_ItemID)
-                {
-                    this.ItemSlot = current.Value.bagSlot;
-                    break;
-                }
+                this.ItemSlot = card.bagSlot;
             }
         }
         else
