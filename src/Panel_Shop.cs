@@ -96,18 +96,15 @@ public class Panel_Shop : MonoBehaviour
             {
                 continue;
             }
-            int tSlot = -1;
             for (int i = 0, lenght = m_ShopList.Count; i < lenght; i++)
             {
                 if (m_ShopList[i].ShopBaseID == tKey)
                 {
                     m_ShopList[i].Set(tShopItem[0], tShopItem[1], tShopItem[2]);
-                    tSlot = i;
+                    NGUITools.SetActive(m_ShopList[i].gameObject, true);
                     break;
                 }
             }
-            if (tSlot >= 0)
-                NGUITools.SetActive(m_ShopList[tSlot].gameObject, true);
             tIndex++;
         }
     }
