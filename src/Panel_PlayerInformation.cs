@@ -95,10 +95,9 @@ public class Panel_PlayerInformation : MonoBehaviour
         MenuObject.Instance.OnNoEnoughGold += OnNoEnoughGold;
         MenuObject.Instance.onCloseDlg += OnCloseDlg;
 
-        // Init fills every label first. CalEnergy then sets NextTime, which Update reads from the
+        // Init fills every label, and its energy update sets NextTime, which Update reads from the
         // first frame on.
         Init();
-        CalEnergy();
     }
 
     private void OnDestroy()
@@ -163,13 +162,9 @@ public class Panel_PlayerInformation : MonoBehaviour
         }
         int Energy = PlayerInfomation.Instance.EnergyMax - PlayerInfomation.Instance.Energy;
 
-        if (Energy == 0)
-        {
-            return;
-        }
         // NextTime is the moment the bar becomes full. EnergyUpdateTime is when the next single
         // point arrives, and each further missing point adds 300 more. Example: 3 missing points
-        // gives EnergyUpdateTime + 600. This is computed in Start and again whenever energy changes.
+        // gives EnergyUpdateTime + 600. This is computed whenever energy is shown.
         Energy = (Energy-1) * 300;
         NextTime = Energy + (int)PlayerInfomation.Instance.EnergyUpdateTime;
     }
