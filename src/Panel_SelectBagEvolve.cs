@@ -44,18 +44,14 @@ public class Panel_SelectBagEvolve : MonoBehaviour
 
         List<EquipmentInfo> tEquipmentevolve = new List<EquipmentInfo>();
         DeckInfo tDInfo = PlayerInfomation.Instance.DeckData[1];
-        foreach (int i in tDInfo.CardSlot.Keys)
+        foreach (CardInfo info in tDInfo.CardSlot.Values)
         {
-            if (tDInfo.CardSlot.ContainsKey(i))
+            foreach (KeyValuePair<int, EquipmentInfo> item in info.Equipments)
             {
-                CardInfo info = tDInfo.CardSlot[i];
-                foreach (KeyValuePair<int, EquipmentInfo> item in info.Equipments)
+                EquipmentInfo tEquipInfo = item.Value;
+                if (tEquipInfo.CanEvolve)
                 {
-                    EquipmentInfo tEquipInfo = item.Value;
-                    if (tEquipInfo.CanEvolve)
-                    {
-                        tEquipmentevolve.Add(tEquipInfo);
-                    }
+                    tEquipmentevolve.Add(tEquipInfo);
                 }
             }
         }
