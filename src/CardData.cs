@@ -37,10 +37,9 @@ public class CardData
 
         EvolveNum = int.Parse(itemInfoList[21]);
 
-        // MonsterType and Area both read column 24.
-        MonsterType = int.Parse(itemInfoList[24]);
+        MonsterType = int.Parse(itemInfoList[23]);
 
-		// Columns 19, 22 and 23 are not read.
+		// Columns 19 and 22 are not read.
 		Area = int.Parse( itemInfoList[ 24] );
 
 		EventFlag = int.Parse( itemInfoList[ 25 ] );
