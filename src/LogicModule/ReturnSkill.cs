@@ -3,7 +3,7 @@ using System.Collections.Generic;
 namespace LogicModule
 {
 	/// <summary>
-	/// Damages each target, then applies the same delta again to each target that survived,
+	/// Damages each target, then applies the same delta to the owner for each target that survived,
 	/// recorded as an owner entry.
 	/// </summary>
 	public class ReturnSkill: GameSkill
@@ -24,7 +24,7 @@ namespace LogicModule
 					HpDeltaInfo tmpOwner = new HpDeltaInfo(AG_HURT_TYPE.AG_HURT_SKILL,0, owner.id, owner.id);
 					tmpOwner.paramId = skillId;
 					tmpOwner.value = tmp.value;
-					ag.HPChange(tmp.value, null);
+					owner.HPChange(tmp.value, null);
 					hpdict.Add(tmpOwner);
 				}
 			}

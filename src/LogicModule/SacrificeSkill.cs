@@ -24,11 +24,11 @@ namespace LogicModule
         {
             base.PreUse(target, ref hpdict);
 
-            // This entry's value stays at 0 while the owner loses all of its health.
             HpDeltaInfo self = new HpDeltaInfo(AG_HURT_TYPE.AG_HURT_SKILL, 0, owner.id, owner.id);
             self.paramId = skillId;
             self.flag |= (int) HpDeltaInfo.HP_DELTA_FLAG.DF_UNAFFECTED;
-            owner.HPChange(-owner.health, null);
+            self.value = -owner.health;
+            owner.HPChange(self.value, null);
             hpdict.Add(self);
         }
 
