@@ -14,11 +14,7 @@ public class Material01Item : MaterialItem
 	
 	}
 
-    /// <summary>
-    /// This hides the base method instead of overriding it, so a call through a MaterialItem
-    /// reference skips m_OtherObj.
-    /// </summary>
-    public void Set(int iNeedId, int iNeedCount)
+    public override void Set(int iNeedId, int iNeedCount)
     {
         base.Set(iNeedId, iNeedCount);
         if (m_OtherObj != null)
