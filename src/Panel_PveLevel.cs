@@ -103,7 +103,7 @@ public class Panel_PveLevel : MonoBehaviour
     private void onSupperSweepMap(int mapID, vectorSweepReward reward, vectorSweepReward Sreward)
     {
         PanelManagerCtrl.ShowDialog("SweepReward_Dlg");
-        PanelManagerCtrl.GetDialogComponent<Panel_SweepReward>("SweepReward_Dlg").Set(reward, Sreward,mapID);
+        PanelManagerCtrl.GetDialogComponent<Panel_SweepReward>("SweepReward_Dlg").Set(reward, Sreward,mapID,1);
     }
     private void onSweepMap(int mapID, vectorRewardItems reward, vectorRewardItems Sreward)
     {
@@ -114,7 +114,7 @@ public class Panel_PveLevel : MonoBehaviour
         vectorSweepReward t_Sreward = new vectorSweepReward();
         t_Sreward.Add(Sreward);
         PanelManagerCtrl.ShowDialog("SweepReward_Dlg");
-        PanelManagerCtrl.GetDialogComponent<Panel_SweepReward>("SweepReward_Dlg").Set(t_reward, t_Sreward,mapID);
+        PanelManagerCtrl.GetDialogComponent<Panel_SweepReward>("SweepReward_Dlg").Set(t_reward, t_Sreward,mapID,0);
     }
 
     #region 初始化

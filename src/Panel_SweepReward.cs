@@ -8,8 +8,8 @@ using CSProtocol;
 using System.Collections.Generic;
 
 /// <summary>
-/// Shows sweep results one row at a time. Set supplies the reward lists and the map ID used by the
-/// repeat button.
+/// Shows sweep results one row at a time. Set supplies the reward lists, and the map ID and sweep
+/// type used by the repeat button.
 /// </summary>
 public class Panel_SweepReward : MonoBehaviour {
 
@@ -52,9 +52,10 @@ public class Panel_SweepReward : MonoBehaviour {
 	/***
 	 * 初始化
 	 */
-	public void Set (vectorSweepReward RewardList , vectorSweepReward SpecRewardList, int MapID)
+	public void Set (vectorSweepReward RewardList , vectorSweepReward SpecRewardList, int MapID, int Type)
 	{
 		m_MapID = MapID;
+		m_Type = Type;
 		CreateItem (RewardList ,SpecRewardList);
 	}
 

@@ -148,6 +148,19 @@ public class PveTests
     }
 
     [Fact]
+    public void TheRepeatOfATenTimesSweepSweepsTenTimesAgain()
+    {
+        GamePlayer player = OpenChapter(a => { a.vipLevel = 1; a.energy = 100; });
+        Stage(player, 1);
+        Tap(player, "m_PurgeBtn");
+        Tap(player, "m_PurgeSD10");
+        Assert.True(player.WaitUntil(() => player.Screen().Contains("[SweepReward_Dlg]")));
+        Assert.Equal(10, Veteran.bank.First(i => i.id == 9999).count);
+        Tap(player, "m_Again", 20);
+        Assert.True(player.WaitUntil(() => Veteran.bank.First(i => i.id == 9999).count == 0));
+    }
+
+    [Fact]
     public void TheStarChestIsClaimedOnce()
     {
         GamePlayer player = OpenChapter();
