@@ -36,6 +36,10 @@ public class Panel_CardUpgradeResult : MonoBehaviour
 		m_NameText.text = DataManager.Instance.CardData[cardInfo.ID].Name;
 		m_PrevHp.text = (cardInfo.Hp).ToString();
 		m_CurHp.text = newCardInfo.Hp.ToString();
+		m_PrevAtk.text = (cardInfo.Atk).ToString();
+		m_CurAtk.text = newCardInfo.Atk.ToString();
+		m_PrevDef.text = (cardInfo.Def).ToString();
+		m_CurDef.text = newCardInfo.Def.ToString();
 
 	}
 
