@@ -273,10 +273,11 @@ if( nType / 10 == 1 )
 ShowMaskLayer( m_tutorialObjDict[ m_objName ].transform.position );
 }
 
+// Tracking starts first, so a step that completes at once below stops it again.
+StartCoroutine( "UpdateFingerTipPosition" );
+
 // Completes at once if the panel that button opens is already current.
 CheckCurrentStep_Button();
-
-StartCoroutine( "UpdateFingerTipPosition" );
 }
 
 IEnumerator UpdateFingerTipPosition()
